@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEditor;
+using Google2u;
+using Welrinor;
+
+/// <summary>
+/// Empty editor placeholder.
+/// </summary>
+public class EditorLoader : MonoBehaviour {
+
+}

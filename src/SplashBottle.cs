@@ -1,0 +1,23 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SplashBottle : MonoBehaviour
+{
+	[SerializeField] Image splash = null;
+	[SerializeField] Sprite[] sprites = null;
+	
+	public void UpdateSplashFill(int i, int totalCount)
+	{
+		// Sprites are picked in steps of totalCount over (sprite count minus one), rounded; 100
+		// over 5 sprites gives a step of 25, so i of 60 picks sprite 2.
+		var division = Mathf.RoundToInt(totalCount / (float) (sprites.Length -1));
+		splash.sprite = sprites[i / division];
+	}
+
+	public void SetEmpty()
+	{
+		// The last sprite in the array is the empty bottle.
+		splash.sprite = sprites[sprites.Length -1];
+	}
+}

@@ -1,0 +1,127 @@
+using UnityEngine;
+using System.Collections;
+using System;
+
+public class TweenScale : MonoBehaviour
+{
+    [SerializeField] Vector3 from;
+    [SerializeField] Vector3 to;
+    [SerializeField] float duration = 0.5f;
+    [SerializeField] AnimationCurve animCurve;
+    [SerializeField] bool isTweening;
+    [SerializeField] bool showOnEnable;
+    
+    Vector3 start;
+    Vector3 end;
+    float startTime = 0;
+    float factor = 0;
+
+    /// <summary>
+    /// Action is not a Unity-serializable type, so this field is never set from the inspector.
+    /// </summary>
+    [SerializeField]
+    Action onComplete;
+	
+	public bool IsTweening
+    {
+        get { return isTweening; }
+    }
+    void Start()
+    {
+        // Start overwrites the start time, so a tween begun in OnEnable restarts its clock when
+        // Start runs.
+        startTime = Time.timeSinceLevelLoad;
+    }
+
+	void OnEnable(){
+		if(showOnEnable)
+			StartTween(()=>{Debug.Log("OnEnable");});
+	}
+
+	void Update ()
+    {
+	    if (isTweening)
+        {
+			float factortime = Mathf.Min(Time.time - startTime, duration);
+            factor = animCurve.Evaluate(factortime / duration);
+            transform.localScale = (start * (1f - factor)) + (end * factor);
+
+            if(factortime == duration)
+            {
+				transform.localScale = (start * (1f - factor)) + (end * factor);
+                isTweening = false;
+                if(onComplete != null)
+                {
+                    onComplete();
+                }
+            }
+        }
+	}
+
+	public void StartTween( Vector3 start ,Vector3 end ,float duration ,Action callback =null){ 
+		from = start;
+		to = end;
+		this.duration = duration;
+		StartTween(callback);
+	}
+
+	public void StartTween(float duration, Action callback = null)
+	{
+		this.duration = duration;
+		StartTween(callback);
+	}
+
+	public void StartTween( Action callback = null)
+    {
+        // From and to are copied so that ReverseTween can swap them without changing the
+        // serialized fields.
+        start = from;
+        end = to;
+		transform.localScale = from;
+		
+        onComplete = callback;
+        isTweening = true;
+        startTime = Time.time;
+    }
+
+    public void StartTween()
+    {
+        StartTween(null);
+    }
+
+	public void ReverseTween(float duration, Action callback = null)
+	{
+		this.duration = duration;
+		ReverseTween (callback);
+	}
+
+	public void ReverseTween(Action callback = null)
+    {
+        start = to;
+        end = from;
+		transform.localScale = start;
+
+
+        onComplete = callback;
+        isTweening = true;
+        startTime = Time.time;
+    }
+
+
+    /// <summary>
+    /// The callback is saved now and passed to the tween once the delay ends; any tween started in
+    /// between replaces it.
+    /// </summary>
+    public void DelayTween(float delaySecond, Action callback = null)
+    {
+        onComplete = callback;
+        StartCoroutine(Delay(delaySecond));
+    }
+
+    IEnumerator Delay(float seconds)
+    {
+        yield return new WaitForSeconds(seconds);
+        StartTween(onComplete);
+    }
+    
+}
