@@ -1,5 +1,4 @@
 using Welrinor;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 

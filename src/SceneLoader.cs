@@ -1,4 +1,3 @@
-using MiniJSON;
 using Welrinor;
 using UnityEngine;
 using UnityEngine.UI;

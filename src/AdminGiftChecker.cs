@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class AdminGiftChecker : WelrinorSingleton<AdminGiftChecker>
+{
+	public void Initialize()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class AppInfoReader : WelrinorSingleton<AppInfoReader>
+{
+	public void Initialize()
+	{
+	}
+}

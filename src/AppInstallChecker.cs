@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class AppInstallChecker : WelrinorSingleton<AppInstallChecker>
+{
+	public void Initialize()
+	{
+	}
+}

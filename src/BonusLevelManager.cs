@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class BonusLevelManager : WelrinorSingleton<BonusLevelManager>
+{
+	public void Initialize()
+	{
+	}
+}

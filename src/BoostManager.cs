@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class BoostManager : WelrinorSingleton<BoostManager>
+{
+	public void Initialize()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class BubbleThemeManager : WelrinorSingleton<BubbleThemeManager>
+{
+	public void Initialize()
+	{
+	}
+}

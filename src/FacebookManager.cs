@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class FacebookManager : WelrinorSingleton<FacebookManager>
+{
+	public void Initialize()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class InMemoryMap : WelrinorSingleton<InMemoryMap>
+{
+	public void Initialize()
+	{
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using Welrinor;
+
+/// <summary>
+/// The player's items, kept in PlayerPrefs.
+/// </summary>
+public class ItemManager : WelrinorSingleton<ItemManager>
+{
+	const string GEMS_KEY = "Gems";
+
+	public static int Gems
+	{
+		get { return PlayerPrefs.GetInt(GEMS_KEY, 0); }
+	}
+
+	public void Initialize()
+	{
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// The map's level selection.
+/// </summary>
+public class LevelSelectController : MonoBehaviour
+{
+	/// <summary>
+	/// The level that the last win unlocked, while its unlock is still to be shown on the map.
+	/// </summary>
+	public static int NewUnlockedLevel;
+}

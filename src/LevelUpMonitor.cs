@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class LevelUpMonitor : WelrinorSingleton<LevelUpMonitor>
+{
+	public void Initialize()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class LevelsConfigDownloader : WelrinorSingleton<LevelsConfigDownloader>
+{
+	public void Initialize()
+	{
+	}
+}

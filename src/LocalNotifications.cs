@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class LocalNotifications : WelrinorSingleton<LocalNotifications>
+{
+	public void Initialize()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class PlayGiftManager : WelrinorSingleton<PlayGiftManager>
+{
+	public void Initialize()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class SaleManager : WelrinorSingleton<SaleManager>
+{
+	public void Initialize()
+	{
+	}
+}

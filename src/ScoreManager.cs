@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class ScoreManager : WelrinorSingleton<ScoreManager>
+{
+	public void Initialize()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class TwitterManager : WelrinorSingleton<TwitterManager>
+{
+	public void Initialize()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class ViewPortRectManager : WelrinorSingleton<ViewPortRectManager>
+{
+	public void Initialize()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class WebCacher : WelrinorSingleton<WebCacher>
+{
+	public void Initialize()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Welrinor.Dalmelix.API
+{
+	public class DalmelixAPIUserDeviceManager : WelrinorSingleton<DalmelixAPIUserDeviceManager>
+	{
+		public void Initialize()
+		{
+		}
+	}
+}

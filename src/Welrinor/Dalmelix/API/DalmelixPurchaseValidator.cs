@@ -1,0 +1,9 @@
+namespace Welrinor.Dalmelix.API
+{
+	public class DalmelixPurchaseValidator : WelrinorSingleton<DalmelixPurchaseValidator>
+	{
+		public void Initialize()
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Welrinor
+{
+	public class DownloadImage : WelrinorSingleton<DownloadImage>
+	{
+		public void Initialize()
+		{
+		}
+	}
+}

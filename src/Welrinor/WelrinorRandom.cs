@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace Welrinor
+{
+	public static class WelrinorRandom
+	{
+		public static T pickRandom<T>(List<T> list)
+		{
+			return list[UnityEngine.Random.Range(0, list.Count)];
+		}
+	}
+}

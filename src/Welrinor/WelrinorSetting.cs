@@ -1,0 +1,9 @@
+namespace Welrinor
+{
+	public class WelrinorSetting : WelrinorSingleton<WelrinorSetting>
+	{
+		public void Initialize()
+		{
+		}
+	}
+}

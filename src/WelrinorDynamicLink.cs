@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class WelrinorDynamicLink : WelrinorSingleton<WelrinorDynamicLink>
+{
+	public void Initialize()
+	{
+	}
+}

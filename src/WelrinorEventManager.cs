@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class WelrinorEventManager : WelrinorSingleton<WelrinorEventManager>
+{
+	public void Initialize()
+	{
+	}
+}

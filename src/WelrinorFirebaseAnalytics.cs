@@ -1,0 +1,16 @@
+using Firebase.Analytics;
+using Welrinor;
+
+/// <summary>
+/// The game's events sent to Firebase Analytics, under the names in Constants.Firebase.
+/// </summary>
+public static class WelrinorFirebaseAnalytics
+{
+	public static void SendCloudAPIError(string path, string request, string error)
+	{
+		FirebaseAnalytics.LogEvent(Constants.Firebase.Events.CloudAPI.EVENT_NAME,
+			new Parameter(Constants.Firebase.Events.CloudAPI.PATH_KEY, path),
+			new Parameter(Constants.Firebase.Events.CloudAPI.REQUEST_KEY, request),
+			new Parameter(Constants.Firebase.Events.CloudAPI.ERROR_KEY, error));
+	}
+}

@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class WelrinorFirebaseManager : WelrinorSingleton<WelrinorFirebaseManager>
+{
+	public void Initialize()
+	{
+	}
+}

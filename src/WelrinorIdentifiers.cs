@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class WelrinorIdentifiers : WelrinorSingleton<WelrinorIdentifiers>
+{
+	public void Initialize()
+	{
+	}
+}

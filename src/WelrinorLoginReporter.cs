@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class WelrinorLoginReporter : WelrinorSingleton<WelrinorLoginReporter>
+{
+	public void Initialize()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class WelrinorMapAchievementManager : WelrinorSingleton<WelrinorMapAchievementManager>
+{
+	public void Initialize()
+	{
+	}
+}

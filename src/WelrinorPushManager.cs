@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class WelrinorPushManager : WelrinorSingleton<WelrinorPushManager>
+{
+	public void Initialize()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class WelrinorPushNotification : WelrinorSingleton<WelrinorPushNotification>
+{
+	public void Initialize()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class WelrinorQuestManager : WelrinorSingleton<WelrinorQuestManager>
+{
+	public void Initialize()
+	{
+	}
+}

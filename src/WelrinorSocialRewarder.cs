@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class WelrinorSocialRewarder : WelrinorSingleton<WelrinorSocialRewarder>
+{
+	public void Initialize()
+	{
+	}
+}

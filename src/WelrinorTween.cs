@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class WelrinorTween : WelrinorSingleton<WelrinorTween>
+{
+	public void Initialize()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using Welrinor;
+
+public class WelrinorUpdateManager : WelrinorSingleton<WelrinorUpdateManager>
+{
+	public void Initialize()
+	{
+	}
+}

@@ -1,0 +1,42 @@
+// Stand-ins for the analytics services that can't be had here: Stan's Assets' Google Analytics client and Firebase
+// Analytics. Nothing is sent; each keeps the hits it was given, for a test to read.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SA.Analytics.Google
+{
+	public class Client
+	{
+		public readonly List<string[]> EventHits = new List<string[]>();
+
+		public void SendEventHit(string category, string action, string label = null, int value = -1, string extra = null)
+		{
+			EventHits.Add(new[] { category, action, label, value.ToString(), extra });
+		}
+	}
+}
+
+namespace Firebase.Analytics
+{
+	public class Parameter
+	{
+		public Parameter(string name, string value)
+		{
+			Name = name;
+			Value = value;
+		}
+
+		public string Name { get; }
+		public string Value { get; }
+	}
+
+	public static class FirebaseAnalytics
+	{
+		public static readonly List<KeyValuePair<string, Dictionary<string, string>>> Events = new List<KeyValuePair<string, Dictionary<string, string>>>();
+
+		public static void LogEvent(string name, params Parameter[] parameters)
+		{
+			Events.Add(new KeyValuePair<string, Dictionary<string, string>>(name, parameters.ToDictionary(p => p.Name, p => p.Value)));
+		}
+	}
+}

@@ -1,0 +1,92 @@
+// Stand-in for Unity's Application, Time, Input, Screen and Debug, on the simulated clock of Player.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+	public enum RuntimePlatform { OSXEditor, WindowsEditor, LinuxEditor, LinuxPlayer, IPhonePlayer, Android }
+
+	public enum LogType { Error, Assert, Warning, Log, Exception }
+
+	public enum StackTraceLogType { None, ScriptOnly, Full }
+
+	public static class Application
+	{
+		public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+		public static event LogCallback logMessageReceived;
+		public static string persistentDataPath;
+		public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }
+		public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
+		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
+		public static bool isPlaying { get { return true; } }
+		public static int targetFrameRate = -1;
+		static readonly StackTraceLogType[] stackTraceTypes = new StackTraceLogType[5];
+
+		internal static void Reset()
+		{
+			logMessageReceived = null;
+			targetFrameRate = -1;
+		}
+
+		public static void SetStackTraceLogType(LogType logType, StackTraceLogType stackTraceType) { stackTraceTypes[(int)logType] = stackTraceType; }
+
+		public static StackTraceLogType GetStackTraceLogType(LogType logType) { return stackTraceTypes[(int)logType]; }
+
+		internal static void Log(LogType type, string message, string stackTrace)
+		{
+			Console.WriteLine(type == LogType.Log ? message : type + ": " + message);
+			logMessageReceived?.Invoke(message, stackTrace, type);
+		}
+	}
+
+	public static class Debug
+	{
+		public static void Log(object message) { Application.Log(LogType.Log, message?.ToString(), ""); }
+		public static void Log(object message, Object context) { Log(message); }
+		public static void LogWarning(object message) { Application.Log(LogType.Warning, message?.ToString(), ""); }
+		public static void LogWarning(object message, Object context) { LogWarning(message); }
+		public static void LogError(object message) { Application.Log(LogType.Error, message?.ToString(), ""); }
+		public static void LogError(object message, Object context) { LogError(message); }
+		public static void LogException(Exception exception) { Application.Log(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); }
+	}
+
+	public static class Time
+	{
+		public static float time { get; private set; }
+		public static float deltaTime { get; private set; }
+		public static float unscaledTime { get; private set; }
+		public static float unscaledDeltaTime { get; private set; }
+		public static float realtimeSinceStartup { get { return unscaledTime; } }
+		public static float timeSinceLevelLoad { get { return time - Player.SceneLoadTime; } }
+		public static int frameCount { get; private set; }
+		public static float timeScale = 1f;
+
+		internal static void Reset()
+		{
+			time = deltaTime = unscaledTime = unscaledDeltaTime = 0;
+			frameCount = 0;
+			timeScale = 1f;
+		}
+
+		internal static void Advance(float step)
+		{
+			unscaledDeltaTime = step;
+			unscaledTime += step;
+			deltaTime = step * timeScale;
+			time += deltaTime;
+			frameCount++;
+		}
+	}
+
+	public static class Screen
+	{
+		public static int width = 1080;
+		public static int height = 1920;
+	}
+
+	public static class Input
+	{
+		public static bool multiTouchEnabled = true;
+	}
+}
