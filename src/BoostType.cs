@@ -9,5 +9,6 @@ public enum BoostType
 	PlusBalls,
 	Snake,
 	ThreeBubbles,
-	PeekUp
+	PeekUp,
+	DoubleScore
 }

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Welrinor;
 
@@ -8,6 +9,8 @@ public class ItemManager : WelrinorSingleton<ItemManager>
 {
 	const string GEMS_KEY = "Gems";
 
+	public static event Action GemsChanged;
+
 	public static int Gems
 	{
 		get { return PlayerPrefs.GetInt(GEMS_KEY, 0); }
@@ -15,5 +18,12 @@ public class ItemManager : WelrinorSingleton<ItemManager>
 
 	public void Initialize()
 	{
+	}
+
+	public void AddGems(int amount, ReasonLabel reason)
+	{
+		PlayerPrefs.SetInt(GEMS_KEY, Gems + amount);
+		if (GemsChanged != null)
+			GemsChanged();
 	}
 }

@@ -6,6 +6,7 @@ using UnityEngine;
 public static class LevelPlayerPrefs
 {
 	const string MAX_UNLOCKED_LEVEL_KEY = "MaxUnlockedLevel";
+	const string STARS_KEY = "Stars_";
 
 	/// <summary>
 	/// 0 on a fresh save, before any level is unlocked.
@@ -13,6 +14,17 @@ public static class LevelPlayerPrefs
 	public static int GetMaxUnlockedLevel()
 	{
 		return PlayerPrefs.GetInt(MAX_UNLOCKED_LEVEL_KEY, 0);
+	}
+
+	/// <summary>
+	/// The stars won on each level up to the highest unlocked one.
+	/// </summary>
+	public static int GetTotalStars()
+	{
+		int total = 0;
+		for (int level = 1; level <= GetMaxUnlockedLevel(); level++)
+			total += PlayerPrefs.GetInt(STARS_KEY + level, 0);
+		return total;
 	}
 
 	public static void SetUnlock(int level)

@@ -32,9 +32,9 @@ public static class WelrinorLog
 			UnityEngine.Debug.LogWarning(message);
 	}
 
-	public static void Error(string message)
+	public static void Error(string message, Object context = null)
 	{
 		if (level <= LoggingLevel.Error)
-			UnityEngine.Debug.LogError(message);
+			UnityEngine.Debug.LogError(message, context);
 	}
 }

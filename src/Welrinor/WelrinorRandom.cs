@@ -8,5 +8,10 @@ namespace Welrinor
 		{
 			return list[UnityEngine.Random.Range(0, list.Count)];
 		}
+
+		public static T pickRandom<T>(params T[] items)
+		{
+			return items[UnityEngine.Random.Range(0, items.Length)];
+		}
 	}
 }

@@ -1,4 +1,5 @@
-// Stand-in for the LeanTween plug-in: tweens and delayed calls run on the engine's simulated clock.
+// Stand-in for the LeanTween plug-in: tweens and delayed calls run on the engine's simulated clock, scaled unless
+// they use estimated (real) time; a tween interpolates from its start to its end value and then completes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -6,10 +7,25 @@ using UnityEngine;
 
 public class LTDescr
 {
+	static int nextId;
+	public readonly int id = ++nextId;
 	internal GameObject owner;
-	internal float delay;
+	internal float from, to, time, elapsed;
+	internal bool useEstimatedTime;
+	internal Action<float> onUpdate;
 	internal Action onComplete;
-	internal bool cancelled;
+
+	public LTDescr setOnComplete(Action onComplete)
+	{
+		this.onComplete = onComplete;
+		return this;
+	}
+
+	public LTDescr setUseEstimatedTime(bool useEstimatedTime)
+	{
+		this.useEstimatedTime = useEstimatedTime;
+		return this;
+	}
 }
 
 public static class LeanTween
@@ -36,24 +52,38 @@ public static class LeanTween
 	{
 		foreach (LTDescr tween in tweens.ToList())
 		{
-			tween.delay -= Time.deltaTime;
-			if (tween.delay > 0 || tween.cancelled) continue;
-			tweens.Remove(tween);
+			if (!tweens.Contains(tween)) continue;
+			tween.elapsed += tween.useEstimatedTime ? Time.unscaledDeltaTime : Time.deltaTime;
+			float ratio = tween.time <= 0 ? 1f : Mathf.Clamp01(tween.elapsed / tween.time);
+			tween.onUpdate?.Invoke(tween.from + (tween.to - tween.from) * ratio);
+			if (ratio < 1f || !tweens.Remove(tween)) continue;
 			tween.onComplete?.Invoke();
 		}
 	}
 
 	public static LTDescr delayedCall(GameObject gameObject, float delayTime, Action callback)
 	{
-		return Add(new LTDescr { owner = gameObject, delay = delayTime, onComplete = callback });
+		return Add(new LTDescr { owner = gameObject, time = delayTime, onComplete = callback });
+	}
+
+	public static LTDescr value(GameObject gameObject, Action<float> callOnUpdate, float from, float to, float time)
+	{
+		return Add(new LTDescr { owner = gameObject, from = from, to = to, time = time, onUpdate = callOnUpdate });
+	}
+
+	public static LTDescr scale(GameObject gameObject, Vector3 to, float time)
+	{
+		Vector3 from = gameObject.transform.localScale;
+		return value(gameObject, t => gameObject.transform.localScale = from + (to - from) * t, 0f, 1f, time);
 	}
 
 	public static void cancel(GameObject gameObject)
 	{
-		foreach (LTDescr tween in tweens.Where(t => t.owner == gameObject).ToList())
-		{
-			tween.cancelled = true;
-			tweens.Remove(tween);
-		}
+		tweens.RemoveAll(t => t.owner == gameObject);
+	}
+
+	public static void cancel(int uniqueId)
+	{
+		tweens.RemoveAll(t => t.id == uniqueId);
 	}
 }

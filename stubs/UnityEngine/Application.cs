@@ -6,6 +6,8 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform { OSXEditor, WindowsEditor, LinuxEditor, LinuxPlayer, IPhonePlayer, Android }
 
+	public enum SystemLanguage { Arabic, Chinese, English, French, German, Hebrew, Japanese, Korean, Russian, Spanish, Unknown }
+
 	public enum LogType { Error, Assert, Warning, Log, Exception }
 
 	public enum StackTraceLogType { None, ScriptOnly, Full }
@@ -21,12 +23,14 @@ namespace UnityEngine
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 		public static bool isPlaying { get { return true; } }
 		public static int targetFrameRate = -1;
+		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		static readonly StackTraceLogType[] stackTraceTypes = new StackTraceLogType[5];
 
 		internal static void Reset()
 		{
 			logMessageReceived = null;
 			targetFrameRate = -1;
+			systemLanguage = SystemLanguage.English;
 		}
 
 		public static void SetStackTraceLogType(LogType logType, StackTraceLogType stackTraceType) { stackTraceTypes[(int)logType] = stackTraceType; }

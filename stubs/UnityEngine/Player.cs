@@ -31,15 +31,11 @@ namespace UnityEngine
 		/// <summary>Runs each frame after the scripts' Update, as a plug-in's own updater would (LeanTween).</summary>
 		internal static event Action Updated;
 
-		/// <summary>Forgets every object, coroutine, scene, asset, route and preference, and restarts the clock.</summary>
+		/// <summary>Destroys every object, forgets every coroutine, scene, asset, route and preference, and restarts the clock.</summary>
 		public static void Reset(string persistentDataPath = null)
 		{
-			foreach (GameObject go in objects)
-			{
-				go.destroyed = true;
-				foreach (Component c in go.components)
-					c.destroyed = true;
-			}
+			foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToList())
+				DestroyNow(go);
 			objects.Clear();
 			coroutines.Clear();
 			delayedDestroys.Clear();
