@@ -1,4 +1,5 @@
 using Welrinor;
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,6 +3,7 @@ using System.Collections;
 using Welrinor;
 using Welrinor.Dalmelix.API;
 using SA.Common.Pattern;
+using TMPro;
 
 public class Loader : MonoBehaviour 
 {	
