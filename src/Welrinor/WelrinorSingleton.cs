@@ -6,31 +6,15 @@ namespace Welrinor
 	/// A service that lives for the whole run: the first read of Instance finds it, or makes a GameObject holding it
 	/// that survives scene loads. Quit and pause messages reach the AppIsQuiting and RefreshPause hooks.
 	/// </summary>
-	public class WelrinorSingleton<T> : MonoBehaviour where T : MonoBehaviour
+	public class WelrinorSingleton<T> : WelrinorSingletonSafe<T> where T : MonoBehaviour
 	{
-		static T instance;
-
-		public static bool HasInstance
-		{
-			get
-			{
-				if (instance == null)
-					instance = FindObjectOfType<T>();
-				return instance != null;
-			}
-		}
-
-		public static T Instance
+		public static new T Instance
 		{
 			get
 			{
 				if (!HasInstance)
-				{
-					GameObject go = new GameObject(typeof(T).Name);
-					DontDestroyOnLoad(go);
-					instance = go.AddComponent<T>();
-				}
-				return instance;
+					DontDestroyOnLoad(WelrinorSingletonSafe<T>.Instance.gameObject);
+				return WelrinorSingletonSafe<T>.Instance;
 			}
 		}
 
