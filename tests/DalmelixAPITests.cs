@@ -70,7 +70,7 @@ public class DalmelixAPITests : GameTest, IDisposable
 		for (int frame = 0; frame < 3000 && result == null; frame++)
 		{
 			Player.Frame();
-			Thread.Sleep(1);
+			Thread.Sleep(5);
 		}
 		return result;
 	}
