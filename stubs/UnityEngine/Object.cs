@@ -52,8 +52,7 @@ namespace UnityEngine
 
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
-			return Player.AllObjects().Where(o => o.activeInHierarchy).SelectMany(o => o.Owned()).OfType<T>()
-				.Where(o => !(o is Behaviour b) || b.enabled).ToArray();
+			return Player.AllObjects().Where(o => o.activeInHierarchy).SelectMany(o => o.Owned()).OfType<T>().ToArray();
 		}
 	}
 
