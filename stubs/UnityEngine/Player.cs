@@ -182,9 +182,10 @@ namespace UnityEngine
 				{
 					if (!wasActive)
 						Wake(c);
-					else if (c.awoken && c is Behaviour b && b.enabled)
+					else
 					{
-						Send(c, "OnDisable");
+						if (c.awoken && c is Behaviour b && b.enabled)
+							Send(c, "OnDisable");
 						StopCoroutines(r => r.owner == c);
 					}
 				}
