@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEditor;
 using Google2u;
 using Welrinor;
 

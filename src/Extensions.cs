@@ -213,4 +213,24 @@ public static class Extensions
              : boost == BoostType.Fireball ? 23
              : boost == BoostType.Snake    ? 24 : -1;
     }    
+
+    /// <summary>
+    /// The nearest descendant of that name, searching level by level; null when there is none.
+    /// </summary>
+    public static UnityEngine.Transform FindDeepChild( this UnityEngine.Transform parent, string name )
+    {
+        var queue = new System.Collections.Generic.Queue<UnityEngine.Transform>();
+        queue.Enqueue( parent );
+        while( queue.Count > 0 )
+        {
+            UnityEngine.Transform current = queue.Dequeue();
+            foreach( UnityEngine.Transform child in current )
+            {
+                if( child.name == name )
+                    return child;
+                queue.Enqueue( child );
+            }
+        }
+        return null;
+    }
 }

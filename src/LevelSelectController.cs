@@ -9,4 +9,9 @@ public class LevelSelectController : MonoBehaviour
 	/// The level that the last win unlocked, while its unlock is still to be shown on the map.
 	/// </summary>
 	public static int NewUnlockedLevel;
+
+	/// <summary>
+	/// While set, the map opens the play dialog of the queued level by itself.
+	/// </summary>
+	public static bool needShowPlayDialog;
 }

@@ -15,4 +15,17 @@ public class WelrinorGoogleAnalytics : WelrinorSingleton<WelrinorGoogleAnalytics
 	public void Initialize()
 	{
 	}
+
+	public void SendEventHit(string category, string action, string label)
+	{
+		client.SendEventHit(category, action, label);
+	}
+
+	/// <summary>
+	/// The highest level the player has unlocked, which the hits are read against.
+	/// </summary>
+	public int GetMaxLevel()
+	{
+		return LevelPlayerPrefs.GetMaxUnlockedLevel();
+	}
 }

@@ -10,5 +10,13 @@ namespace Welrinor
 		public void Initialize()
 		{
 		}
+
+		/// <summary>
+		/// The ad networks are not part of this build: the request is logged and no video plays.
+		/// </summary>
+		public void ShowRewardedVideo()
+		{
+			WelrinorLog.Info("AdvManager: rewarded video asked for, none to show");
+		}
 	}
 }

@@ -29,5 +29,14 @@ namespace Welrinor
 				return instance;
 			}
 		}
+
+		/// <summary>
+		/// The first of its kind to wake is the instance.
+		/// </summary>
+		protected virtual void Awake()
+		{
+			if (instance == null)
+				instance = this as T;
+		}
 	}
 }

@@ -19,5 +19,13 @@ namespace Welrinor
 			}
 			return lerpResolution;
 		}
+
+		/// <summary>
+		/// A sprite of the whole texture, pivoted on its centre.
+		/// </summary>
+		public static Sprite SpriteFromTexture2d(Texture2D texture)
+		{
+			return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+		}
 	}
 }

@@ -32,6 +32,12 @@ public class UnbiasedTime : MonoBehaviour
 		start = DateTime.Now.AddSeconds(-Time.realtimeSinceStartup);
 	}
 
+	/// <summary>Host API (not the plug-in's): the clock reads <paramref name="now"/> at this moment and goes on from there.</summary>
+	public void SetNow(DateTime now)
+	{
+		start = now.AddSeconds(-Time.realtimeSinceStartup);
+	}
+
 	public DateTime Now()
 	{
 		return start.AddSeconds(Time.realtimeSinceStartup);

@@ -1,5 +1,6 @@
 // Stand-in for Unity's Application, Time, Input, Screen and Debug, on the simulated clock of Player.
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -7,6 +8,8 @@ namespace UnityEngine
 	public enum RuntimePlatform { OSXEditor, WindowsEditor, LinuxEditor, LinuxPlayer, IPhonePlayer, Android }
 
 	public enum SystemLanguage { Arabic, Chinese, English, French, German, Hebrew, Japanese, Korean, Russian, Spanish, Unknown }
+
+	public enum KeyCode { None, Space = 32, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Escape = 27 }
 
 	public enum LogType { Error, Assert, Warning, Log, Exception }
 
@@ -24,14 +27,19 @@ namespace UnityEngine
 		public static bool isPlaying { get { return true; } }
 		public static int targetFrameRate = -1;
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
+		/// <summary>Host API (not Unity's): the URLs the game asked the device to open, oldest first.</summary>
+		public static readonly List<string> openedUrls = new List<string>();
 		static readonly StackTraceLogType[] stackTraceTypes = new StackTraceLogType[5];
 
 		internal static void Reset()
 		{
 			logMessageReceived = null;
+			openedUrls.Clear();
 			targetFrameRate = -1;
 			systemLanguage = SystemLanguage.English;
 		}
+
+		public static void OpenURL(string url) { openedUrls.Add(url); }
 
 		public static void SetStackTraceLogType(LogType logType, StackTraceLogType stackTraceType) { stackTraceTypes[(int)logType] = stackTraceType; }
 
@@ -89,8 +97,12 @@ namespace UnityEngine
 		public static int height = 1920;
 	}
 
+	/// <summary>A key the host pressed (Player.PressKey) is down for the one frame that follows.</summary>
 	public static class Input
 	{
 		public static bool multiTouchEnabled = true;
+		internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
+
+		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 	}
 }

@@ -152,6 +152,17 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 
+	/// <summary>A UI object's transform: its anchored position is its local position; its rect is its size around its pivot.</summary>
+	public class RectTransform : Transform
+	{
+		public Vector2 pivot = new Vector2(0.5f, 0.5f);
+		public Vector2 sizeDelta;
+
+		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
+		public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
+		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
+	}
+
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
@@ -189,14 +200,32 @@ namespace UnityEngine
 
 		public Component AddComponent(Type componentType)
 		{
+			if (componentType == typeof(RectTransform))
+				return GetComponent<RectTransform>() ?? UseRectTransform();
 			foreach (RequireComponent required in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 				if (GetComponent(required.m_Type0) == null)
 					AddComponent(required.m_Type0);
 			var c = (Component)Activator.CreateInstance(componentType, true);
+			Serializer.Fill(c);
 			Attach(c);
 			if (activeInHierarchy)
 				Player.Wake(c);
 			return c;
+		}
+
+		/// <summary>The object's Transform becomes a RectTransform in the same place of the hierarchy, as Unity does for UI.</summary>
+		RectTransform UseRectTransform()
+		{
+			Transform old = transform;
+			var rect = new RectTransform { owner = this, parentTransform = old.parentTransform, localPosition = old.localPosition,
+				localScale = old.localScale, localRotation = old.localRotation };
+			rect.children.AddRange(old.children);
+			foreach (Transform child in old.children)
+				child.parentTransform = rect;
+			if (old.parentTransform != null)
+				old.parentTransform.children[old.parentTransform.children.IndexOf(old)] = rect;
+			components[0] = rect;
+			return rect;
 		}
 
 		public void SetActive(bool value)

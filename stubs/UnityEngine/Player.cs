@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -44,6 +45,7 @@ namespace UnityEngine
 			scenes.Clear();
 			assets.Clear();
 			routes.Clear();
+			Input.pressed.Clear();
 			Updated = null;
 			LeanTween.Reset();
 			Firebase.Analytics.FirebaseAnalytics.Events.Clear();
@@ -65,9 +67,38 @@ namespace UnityEngine
 		/// <summary>Sends a web request made for a URL starting with <paramref name="prefix"/> to <paramref name="replacement"/> instead.</summary>
 		public static void RouteUrl(string prefix, string replacement) { routes.Add(new KeyValuePair<string, string>(prefix, replacement)); }
 
+		/// <summary>The key is down during the next frame.</summary>
+		public static void PressKey(KeyCode key) { Input.pressed.Add(key); }
+
+		/// <summary>A touch going down on <paramref name="target"/>: its pointer-down handlers run, as the event system sends them.</summary>
+		public static void PointerDown(GameObject target) { Pointer<IPointerDownHandler>(target, h => h.OnPointerDown); }
+
+		public static void PointerUp(GameObject target) { Pointer<IPointerUpHandler>(target, h => h.OnPointerUp); }
+
+		public static void PointerClick(GameObject target) { Pointer<IPointerClickHandler>(target, h => h.OnPointerClick); }
+
+		/// <summary>A tap: down, up, then click.</summary>
+		public static void Tap(GameObject target)
+		{
+			PointerDown(target);
+			PointerUp(target);
+			PointerClick(target);
+		}
+
+		static void Pointer<T>(GameObject target, Func<T, Action<PointerEventData>> handler)
+		{
+			var data = new PointerEventData { pointerPress = target };
+			foreach (Component c in target.Owned().ToList())
+				if (c is T h && (!(c is Behaviour b) || b.isActiveAndEnabled))
+					handler(h)(data);
+		}
+
 		public static void Frame()
 		{
 			Time.Advance(FrameStep);
+			Input.down.Clear();
+			Input.down.UnionWith(Input.pressed);
+			Input.pressed.Clear();
 			foreach (MonoBehaviour b in Running())
 			{
 				if (b.started || !b.isActiveAndEnabled) continue;

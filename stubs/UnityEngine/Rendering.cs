@@ -1,5 +1,7 @@
-// Stand-in for Unity's rendering and animation objects and the inspector attributes: plain holders, never drawn.
+// Stand-in for Unity's rendering and animation objects and the inspector attributes: plain holders, never drawn;
+// animation curves evaluate and particle systems keep their simulated time for real.
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -7,8 +9,100 @@ namespace UnityEngine
 
 	public class Animator : Behaviour { }
 
+	/// <summary>The legacy animation component: Play starts its clip, which is never drawn.</summary>
+	public class Animation : Behaviour
+	{
+		public bool isPlaying { get; private set; }
+
+		public bool Play()
+		{
+			isPlaying = true;
+			return true;
+		}
+	}
+
+	public class Canvas : Behaviour
+	{
+		public bool overrideSorting;
+		public string sortingLayerName = "Default";
+		public int sortingOrder;
+	}
+
+	public class SpriteRenderer : Behaviour
+	{
+		public Sprite sprite;
+	}
+
+	/// <summary>Keeps how far the system has been simulated; no particle is drawn.</summary>
+	public class ParticleSystem : Component
+	{
+		public float startLifetime = 5f;
+		public float time { get; private set; }
+
+		public void Simulate(float t, bool withChildren, bool restart)
+		{
+			if (restart) time = 0f;
+			time += t;
+		}
+	}
+
+	public struct Keyframe
+	{
+		public float time, value, inTangent, outTangent;
+
+		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
+
+		public Keyframe(float time, float value, float inTangent, float outTangent)
+		{
+			this.time = time;
+			this.value = value;
+			this.inTangent = inTangent;
+			this.outTangent = outTangent;
+		}
+	}
+
+	/// <summary>A curve through its keys, each span a cubic Hermite segment of the keys' tangents; clamped outside them.</summary>
+	[Serializable]
+	public class AnimationCurve
+	{
+		public Keyframe[] keys;
+
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+
+		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+		{
+			float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
+			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
+		}
+
+		public float Evaluate(float time)
+		{
+			if (keys == null || keys.Length == 0) return 0f;
+			Keyframe[] sorted = keys.OrderBy(k => k.time).ToArray();
+			if (time <= sorted[0].time) return sorted[0].value;
+			if (time >= sorted[sorted.Length - 1].time) return sorted[sorted.Length - 1].value;
+			int i = Array.FindLastIndex(sorted, k => k.time <= time);
+			Keyframe a = sorted[i], b = sorted[i + 1];
+			float span = b.time - a.time, t = (time - a.time) / span, t2 = t * t, t3 = t2 * t;
+			return (2 * t3 - 3 * t2 + 1) * a.value + (t3 - 2 * t2 + t) * span * a.outTangent
+				+ (-2 * t3 + 3 * t2) * b.value + (t3 - t2) * span * b.inTangent;
+		}
+	}
+
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class RangeAttribute : Attribute
+	{
+		public RangeAttribute(float min, float max) { }
+	}
+
+	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+	public sealed class HeaderAttribute : Attribute
+	{
+		public HeaderAttribute(string header) { }
+	}
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ExecuteInEditMode : Attribute { }

@@ -22,9 +22,3 @@ namespace UnityEngine.SceneManagement
 		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Player.LoadScene(sceneBuildIndex, true); }
 	}
 }
-
-namespace UnityEngine.Events
-{
-	public delegate void UnityAction();
-	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-}

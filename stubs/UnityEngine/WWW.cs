@@ -19,6 +19,7 @@ namespace UnityEngine
 		public bool isDone { get { return task.IsCompleted; } }
 		public byte[] bytes { get { return body; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(body); } }
+		public Texture2D texture { get { return Texture2D.FromImage(body); } }
 		public override bool keepWaiting { get { return !isDone; } }
 
 		public WWW(string url) : this(url, null, null) { }

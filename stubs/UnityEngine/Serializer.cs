@@ -1,0 +1,38 @@
+// Stand-in for what Unity's serializer does to a new component: a serialized field (public or [SerializeField]) of a
+// serializable type is never null. A UnityEvent, an AnimationCurve, a [Serializable] class, a list or an array gets
+// an empty instance; references to objects and assets stay null until the host assigns them.
+using System;
+using System.Collections;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	static class Serializer
+	{
+		internal static void Fill(object target, int depth = 0)
+		{
+			if (depth > 7) return;
+			for (Type type = target.GetType(); type != null && type != typeof(MonoBehaviour) && type != typeof(object); type = type.BaseType)
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (field.IsInitOnly || field.IsNotSerialized || !(field.IsPublic || field.IsDefined(typeof(SerializeField))) || field.GetValue(target) != null)
+						continue;
+					object value = Empty(field.FieldType);
+					if (value == null) continue;
+					field.SetValue(target, value);
+					if (!(value is IEnumerable))
+						Fill(value, depth + 1);
+				}
+		}
+
+		static object Empty(Type type)
+		{
+			if (type.IsArray)
+				return Array.CreateInstance(type.GetElementType(), 0);
+			bool list = type.IsGenericType && type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>);
+			bool serializable = type.IsClass && !type.IsAbstract && type.IsDefined(typeof(SerializableAttribute), false)
+				&& !typeof(Object).IsAssignableFrom(type) && !(type.Namespace ?? "").StartsWith("System") && type.GetConstructor(Type.EmptyTypes) != null;
+			return list || serializable ? Activator.CreateInstance(type) : null;
+		}
+	}
+}
