@@ -16,6 +16,12 @@ public class FixAllYPosition : MonoBehaviour {
     const float YGAP = 7.68f;
     public Sprite[] toSet; //sprites to set to
 
+    void Update()
+    {
+        if (toSetYpos) { toSetYpos = false; SetY(); }
+        if (toSetSprites) { toSetSprites = false; SetSprites(); }
+    }
+
     void SetY()
     {
         for (int i = 0; i < transform.childCount; ++i)
@@ -63,6 +69,6 @@ public class FixAllYPosition : MonoBehaviour {
                 }
             }
         }
-        Debug.Log("---- FixAllYPosition All position set-----");
+        Debug.Log("---- FixAllYPosition All sprites set-----");
     }
 }

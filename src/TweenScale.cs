@@ -30,7 +30,7 @@ public class TweenScale : MonoBehaviour
     {
         // Start overwrites the start time, so a tween begun in OnEnable restarts its clock when
         // Start runs.
-        startTime = Time.timeSinceLevelLoad;
+        startTime = Time.time;
     }
 
 	void OnEnable(){
