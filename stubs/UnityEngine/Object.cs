@@ -48,6 +48,24 @@ namespace UnityEngine
 				go.transform.root.gameObject.sceneIndex = Player.DontDestroyScene;
 		}
 
+		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, false); }
+
+		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, false); }
+
+		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays = false) where T : Object
+		{
+			return (T)Cloner.Clone(original, parent, worldPositionStays);
+		}
+
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		{
+			Object clone = Cloner.Clone(original, null, false);
+			GameObject go = clone as GameObject ?? ((Component)clone).gameObject;
+			go.transform.position = position;
+			go.transform.localRotation = rotation;
+			return clone;
+		}
+
 		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
 
 		public static T[] FindObjectsOfType<T>() where T : Object
@@ -167,7 +185,7 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal int sceneIndex;
-		bool active = true;
+		internal bool active = true;
 
 		public string tag = "Untagged";
 		public int layer;
@@ -190,7 +208,7 @@ namespace UnityEngine
 		public bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public SceneManagement.Scene scene { get { return new SceneManagement.Scene(transform.root.gameObject.sceneIndex); } }
 
-		void Attach(Component c)
+		internal void Attach(Component c)
 		{
 			c.owner = this;
 			components.Add(c);
@@ -214,7 +232,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>The object's Transform becomes a RectTransform in the same place of the hierarchy, as Unity does for UI.</summary>
-		RectTransform UseRectTransform()
+		internal RectTransform UseRectTransform()
 		{
 			Transform old = transform;
 			var rect = new RectTransform { owner = this, parentTransform = old.parentTransform, localPosition = old.localPosition,

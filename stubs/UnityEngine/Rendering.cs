@@ -92,14 +92,16 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
 
+	public abstract class PropertyAttribute : Attribute { }
+
 	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class RangeAttribute : Attribute
+	public sealed class RangeAttribute : PropertyAttribute
 	{
 		public RangeAttribute(float min, float max) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-	public sealed class HeaderAttribute : Attribute
+	public sealed class HeaderAttribute : PropertyAttribute
 	{
 		public HeaderAttribute(string header) { }
 	}
