@@ -147,6 +147,19 @@ namespace UnityEngine
 		/// <summary>The player going to or coming back from the background.</summary>
 		public static void Pause(bool paused) { Broadcast("OnApplicationPause", paused); }
 
+		/// <summary>
+		/// An OnGUI pass: a button labelled <paramref name="click"/> is clicked in it, and the text fields, in the order
+		/// the pass meets them, are typed into with <paramref name="typed"/> (null leaves a field as it is).
+		/// </summary>
+		public static void SendGUI(string click = null, params string[] typed)
+		{
+			GUI.clicked = click;
+			GUI.typed = typed;
+			GUI.field = 0;
+			Broadcast("OnGUI");
+			GUI.clicked = null;
+		}
+
 		public static void Quit()
 		{
 			Broadcast("OnApplicationQuit");
