@@ -3,7 +3,7 @@ using UnityEngine;
 using TMPro;
 using Welrinor;
 using UnityEngine.Events;
-using Google2u.Localization;
+using rowIds = Google2u.Localization.rowIds;
 using UnityEngine.UI;
 
 public class BuyDialog : WelrinorSingleton<BuyDialog> 

@@ -74,7 +74,7 @@ public class CollectReward : WelrinorButtonInteractable
 		{
 			if (coinReward != null)
 			{
-				WelrinorSingleton<GiftManager>.Instance.AddGems(coinReward.quantity, reason: ReasonLabel.SocialReward);
+				WelrinorSingleton<GiftManager>.Instance.AddGems(coinReward.quantity, label: ReasonLabel.SocialReward);
 				coinReward = null;
 			}
 		}

@@ -18,5 +18,10 @@ public class ConfigDownloader : WelrinorSingleton<ConfigDownloader>
 		/// The server's factor on prices and rewards.
 		/// </summary>
 		public float Adjust = 1f;
+
+		/// <summary>
+		/// The in-app sale: how many percent more gems the store gives; 0 for none.
+		/// </summary>
+		public int IAPSale;
 	}
 }

@@ -233,4 +233,44 @@ public static class Extensions
         }
         return null;
     }
+
+    /// <summary>
+    /// Adds the item n times, as a weight in a list picked from at random.
+    /// </summary>
+    public static void AddN<T>( this System.Collections.Generic.List<T> list, T item, int n )
+    {
+        for( int i = 0; i < n; i++ )
+            list.Add( item );
+    }
+
+    public static string Reverse( this string text )
+    {
+        char[] chars = text.ToCharArray();
+        Array.Reverse( chars );
+        return new string( chars );
+    }
+
+    /// <summary>
+    /// Reversed for a right-to-left language, so that text built left to right reads in order.
+    /// </summary>
+    public static string ValidateRTL( this string text )
+    {
+        return TextStrings.IsRTL ? text.Reverse() : text;
+    }
+
+    /// <summary>
+    /// The enum member of that name.
+    /// </summary>
+    public static T ToEnum<T>( this string name ) where T : struct
+    {
+        return (T)Enum.Parse( typeof( T ), name );
+    }
+
+    /// <summary>
+    /// A countdown as hours, minutes and seconds, such as "01:05:09".
+    /// </summary>
+    public static string ToWelrinorString( this TimeSpan time )
+    {
+        return string.Format( "{0:00}:{1:00}:{2:00}", (int)time.TotalHours, time.Minutes, time.Seconds );
+    }
 }

@@ -29,7 +29,7 @@ public class FreeSocialRewardsButton : MonoBehaviour
             return;
         }
         CheckRewardsAvailable();
-        if (reward == RewardType.LIFE)
+        if (reward == RewardType.BOOST)
         {
             ItemManager.LifeChanged -= CheckRewardsAvailable;
             ItemManager.LifeChanged += CheckRewardsAvailable;
@@ -38,7 +38,7 @@ public class FreeSocialRewardsButton : MonoBehaviour
 
     void OnDisable()
     {
-        if (reward == RewardType.LIFE)
+        if (reward == RewardType.BOOST)
         {
             ItemManager.LifeChanged -= CheckRewardsAvailable;
         }
@@ -62,7 +62,7 @@ public class FreeSocialRewardsButton : MonoBehaviour
                 content.SetActive(false);
             }
         }
-        else if (reward == RewardType.LIFE)
+        else if (reward == RewardType.BOOST)
         {
             // Life rewards are hidden while lives are full.
             if (ItemManager.Instance.IsLifeFull())

@@ -14,4 +14,9 @@ public class LevelSelectController : MonoBehaviour
 	/// While set, the map opens the play dialog of the queued level by itself.
 	/// </summary>
 	public static bool needShowPlayDialog;
+
+	/// <summary>
+	/// The level waiting to be played from the map; 0 for none.
+	/// </summary>
+	public static int QueuedLevel;
 }

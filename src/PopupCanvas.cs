@@ -18,6 +18,11 @@ public class PopupCanvas : WelrinorSingletonSafe<PopupCanvas>
 	/// </summary>
 	public TweenMe[] popups;
 
+	public TweenMe dalmelixLeaderboardPlane
+	{
+		get { return popups[(int)PopupType.DALMELIX_LEADERBOARD]; }
+	}
+
 	/// <summary>
 	/// Opens the popup of that type at the pivot (None leaves its own) and, with an order above 0, draws it at that
 	/// sorting order. The source says who asked, for the log.

@@ -6,4 +6,11 @@ using UnityEngine;
 [RequireComponent(typeof(RectTransform))]
 public class TweenMe : TweenMeNonUI
 {
+	/// <summary>
+	/// How a popup appears: Scale0to1 grows it from nothing, as Show does.
+	/// </summary>
+	public enum ShowEffect
+	{
+		Scale0to1
+	}
 }

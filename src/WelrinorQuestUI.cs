@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Google2u.Localization;
+using rowIds = Google2u.Localization.rowIds;
 using Welrinor;
 
 /// <summary>

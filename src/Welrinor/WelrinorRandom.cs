@@ -4,7 +4,7 @@ namespace Welrinor
 {
 	public static class WelrinorRandom
 	{
-		public static T pickRandom<T>(List<T> list)
+		public static T pickRandom<T>(this List<T> list)
 		{
 			return list[UnityEngine.Random.Range(0, list.Count)];
 		}
@@ -12,6 +12,14 @@ namespace Welrinor
 		public static T pickRandom<T>(params T[] items)
 		{
 			return items[UnityEngine.Random.Range(0, items.Length)];
+		}
+
+		/// <summary>
+		/// A coin flip.
+		/// </summary>
+		public static bool getRandomBool()
+		{
+			return UnityEngine.Random.Range(0, 2) == 1;
 		}
 	}
 }

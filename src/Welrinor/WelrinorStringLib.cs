@@ -11,5 +11,13 @@ namespace Welrinor
 		{
 			return transform.parent == null ? transform.name : GetPath(transform.parent) + "/" + transform.name;
 		}
+
+		/// <summary>
+		/// The number as shown to the player; with separators, its thousands are grouped, such as "12,500".
+		/// </summary>
+		public static string getNumberString(int number, bool separators)
+		{
+			return number.ToString(separators ? "#,0" : "0", System.Globalization.CultureInfo.InvariantCulture);
+		}
 	}
 }

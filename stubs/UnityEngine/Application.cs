@@ -15,6 +15,8 @@ namespace UnityEngine
 
 	public enum StackTraceLogType { None, ScriptOnly, Full }
 
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
 	public static class Application
 	{
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
@@ -26,6 +28,8 @@ namespace UnityEngine
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 		public static bool isPlaying { get { return true; } }
 		public static int targetFrameRate = -1;
+		/// <summary>The device's network; the host can take it offline.</summary>
+		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		/// <summary>Host API (not Unity's): the URLs the game asked the device to open, oldest first.</summary>
 		public static readonly List<string> openedUrls = new List<string>();
@@ -36,6 +40,7 @@ namespace UnityEngine
 			logMessageReceived = null;
 			openedUrls.Clear();
 			targetFrameRate = -1;
+			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			systemLanguage = SystemLanguage.English;
 		}
 

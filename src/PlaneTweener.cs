@@ -1,0 +1,6 @@
+/// <summary>
+/// A popup's plane: it opens and closes as TweenMe does.
+/// </summary>
+public class PlaneTweener : TweenMe
+{
+}

@@ -1,0 +1,111 @@
+using System;
+using UnityEngine;
+using Welrinor;
+
+/// <summary>
+/// The sprites that code puts on screen, grouped as the scene sets them; none is loaded by code.
+/// </summary>
+public class SpriteLoader : WelrinorSingletonSafe<SpriteLoader>
+{
+	[Serializable]
+	public class InAppItems
+	{
+		public Sprite goldSmall;
+		public Sprite goldMedium;
+		public Sprite goldLarge;
+		public Sprite goldExtraLarge;
+		public Sprite goldExtraExtraLarge;
+		public Sprite goldIcon;
+		public Sprite levelUp;
+	}
+
+	[Serializable]
+	public class PackSprites
+	{
+		public Sprite welcome;
+		public Sprite premium;
+		public Sprite independence;
+		public Sprite christmas;
+	}
+
+	[Serializable]
+	public class Others
+	{
+		public Sprite bonusLevelCoin;
+		public Sprite adminGift;
+		public Sprite questStar;
+	}
+
+	[Serializable]
+	public class ItemSprites
+	{
+		public Sprite life;
+	}
+
+	/// <summary>
+	/// The icons of a quest's rewards, one for each gift type.
+	/// </summary>
+	[Serializable]
+	public class QuestGiftIcons
+	{
+		public Sprite gems;
+		public Sprite life;
+		public Sprite bomb;
+		public Sprite colorful;
+		public Sprite arrow;
+		public Sprite fireball;
+		public Sprite snake;
+	}
+
+	public InAppItems inAppItems;
+	public PackSprites packSprites;
+	public Others others;
+	public ItemSprites itemSprites;
+	public QuestGiftIcons questBoostIcon;
+	public Sprite iconStarPopUp;
+
+	/// <summary>
+	/// In the order of BoostType, RescueBirdTheme and EnemyTheme.
+	/// </summary>
+	public Sprite[] boostIcons;
+	public Sprite[] babyBirdIcons;
+	public Sprite[] dragonIcons;
+
+	public Sprite GetBoostIconSprite(BoostType boost)
+	{
+		return boostIcons[(int)boost];
+	}
+
+	public Sprite GetBabyBirdIcon(RescueBirdTheme bird)
+	{
+		return babyBirdIcons[(int)bird];
+	}
+
+	public Sprite GetDragonIcon(EnemyTheme dragon)
+	{
+		return dragonIcons[(int)dragon];
+	}
+
+	public Sprite GetLevelUpIcon()
+	{
+		return inAppItems.levelUp;
+	}
+
+	/// <summary>
+	/// Null for a gift type that has no icon (jackpot, unknown).
+	/// </summary>
+	public Sprite GetQuestGiftIcon(GiftManager.GiftType type)
+	{
+		switch (type)
+		{
+			case GiftManager.GiftType.GEMS:     return questBoostIcon.gems;
+			case GiftManager.GiftType.LIFE:     return questBoostIcon.life;
+			case GiftManager.GiftType.BOMB:     return questBoostIcon.bomb;
+			case GiftManager.GiftType.COLORFUL: return questBoostIcon.colorful;
+			case GiftManager.GiftType.ARROW:    return questBoostIcon.arrow;
+			case GiftManager.GiftType.FIREBALL: return questBoostIcon.fireball;
+			case GiftManager.GiftType.SNAKE:    return questBoostIcon.snake;
+		}
+		return null;
+	}
+}

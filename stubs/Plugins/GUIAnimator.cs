@@ -1,0 +1,23 @@
+// Stand-in for the GUI Animator plug-in's GEAnim: a UI element that moves onto the screen and off it again; it keeps
+// where it stands (never drawn), and each move takes the time its setting gives.
+using System;
+using UnityEngine;
+
+public class GEAnim : MonoBehaviour
+{
+	[Serializable]
+	public class Move
+	{
+		public float Time = 1f;
+	}
+
+	public Move m_MoveIn;
+	public Move m_MoveOut;
+
+	/// <summary>On the screen, after MoveIn and until MoveOut.</summary>
+	public bool IsIn { get; private set; }
+
+	public void MoveIn() { IsIn = true; }
+
+	public void MoveOut() { IsIn = false; }
+}
