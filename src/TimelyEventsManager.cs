@@ -79,9 +79,9 @@ public class TimelyEventsManager
             this.eventName = eventName;
             this.numCoins = numCoins;
             this.key = key;
-            // When no value is saved, the next time defaults to now, so the event is available at
-            // once. The time is stored and parsed as a culture-dependent string.
-            this.nextTime = DateTime.Parse(ObscuredPrefs.GetString(key, UnbiasedTime.Instance.Now().ToString()));
+            // Without a key (None), or when no value is saved, the next time defaults to now, so the
+            // event is available at once. The time is stored and parsed as a culture-dependent string.
+            this.nextTime = key == null ? UnbiasedTime.Instance.Now() : DateTime.Parse(ObscuredPrefs.GetString(key, UnbiasedTime.Instance.Now().ToString()));
             this.refreshDelayInSeconds = refreshDelayInSeconds;
         }
     }

@@ -143,6 +143,7 @@ public class WelrinorQuestUI : WelrinorUpdater
 	{
 		base.WelrinorUpdate ();
 		// Runs on every update tick, so the countdown stays current while the panel is open.
-		footerText.Set ( string.Format("<color=#FEB534FF>{0}</color>", quest.GetTimeRemaining().ToWelrinorString()));
+		if( quest != null )
+			footerText.Set ( preFixFooter + string.Format("<color=#FEB534FF>{0}</color>", quest.GetTimeRemaining().ToWelrinorString()));
 	}
 }
