@@ -20,7 +20,5 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static implicit operator ObscuredInt(int value) { return new ObscuredInt(value); }
 
 		public static implicit operator int(ObscuredInt value) { return value.value; }
-
-		public override string ToString() { return value.ToString(); }
 	}
 }

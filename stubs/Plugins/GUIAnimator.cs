@@ -1,5 +1,5 @@
 // Stand-in for the GUI Animator plug-in's GEAnim: a UI element that moves onto the screen and off it again; it keeps
-// where it stands (never drawn), and each move takes the time its setting gives.
+// where it stands (never drawn), and its move-out setting holds how long that move takes.
 using System;
 using UnityEngine;
 
@@ -11,10 +11,9 @@ public class GEAnim : MonoBehaviour
 		public float Time = 1f;
 	}
 
-	public Move m_MoveIn;
 	public Move m_MoveOut;
 
-	/// <summary>On the screen, after MoveIn and until MoveOut.</summary>
+	/// <summary>Host API (not the plug-in's): on the screen, after MoveIn and until MoveOut.</summary>
 	public bool IsIn { get; private set; }
 
 	public void MoveIn() { IsIn = true; }
