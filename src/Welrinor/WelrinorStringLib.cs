@@ -19,5 +19,15 @@ namespace Welrinor
 		{
 			return number.ToString(separators ? "#,0" : "0", System.Globalization.CultureInfo.InvariantCulture);
 		}
+
+		/// <summary>
+		/// The URL with the day's date as one more query parameter, so that a cache keeps what it fetched for a day at
+		/// most, such as "http://site/file.txt?d=20261213".
+		/// </summary>
+		public static string RandomizeDaily(string url)
+		{
+			string separator = url.EndsWith("?") || url.EndsWith("&") ? "" : url.Contains("?") ? "&" : "?";
+			return url + separator + "d=" + UnbiasedTime.Instance.Now().ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
+		}
 	}
 }

@@ -5,9 +5,28 @@ using System.Linq;
 
 namespace SA.Analytics.Google
 {
+	public enum HitType { PageView, Event, CampaignView }
+
+	/// <summary>The plug-in's own client, set up from its settings.</summary>
+	public static class Manager
+	{
+		public static Client Client { get; internal set; } = new Client();
+	}
+
 	public class Client
 	{
 		public readonly List<string[]> EventHits = new List<string[]>();
+		/// <summary>The hits built with CreateHit and sent, each its type and its fields.</summary>
+		public readonly List<string> SentHits = new List<string>();
+		string hit;
+
+		public void CreateHit(HitType type) { hit = type.ToString(); }
+
+		public void SetCampaignSource(string source) { hit += " source=" + source; }
+
+		public void SetCampaignName(string name) { hit += " name=" + name; }
+
+		public void Send() { SentHits.Add(hit); }
 
 		public void SendEventHit(string category, string action, string label = null, int value = -1, string extra = null)
 		{

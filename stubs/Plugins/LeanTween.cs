@@ -66,6 +66,8 @@ public static class LeanTween
 		return Add(new LTDescr { owner = gameObject, time = delayTime, onComplete = callback });
 	}
 
+	public static LTDescr delayedCall(float delayTime, Action callback) { return delayedCall(null, delayTime, callback); }
+
 	public static LTDescr value(GameObject gameObject, Action<float> callOnUpdate, float from, float to, float time)
 	{
 		return Add(new LTDescr { owner = gameObject, from = from, to = to, time = time, onUpdate = callOnUpdate });

@@ -1,5 +1,6 @@
 // Stand-ins for Stan's Assets plug-ins: the singleton base, the game services (sign-in, leaderboards and
-// achievements) and Android's immersive mode. Sign-in answers signed out unless a test's own call accepts it.
+// achievements), local notifications (kept, never shown) and Android's immersive mode. Sign-in answers signed out
+// unless a test's own call accepts it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -76,4 +77,18 @@ public class ImmersiveMode : SA.Common.Pattern.Singleton<ImmersiveMode>
 	public bool IsEnabled { get; private set; }
 
 	public void EnableImmersiveMode() { IsEnabled = true; }
+}
+
+public class UM_NotificationController : SA.Common.Pattern.Singleton<UM_NotificationController>
+{
+	/// <summary>Host API: the notifications waiting to be shown, each its title, message and delay in seconds.</summary>
+	public readonly List<string[]> Scheduled = new List<string[]>();
+
+	public int ScheduleLocalNotification(string title, string message, int seconds)
+	{
+		Scheduled.Add(new[] { title, message, seconds.ToString() });
+		return Scheduled.Count;
+	}
+
+	public void CancelAllLocalNotifications() { Scheduled.Clear(); }
 }

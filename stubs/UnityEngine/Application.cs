@@ -26,7 +26,9 @@ namespace UnityEngine
 		public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }
 		public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
-		public static bool isPlaying { get { return true; } }
+		/// <summary>False while the host runs the scripts as the editor does outside play mode (Player.EditMode).</summary>
+		public static bool isPlaying { get { return !Player.EditMode; } }
+		public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "Cache"); } }
 		public static int targetFrameRate = -1;
 		/// <summary>The device's network; the host can take it offline.</summary>
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;

@@ -68,6 +68,8 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
 
+		public static Object FindObjectOfType(Type type) { return FindObjectsOfType<Object>().FirstOrDefault(type.IsInstanceOfType); }
+
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
 			return Player.AllObjects().Where(o => o.activeInHierarchy).SelectMany(o => o.Owned()).OfType<T>().ToArray();

@@ -17,6 +17,8 @@ namespace UnityEngine
 		/// <summary>Simulated seconds one frame advances the clock by.</summary>
 		public static float FrameStep = 1f / 60f;
 		internal static int ActiveScene;
+		/// <summary>The scripts run as in the editor outside play mode: Application.isPlaying is false.</summary>
+		public static bool EditMode;
 		internal static float SceneLoadTime;
 
 		static readonly List<GameObject> objects = new List<GameObject>();
@@ -46,9 +48,11 @@ namespace UnityEngine
 			assets.Clear();
 			routes.Clear();
 			Input.pressed.Clear();
+			EditMode = false;
 			Updated = null;
 			LeanTween.Reset();
 			Firebase.Analytics.FirebaseAnalytics.Events.Clear();
+			SA.Analytics.Google.Manager.Client = new SA.Analytics.Google.Client();
 			SceneManager.sceneLoaded = null;
 			ActiveScene = 0;
 			SceneLoadTime = 0;

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// PlayerPrefs for the types it lacks.
+/// </summary>
+public static class WelrinorPlayerPrefs
+{
+	public static bool GetBool(string key, bool defaultValue = false)
+	{
+		return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1;
+	}
+
+	public static void SetBool(string key, bool value)
+	{
+		PlayerPrefs.SetInt(key, value ? 1 : 0);
+	}
+}
