@@ -11,5 +11,6 @@ public enum Animals
 	Bg_Creature_5,
 	Bg_Creature_6,
 	Bg_Creature_7,
-	Bg_Creature_8
+	Bg_Creature_8,
+	HANA
 }

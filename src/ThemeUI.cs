@@ -1,8 +1,7 @@
-using DG.Tweening;
 using Welrinor;
 using Spine.Unity;
 using System.Collections.Generic;
-using Google2u.Localization;
+using rowIds = Google2u.Localization.rowIds;
 
 public class ThemeUI : WelrinorSingletonSafe<ThemeUI>
 {

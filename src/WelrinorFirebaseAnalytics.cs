@@ -13,4 +13,21 @@ public static class WelrinorFirebaseAnalytics
 			new Parameter(Constants.Firebase.Events.CloudAPI.REQUEST_KEY, request),
 			new Parameter(Constants.Firebase.Events.CloudAPI.ERROR_KEY, error));
 	}
+
+	/// <summary>
+	/// A button was pressed: its name and category are values of Constants.Firebase.ViewedNameValues and
+	/// ViewedCategoryValues.
+	/// </summary>
+	public static void SendButtonHit(string name, string category)
+	{
+		FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventViewItem,
+			new Parameter(FirebaseAnalytics.ParameterItemName, name),
+			new Parameter(FirebaseAnalytics.ParameterItemCategory, category));
+	}
+
+	public static void ThemeCharacterSelected(CharacterTheme theme)
+	{
+		FirebaseAnalytics.LogEvent(Constants.Firebase.Events.Theme.EVENT_NAME,
+			new Parameter(Constants.Firebase.Events.Theme.NAME_KEY, theme.ToString()));
+	}
 }

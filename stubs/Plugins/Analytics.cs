@@ -38,5 +38,9 @@ namespace Firebase.Analytics
 		{
 			Events.Add(new KeyValuePair<string, Dictionary<string, string>>(name, parameters.ToDictionary(p => p.Name, p => p.Value)));
 		}
+
+		public const string EventViewItem = "view_item";
+		public const string ParameterItemCategory = "item_category";
+		public const string ParameterItemName = "item_name";
 	}
 }

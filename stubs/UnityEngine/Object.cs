@@ -123,6 +123,11 @@ namespace UnityEngine
 		public void StopAllCoroutines() { Player.StopCoroutines(c => c.owner == this); }
 
 		public static void print(object message) { Debug.Log(message); }
+
+		/// <summary>Calls the method named <paramref name="methodName"/> after <paramref name="time"/> seconds of game time.</summary>
+		public void Invoke(string methodName, float time) { Player.Invoke(this, methodName, time); }
+
+		public void CancelInvoke() { Player.CancelInvokes(this); }
 	}
 
 	public class Transform : Component, IEnumerable

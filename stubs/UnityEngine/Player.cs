@@ -23,6 +23,7 @@ namespace UnityEngine
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<float, Object>> delayedDestroys = new List<KeyValuePair<float, Object>>();
 		static readonly List<Object> pendingDestroys = new List<Object>();
+		static readonly List<(float at, MonoBehaviour target, string method)> invokes = new List<(float, MonoBehaviour, string)>();
 		static readonly List<AsyncOperation> sceneLoads = new List<AsyncOperation>();
 		static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
 		internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
@@ -41,6 +42,7 @@ namespace UnityEngine
 			coroutines.Clear();
 			delayedDestroys.Clear();
 			pendingDestroys.Clear();
+			invokes.Clear();
 			sceneLoads.Clear();
 			scenes.Clear();
 			assets.Clear();
@@ -108,6 +110,11 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Running())
 				if (b.started && b.isActiveAndEnabled) Send(b, "Update");
 			Updated?.Invoke();
+			foreach (var due in invokes.Where(i => i.at <= Time.time).ToList())
+			{
+				invokes.Remove(due);
+				Send(due.target, due.method);
+			}
 			ResumeCoroutines(false);
 			foreach (MonoBehaviour b in Running())
 				if (b.started && b.isActiveAndEnabled) Send(b, "LateUpdate");
@@ -267,6 +274,11 @@ namespace UnityEngine
 			co.Step();
 			return co;
 		}
+
+		/// <summary>Invoked methods are called whether or not their object is active, as Unity does, until it is destroyed.</summary>
+		internal static void Invoke(MonoBehaviour target, string method, float time) { invokes.Add((Time.time + time, target, method)); }
+
+		internal static void CancelInvokes(MonoBehaviour target) { invokes.RemoveAll(i => i.target == target); }
 
 		internal static void StopCoroutines(Predicate<Coroutine> which)
 		{

@@ -1,13 +1,29 @@
 // Stand-in for Unity's rendering and animation objects and the inspector attributes: plain holders, never drawn;
 // animation curves evaluate and particle systems keep their simulated time for real.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-	public class Material : Object { }
+	/// <summary>A material's shader properties, kept by name.</summary>
+	public class Material : Object
+	{
+		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
-	public class Animator : Behaviour { }
+		public void SetFloat(string name, float value) { floats[name] = value; }
+
+		public float GetFloat(string name) { return floats.TryGetValue(name, out float value) ? value : 0f; }
+	}
+
+	/// <summary>Plays the states of its controller; nothing moves.</summary>
+	public class Animator : Behaviour
+	{
+		/// <summary>Host API (not Unity's): the state last played.</summary>
+		public string playingState { get; private set; }
+
+		public void Play(string stateName) { playingState = stateName; }
+	}
 
 	/// <summary>The legacy animation component: Play starts its clip, which is never drawn.</summary>
 	public class Animation : Behaviour

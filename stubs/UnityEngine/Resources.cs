@@ -14,7 +14,11 @@ namespace UnityEngine
 		public override string ToString() { return text; }
 	}
 
-	public class AudioClip : Object { }
+	public class AudioClip : Object
+	{
+		/// <summary>Seconds the clip lasts; the host sets it (0 for a placeholder).</summary>
+		public float length { get; set; }
+	}
 
 	/// <summary>A texture's size; its pixels are never kept. Bytes that are not a PNG give Unity's 8 by 8 error texture.</summary>
 	public class Texture2D : Object
@@ -96,6 +100,16 @@ namespace UnityEngine
 			var placeholder = (Object)Activator.CreateInstance(systemTypeInstance, true);
 			placeholder.name = name;
 			return placeholder;
+		}
+
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+		/// <summary>The assets of type T the host registered in the folder <paramref name="path"/> or below it, by path.</summary>
+		public static T[] LoadAll<T>(string path) where T : Object
+		{
+			string folder = path.TrimEnd('/') + "/";
+			return Player.assets.Where(a => a.Key.StartsWith(folder, StringComparison.Ordinal) && a.Value is T)
+				.OrderBy(a => a.Key, StringComparer.Ordinal).Select(a => (T)a.Value).ToArray();
 		}
 	}
 }
