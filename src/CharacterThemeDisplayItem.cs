@@ -49,7 +49,7 @@ public class CharacterThemeDisplayItem : MonoBehaviour
     {
         if(item == null)
         {
-            item = GetComponentInChildren<SkeletonAnimation>();
+            item = GetComponentInChildren<SkeletonAnimation>(true);
         }
         // When no skeleton is found among the children, the prefab is loaded from Resources by
         // theme name, which throws if no asset exists at that path.
@@ -57,7 +57,7 @@ public class CharacterThemeDisplayItem : MonoBehaviour
         {
             GameObject tmp = Instantiate(Resources.Load(GetPath())) as GameObject;
             tmp.transform.SetParent(transform,false);
-            item = tmp.GetComponentInChildren<SkeletonAnimation>();
+            item = tmp.GetComponentInChildren<SkeletonAnimation>(true);
         }
     }
 

@@ -17,6 +17,30 @@ static class ThemeScene
 		return go.AddComponent<T>();
 	}
 
+	/// <summary>
+	/// A component on an inactive object, so that its fields can be set before it wakes.
+	/// </summary>
+	public static T Asleep<T>(params System.Type[] others) where T : Component
+	{
+		var go = new GameObject(typeof(T).Name, others);
+		go.SetActive(false);
+		return go.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// A prefab with a skeleton on its root or one level down.
+	/// </summary>
+	public static GameObject Prefab(bool nested)
+	{
+		var go = new GameObject("Prefab");
+		go.SetActive(false);
+		if (nested)
+			Child<SkeletonAnimation>(Empty(go.transform, "Pivot").transform);
+		else
+			go.AddComponent<SkeletonAnimation>();
+		return go;
+	}
+
 	public static GameObject Empty(Component parent, string name)
 	{
 		var go = new GameObject(name);
@@ -59,17 +83,17 @@ static class ThemeScene
 			character.gameObject.AddComponent<TweenMeNonUI>();
 			Child<SkeletonAnimation>(Empty(character, "Pivot").transform);
 		}
-		Child<BabyBirdThemeDisplayItem>(root.transform).me = RescueBirdTheme.FlyAway_Bird_Pink;
-		Child<BabyBirdThemeDisplayItem>(root.transform).me = RescueBirdTheme.Attacking_Bird_Second;
+		foreach (RescueBirdTheme theme in new[] { RescueBirdTheme.FlyAway_Bird_Pink, RescueBirdTheme.Attacking_Bird_Second })
+			Child<BabyBirdThemeDisplayItem>(root.transform, theme.ToString()).me = theme;
 		foreach (EnemyTheme theme in new[] { EnemyTheme.Random, EnemyTheme.Minion_First })
 		{
 			DragonThemeDisplayItem dragon = Child<DragonThemeDisplayItem>(root.transform, theme.ToString());
 			dragon.me = theme;
 			Child<SkeletonAnimation>(dragon);
 		}
-		Child<AnimalItem>(root.transform).me = Animals.Bg_Creature_7;
+		Child<AnimalItem>(root.transform, "Bg_Creature_7").me = Animals.Bg_Creature_7;
 		CharactersUI previews = root.AddComponent<CharactersUI>();
-		previews.randomChar = Child<RandomCharacterThemeDisplay>(root.transform);
+		previews.randomChar = Child<RandomCharacterThemeDisplay>(root.transform, "Random character");
 		root.SetActive(true);
 		return previews;
 	}
