@@ -275,7 +275,7 @@ namespace UnityEngine
 			return co;
 		}
 
-		/// <summary>Invoked methods are called whether or not their object is active, as Unity does, until it is destroyed.</summary>
+		/// <summary>An invoked method is called once its delay has passed, unless cancelled or its behaviour destroyed.</summary>
 		internal static void Invoke(MonoBehaviour target, string method, float time) { invokes.Add((Time.time + time, target, method)); }
 
 		internal static void CancelInvokes(MonoBehaviour target) { invokes.RemoveAll(i => i.target == target); }
