@@ -7,6 +7,14 @@ using Welrinor;
 /// </summary>
 public class SpriteLoader : WelrinorSingletonSafe<SpriteLoader>
 {
+	/// <summary>
+	/// The art of the map's level buttons in one theme, set up in the scene.
+	/// </summary>
+	[Serializable]
+	public class LevelButtonThemeSet
+	{
+	}
+
 	[Serializable]
 	public class InAppItems
 	{
@@ -65,15 +73,27 @@ public class SpriteLoader : WelrinorSingletonSafe<SpriteLoader>
 	public Sprite iconStarPopUp;
 
 	/// <summary>
-	/// In the order of BoostType, RescueBirdTheme and EnemyTheme.
+	/// In the order of BoostType, RescueBirdTheme, EnemyTheme, CharacterTheme and Animals.
 	/// </summary>
 	public Sprite[] boostIcons;
 	public Sprite[] babyBirdIcons;
 	public Sprite[] dragonIcons;
+	public Sprite[] characterIcons;
+	public Sprite[] animalIcons;
 
 	public Sprite GetBoostIconSprite(BoostType boost)
 	{
 		return boostIcons[(int)boost];
+	}
+
+	public Sprite GetCharacterIcon(CharacterTheme theme)
+	{
+		return characterIcons[(int)theme];
+	}
+
+	public Sprite GetAnimalIcon(Animals animal)
+	{
+		return animalIcons[(int)animal];
 	}
 
 	public Sprite GetBabyBirdIcon(RescueBirdTheme bird)

@@ -25,6 +25,7 @@ namespace UnityEngine
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<float, Object>> delayedDestroys = new List<KeyValuePair<float, Object>>();
 		static readonly List<Object> pendingDestroys = new List<Object>();
+		static readonly List<(float at, MonoBehaviour target, string method)> invokes = new List<(float, MonoBehaviour, string)>();
 		static readonly List<AsyncOperation> sceneLoads = new List<AsyncOperation>();
 		static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
 		internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
@@ -43,6 +44,7 @@ namespace UnityEngine
 			coroutines.Clear();
 			delayedDestroys.Clear();
 			pendingDestroys.Clear();
+			invokes.Clear();
 			sceneLoads.Clear();
 			scenes.Clear();
 			assets.Clear();
@@ -112,6 +114,11 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Running())
 				if (b.started && b.isActiveAndEnabled) Send(b, "Update");
 			Updated?.Invoke();
+			foreach (var due in invokes.Where(i => i.at <= Time.time).ToList())
+			{
+				invokes.Remove(due);
+				Send(due.target, due.method);
+			}
 			ResumeCoroutines(false);
 			foreach (MonoBehaviour b in Running())
 				if (b.started && b.isActiveAndEnabled) Send(b, "LateUpdate");
@@ -284,6 +291,11 @@ namespace UnityEngine
 			co.Step();
 			return co;
 		}
+
+		/// <summary>An invoked method is called once its delay has passed, unless cancelled or its behaviour destroyed.</summary>
+		internal static void Invoke(MonoBehaviour target, string method, float time) { invokes.Add((Time.time + time, target, method)); }
+
+		internal static void CancelInvokes(MonoBehaviour target) { invokes.RemoveAll(i => i.target == target); }
 
 		internal static void StopCoroutines(Predicate<Coroutine> which)
 		{
