@@ -22,6 +22,11 @@ public class AppConfig
 
     public const int FB_GIFT_GEM_GIFT_VALUE = 5;
     public const int FB_GIFT_LIFE_GIFT_VALUE = 1;
+    /// <summary>
+    /// The Facebook objects a gift request carries: gems or a life.
+    /// </summary>
+    public const string FB_GIFT_GEM_ID = "1070250803121392";
+    public const string FB_GIFT_LIFE_ID = "1391597457540021";
 
     public const int BASE_GOLD_VALUE = 50;
 

@@ -2,11 +2,9 @@ using Welrinor;
 using UnityEngine;
 using System.Security.Cryptography;
 using System;
-using Facebook.Unity;
 using SA.Common.Pattern;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
-using Google2u.Localization;
+using rowIds = Google2u.Localization.rowIds;
 
 public class FbAddTestDevices : MonoBehaviour {
     // Use this for initialization

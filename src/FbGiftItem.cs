@@ -2,8 +2,7 @@ using System;
 using UnityEngine;
 using SA.Common.Pattern;
 using UnityEngine.UI;
-using Google2u.Localization;
-using UnityEngine.SocialPlatforms;
+using rowIds = Google2u.Localization.rowIds;
 using Welrinor;
 
 /// <summary>
@@ -118,7 +117,7 @@ public class FbGiftItem : MonoBehaviour {
             bground.overrideSprite = giveBg;
         }
         //requests from friends
-        else if (req.ActionType == FB_RequestActionType.Received) {
+        else if (req.ActionType == FB_RequestActionType.Request) {
             if (req.Object.Id == "1070250803121392") {
                 message.Set(TextStrings.Get(rowIds.ID_SENT_GEMS));
                 actionImage.overrideSprite = acceptGold;

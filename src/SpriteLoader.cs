@@ -34,6 +34,7 @@ public class SpriteLoader : WelrinorSingletonSafe<SpriteLoader>
 		public Sprite bonusLevelCoin;
 		public Sprite adminGift;
 		public Sprite questStar;
+		public Sprite warningIcon;
 	}
 
 	[Serializable]

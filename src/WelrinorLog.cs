@@ -37,4 +37,13 @@ public static class WelrinorLog
 		if (level <= LoggingLevel.Error)
 			UnityEngine.Debug.LogError(message, context);
 	}
+
+	/// <summary>
+	/// Logs an exception that was caught, with the object it happened to.
+	/// </summary>
+	public static void Exception(System.Exception e, Object context)
+	{
+		if (level <= LoggingLevel.Error)
+			UnityEngine.Debug.LogException(e, context);
+	}
 }

@@ -41,13 +41,21 @@ namespace Welrinor
 			WWW www = new WWW(url);
 			yield return www;
 			Texture2D texture = string.IsNullOrEmpty(www.error) ? www.texture : null;
-			if (texture != null && validOnly && texture.width <= 8 && texture.height <= 8)
+			if (validOnly && !IsValidTex2D(texture))
 				texture = null;
 			if (texture == null)
 				WelrinorLog.Warn("DownloadImage failed: " + url + " " + www.error);
 			else if (keep)
 				kept[url] = texture;
 			onDownloaded(texture);
+		}
+
+		/// <summary>
+		/// A picture was had: not null, nor Unity's 8 by 8 error texture.
+		/// </summary>
+		public bool IsValidTex2D(Texture2D texture)
+		{
+			return texture != null && (texture.width > 8 || texture.height > 8);
 		}
 	}
 }

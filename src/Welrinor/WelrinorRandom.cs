@@ -9,9 +9,39 @@ namespace Welrinor
 			return list[UnityEngine.Random.Range(0, list.Count)];
 		}
 
+		/// <summary>
+		/// An item of an array (or another list), at random.
+		/// </summary>
+		public static T pickRandom<T>(this IList<T> items)
+		{
+			return items[UnityEngine.Random.Range(0, items.Count)];
+		}
+
 		public static T pickRandom<T>(params T[] items)
 		{
 			return items[UnityEngine.Random.Range(0, items.Length)];
+		}
+
+		/// <summary>
+		/// One of the two, at random.
+		/// </summary>
+		public static T pickRandom<T>(this T one, T other)
+		{
+			return pickRandom(new[] { one, other });
+		}
+
+		/// <summary>
+		/// Puts the items in a random order, in place.
+		/// </summary>
+		public static void Shuffle<T>(this IList<T> list)
+		{
+			for (int i = list.Count - 1; i > 0; i--)
+			{
+				int j = UnityEngine.Random.Range(0, i + 1);
+				T item = list[i];
+				list[i] = list[j];
+				list[j] = item;
+			}
 		}
 
 		/// <summary>

@@ -5,6 +5,7 @@ namespace Welrinor
 	public class WelrinorSetting : WelrinorSingleton<WelrinorSetting>
 	{
 		const string SPIN_NOTIFICATION_KEY = "UserSetting.SpinNotificationOn";
+		const string RECORDING_KEY = "UserSetting.RecordingOn";
 
 		/// <summary>
 		/// The player's choices, saved as they are made.
@@ -18,6 +19,15 @@ namespace Welrinor
 			{
 				get { return PlayerPrefs.GetInt(SPIN_NOTIFICATION_KEY, 1) == 1; }
 				set { PlayerPrefs.SetInt(SPIN_NOTIFICATION_KEY, value ? 1 : 0); }
+			}
+
+			/// <summary>
+			/// The screen recording; on until the player turns it off.
+			/// </summary>
+			public bool recordingOn
+			{
+				get { return PlayerPrefs.GetInt(RECORDING_KEY, 1) == 1; }
+				set { PlayerPrefs.SetInt(RECORDING_KEY, value ? 1 : 0); }
 			}
 		}
 

@@ -26,6 +26,9 @@ public class LTDescr
 		this.useEstimatedTime = useEstimatedTime;
 		return this;
 	}
+
+	/// <summary>As setUseEstimatedTime: the tween runs on real time, so a time scale of 0 does not hold it.</summary>
+	public LTDescr setIgnoreTimeScale(bool ignoreTimeScale) { return setUseEstimatedTime(ignoreTimeScale); }
 }
 
 public static class LeanTween

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Application, Time, Input, Screen and Debug, on the simulated clock of Player.
+// Stand-in for Unity's Application, Time, Input, Screen, ScreenCapture and Debug, on the simulated clock of Player.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -55,6 +55,11 @@ namespace UnityEngine
 			Console.WriteLine(type == LogType.Log ? message : type + ": " + message);
 			logMessageReceived?.Invoke(message, stackTrace, type);
 		}
+
+		public delegate void AdvertisingIdentifierCallback(string advertisingId, bool trackingEnabled, string errorMsg);
+
+		/// <summary>This player has no advertising id: false, and the callback is never called, as on a platform without one.</summary>
+		public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback delegateMethod) { return false; }
 	}
 
 	public static class Debug
@@ -66,6 +71,7 @@ namespace UnityEngine
 		public static void LogError(object message) { Application.Log(LogType.Error, message?.ToString(), ""); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Application.Log(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); }
+		public static void LogException(Exception exception, Object context) { LogException(exception); }
 	}
 
 	public static class Time
@@ -109,5 +115,11 @@ namespace UnityEngine
 		internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
+	}
+
+	/// <summary>A screenshot is a texture of the screen's size; nothing is drawn, so it holds no picture.</summary>
+	public static class ScreenCapture
+	{
+		public static Texture2D CaptureScreenshotAsTexture() { return new Texture2D(Screen.width, Screen.height); }
 	}
 }

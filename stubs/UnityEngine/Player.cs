@@ -56,6 +56,11 @@ namespace UnityEngine
 			Application.Reset();
 			Application.persistentDataPath = persistentDataPath ?? Directory.CreateTempSubdirectory("player").FullName;
 			PlayerPrefs.Load();
+			SPFacebook.Reset();
+			UM_ShareUtility.Shared.Clear();
+			AudienceNetwork.AdSettings.TestDevices.Clear();
+			Amazon.CognitoIdentity.CognitoAWSCredentials.Reset();
+			AndroidJavaObject.Reset();
 		}
 
 		/// <summary>Makes what scene <paramref name="buildIndex"/> holds each time it loads.</summary>

@@ -19,6 +19,8 @@ namespace UnityEngine
 			isPlaying = true;
 			return true;
 		}
+
+		public void Stop() { isPlaying = false; }
 	}
 
 	public class Canvas : Behaviour
