@@ -1,7 +1,7 @@
 // Stand-ins for Stan's Assets' social plug-ins: the Facebook client (SPFacebook) and its data, Google Play's auth token
 // and the platform's share sheet. Facebook: sign-in, the app requests and friends the host lets load, deleting
-// requests and sending gifts; a login leaves the player signed out unless the host accepted it, and a gift request
-// fails while signed out. Google Play is signed out (no token) unless the host signs a player in.
+// requests (done by the next frame) and sending gifts; a login leaves the player signed out unless the host accepted
+// it, and a gift request fails while signed out. Google Play is signed out (no token) unless the host signs a player in.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -37,8 +37,8 @@ public class FB_AppRequest
 	public DateTime CreatedTime;
 	public FB_Object Object;
 
-	/// <summary>Deletes the request on Facebook: it is gone from the requests.</summary>
-	public void Delete() { SPFacebook.Instance.AppRequests.Remove(this); }
+	/// <summary>Asks Facebook to delete the request: it is gone from the requests once that is done, by the next frame.</summary>
+	public void Delete() { SPFacebook.Instance.deleting.Add(this); }
 }
 
 public class SPFacebook : SA.Common.Pattern.Singleton<SPFacebook>
@@ -60,6 +60,7 @@ public class SPFacebook : SA.Common.Pattern.Singleton<SPFacebook>
 	public readonly List<FB_AppRequest> AppRequests = new List<FB_AppRequest>();
 	/// <summary>The friends by id, once loaded.</summary>
 	public Dictionary<string, FB_UserInfo> friends { get; private set; }
+	internal readonly List<FB_AppRequest> deleting = new List<FB_AppRequest>();
 
 	internal static void Reset()
 	{
@@ -67,6 +68,12 @@ public class SPFacebook : SA.Common.Pattern.Singleton<SPFacebook>
 		OnLogOut = null;
 		OnAppRequestsLoaded = null;
 		OnFriendsDataRequestCompleteAction = null;
+	}
+
+	void Update()
+	{
+		AppRequests.RemoveAll(deleting.Contains);
+		deleting.Clear();
 	}
 
 	public void Login(params string[] scopes)
