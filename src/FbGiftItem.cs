@@ -59,6 +59,8 @@ public class FbGiftItem : MonoBehaviour {
 
         if (actionImage != null) {
             actionImage.overrideSprite = null;
+            // A reused item may show an earlier request it disabled the button for.
+            actionImage.GetComponent<Button>().interactable = true;
         }
 
         // Set Action Methods
@@ -98,7 +100,8 @@ public class FbGiftItem : MonoBehaviour {
 
     private void FbFriendsLoaded(FB_Result res) {
         //friends have been loaded, so update the profile photo
-        LoadContentFromFb();
+        if (req != null)
+            LoadContentFromFb();
     }
 
     void SetConfiguration() {

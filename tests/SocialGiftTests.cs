@@ -179,4 +179,22 @@ public class SocialGiftTests : GameTest
 		Assert.True(server.Until(() => item.playerPhoto.overrideSprite != null));
 		Assert.Equal(64, item.playerPhoto.overrideSprite.texture.width);
 	}
+
+	[Fact]
+	public void TheTemplateIgnoresFriendsLoadingAndAReusedItemCanBeClickedAgain()
+	{
+		FbGiftItem template = Parts.Build<FbGiftItem>();
+		SPFacebook.Instance.AppRequests.AddRange(new[] { Req("1", RT.Request, GEM, "a"), Req("2", RT.Request, LIFE, "b") });
+		FbGiftsUI ui = Ui(null, template);
+		SignIn();
+
+		Shown(ui)[0].ButtonClicked();
+		ui.gameObject.SetActive(false);
+		ui.gameObject.SetActive(true);
+		SPFacebook.Instance.LoadFriends(new FB_UserInfo { Id = "b", Name = "Bea" });
+
+		FbGiftItem reused = Shown(ui).Single();
+		Assert.Equal("Bea", Text(reused.playerName));
+		Assert.True(reused.actionImage.GetComponent<Button>().interactable);
+	}
 }
