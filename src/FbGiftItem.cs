@@ -2,8 +2,7 @@ using System;
 using UnityEngine;
 using SA.Common.Pattern;
 using UnityEngine.UI;
-using Google2u.Localization;
-using UnityEngine.SocialPlatforms;
+using rowIds = Google2u.Localization.rowIds;
 using Welrinor;
 
 /// <summary>
@@ -60,6 +59,8 @@ public class FbGiftItem : MonoBehaviour {
 
         if (actionImage != null) {
             actionImage.overrideSprite = null;
+            // A reused item may show an earlier request it disabled the button for.
+            actionImage.GetComponent<Button>().interactable = true;
         }
 
         // Set Action Methods
@@ -99,7 +100,8 @@ public class FbGiftItem : MonoBehaviour {
 
     private void FbFriendsLoaded(FB_Result res) {
         //friends have been loaded, so update the profile photo
-        LoadContentFromFb();
+        if (req != null)
+            LoadContentFromFb();
     }
 
     void SetConfiguration() {
@@ -118,7 +120,7 @@ public class FbGiftItem : MonoBehaviour {
             bground.overrideSprite = giveBg;
         }
         //requests from friends
-        else if (req.ActionType == FB_RequestActionType.Received) {
+        else if (req.ActionType == FB_RequestActionType.Request) {
             if (req.Object.Id == "1070250803121392") {
                 message.Set(TextStrings.Get(rowIds.ID_SENT_GEMS));
                 actionImage.overrideSprite = acceptGold;

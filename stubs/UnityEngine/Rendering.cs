@@ -35,6 +35,8 @@ namespace UnityEngine
 			isPlaying = true;
 			return true;
 		}
+
+		public void Stop() { isPlaying = false; }
 	}
 
 	public class Canvas : Behaviour

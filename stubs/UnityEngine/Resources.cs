@@ -84,6 +84,8 @@ namespace UnityEngine
 	{
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			if (Player.assets.TryGetValue(path, out Object asset) && systemTypeInstance.IsInstanceOfType(asset))
@@ -101,8 +103,6 @@ namespace UnityEngine
 			placeholder.name = name;
 			return placeholder;
 		}
-
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 
 		/// <summary>The assets of type T the host registered in the folder <paramref name="path"/> or below it, by path.</summary>
 		public static T[] LoadAll<T>(string path) where T : Object
