@@ -1,6 +1,5 @@
 using UnityEngine;
 using Google2u;
-using Google2u.GoogleSheets;
 
 #if UNITY_EDITOR
 using UnityEditor;

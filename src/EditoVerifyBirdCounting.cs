@@ -1,6 +1,4 @@
 using Newtonsoft.Json;
-using UnityEditor;
-using UnityEditor.SceneManagement;
 using UnityEngine;
 
 /// <summary>

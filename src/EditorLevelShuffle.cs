@@ -1,7 +1,6 @@
 using Welrinor;
 using System.Collections.Generic;
 using System.IO;
-using UnityEditor;
 using UnityEngine;
 
 /// <summary>

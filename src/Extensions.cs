@@ -269,6 +269,22 @@ public static class Extensions
     /// <summary>
     /// A countdown as hours, minutes and seconds, such as "01:05:09".
     /// </summary>
+    /// <summary>
+    /// A readable line of the items for the log, such as "[1, 2, 3]".
+    /// </summary>
+    public static string ToWelrinorString<T>( this System.Collections.Generic.IEnumerable<T> items )
+    {
+        return "[" + string.Join( ", ", items ) + "]";
+    }
+
+    /// <summary>
+    /// A readable line of the pairs for the log, such as "{101: 107, 102: 101}".
+    /// </summary>
+    public static string ToWelrinorString<K, V>( this System.Collections.Generic.IDictionary<K, V> pairs )
+    {
+        return "{" + string.Join( ", ", System.Linq.Enumerable.Select( pairs, pair => pair.Key + ": " + pair.Value ) ) + "}";
+    }
+
     public static string ToWelrinorString( this TimeSpan time )
     {
         return string.Format( "{0:00}:{1:00}:{2:00}", (int)time.TotalHours, time.Minutes, time.Seconds );

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Welrinor;
 
 /// <summary>
 /// The level being played and the levels' configuration.
@@ -14,15 +15,16 @@ public static class GlobalData
 
 	/// <summary>
 	/// Reads the levels' configuration (a CSV with a header row, one row per level, the level number first) once, or
-	/// again when asked to reload.
+	/// again when asked to reload: the one downloaded from the cloud while that is allowed, else the one shipped.
 	/// </summary>
-	public static void LoadLevelData(bool reload)
+	public static void LoadLevelData(bool reload = true)
 	{
 		if (levelsConfig != null && !reload)
 			return;
 
 		levelsConfig = new Dictionary<int, string[]>();
-		string[] lines = Resources.Load<TextAsset>(LEVELS_CONFIG_PATH).text.Split('\n');
+		string downloaded = WelrinorSingleton<LevelsConfigDownloader>.Instance.CanLoadFromCloud ? WelrinorSingleton<LevelsConfigDownloader>.Instance.GetDownloadedConfig() : null;
+		string[] lines = (downloaded ?? Resources.Load<TextAsset>(LEVELS_CONFIG_PATH).text).Split('\n');
 		for (int i = 1; i < lines.Length; i++)
 		{
 			string[] columns = lines[i].Trim().Split(',');

@@ -7,6 +7,7 @@ public static class LevelPlayerPrefs
 {
 	const string MAX_UNLOCKED_LEVEL_KEY = "MaxUnlockedLevel";
 	const string STARS_KEY = "Stars_";
+	const string SCORE_KEY = "Score_";
 
 	/// <summary>
 	/// 0 on a fresh save, before any level is unlocked.
@@ -31,5 +32,24 @@ public static class LevelPlayerPrefs
 	{
 		if (level > GetMaxUnlockedLevel())
 			PlayerPrefs.SetInt(MAX_UNLOCKED_LEVEL_KEY, level);
+	}
+
+	/// <summary>
+	/// Locks the level and every level above it.
+	/// </summary>
+	public static void DeleteUnlock(int level)
+	{
+		if (level <= GetMaxUnlockedLevel())
+			PlayerPrefs.SetInt(MAX_UNLOCKED_LEVEL_KEY, Mathf.Max(0, level - 1));
+	}
+
+	public static void SetScore(int level, int score)
+	{
+		PlayerPrefs.SetInt(SCORE_KEY + level, score);
+	}
+
+	public static void DeleteScore(int level)
+	{
+		PlayerPrefs.DeleteKey(SCORE_KEY + level);
 	}
 }

@@ -7,7 +7,7 @@ public class TestDummy : MonoBehaviour {
 	void Start () {
         Debug.Log("persistentDataPath= " + Application.persistentDataPath);
         Debug.Log("temporaryCachePath= " + Application.temporaryCachePath);
-        Debug.Log("temporaryCachePath= " + Application.dataPath);
+        Debug.Log("dataPath= " + Application.dataPath);
         // Brings up the rate dialog again every 5 seconds, after a first delay of 1 second.
         Invoke("ShowRate", 1);
     }

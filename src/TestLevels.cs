@@ -80,8 +80,9 @@ public class TestLevels : MonoBehaviour {
     private void Unlock(int num) {
         // Unlocks from the current highest level up to num more, capped at MAXLEVEL; with max 10
         // and num 5 it covers 15 down to 10.
-        int target = Mathf.Min(BranchPairSetup.MAXLEVEL, WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked + num );
-        for(int i = target; i >= WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked; i--) {
+        int max = WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked;
+        int target = Mathf.Min(BranchPairSetup.MAXLEVEL, max + num );
+        for(int i = target; i >= max; i--) {
             LevelPlayerPrefs.SetUnlock(i);
             LevelPlayerPrefs.SetScore(i, 100);
         }
@@ -90,8 +91,9 @@ public class TestLevels : MonoBehaviour {
     private void Lock(int num) {
         // Clears from max - num up to max, never below 1, so level 0 stays unlocked; with max 10
         // and num 3 it clears 7 to 10.
-        int target = Mathf.Max(1, WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked - num);
-        for (int i = target; i <= WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked; i++) {
+        int max = WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked;
+        int target = Mathf.Max(1, max - num);
+        for (int i = target; i <= max; i++) {
             LevelPlayerPrefs.DeleteUnlock(i);
             LevelPlayerPrefs.DeleteScore(i);
         }

@@ -20,6 +20,16 @@ public static class WelrinorJsonConvert
 		return Serialize(value, formatting, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore }, defaultValue);
 	}
 
+	public static string Serialize(object value)
+	{
+		return JsonConvert.SerializeObject(value);
+	}
+
+	public static T Deserialize<T>(string json)
+	{
+		return JsonConvert.DeserializeObject<T>(json);
+	}
+
 	static string Serialize(object value, Formatting formatting, JsonSerializerSettings settings, string defaultValue)
 	{
 		try

@@ -17,6 +17,14 @@ namespace Welrinor
 		}
 
 		/// <summary>
+		/// Forgets the pictures it kept.
+		/// </summary>
+		public void Clear()
+		{
+			kept.Clear();
+		}
+
+		/// <summary>
 		/// Hands the downloaded texture to onDownloaded, or null when the download fails.
 		/// </summary>
 		public void Download(string url, Action<Texture2D> onDownloaded, bool keep)

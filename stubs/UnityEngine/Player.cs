@@ -38,6 +38,7 @@ namespace UnityEngine
 		/// <summary>Destroys every object, forgets every coroutine, scene, asset, route and preference, and restarts the clock.</summary>
 		public static void Reset(string persistentDataPath = null)
 		{
+			PlayerPrefs.Flush();
 			foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToList())
 				DestroyNow(go);
 			objects.Clear();
@@ -139,6 +140,7 @@ namespace UnityEngine
 			foreach (AsyncOperation load in sceneLoads.ToList())
 				load.Advance();
 			sceneLoads.RemoveAll(l => l.isDone);
+			PlayerPrefs.Flush();
 		}
 
 		public static void RunFor(float seconds)

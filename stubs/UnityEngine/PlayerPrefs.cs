@@ -1,5 +1,6 @@
 // Stand-in for Unity's PlayerPrefs: the keys live in memory and in one file under Application.persistentDataPath,
-// written on each change, so a later start sees what an earlier one saved.
+// written at the end of each frame that changed them, on Save, on quitting and before a reset, so a later start sees
+// what an earlier one saved.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -11,12 +12,14 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+		static bool changed;
 
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
 
 		/// <summary>One key a line: kind (i, f or s), tab, key, tab, value with backslash, tab and new line escaped.</summary>
 		internal static void Load()
 		{
+			changed = false;
 			values.Clear();
 			if (!File.Exists(FilePath)) return;
 			foreach (string line in File.ReadAllLines(FilePath))
@@ -29,8 +32,15 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Writes the keys if they changed since they were last written.</summary>
+		internal static void Flush()
+		{
+			if (changed && Application.persistentDataPath != null) Save();
+		}
+
 		public static void Save()
 		{
+			changed = false;
 			Directory.CreateDirectory(Application.persistentDataPath);
 			File.WriteAllLines(FilePath, values.Select(kv => (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t"
 				+ Escape(kv.Key) + "\t" + Escape(System.Convert.ToString(kv.Value, CultureInfo.InvariantCulture))));
@@ -43,7 +53,7 @@ namespace UnityEngine
 		static void Set(string key, object value)
 		{
 			values[key] = value;
-			Save();
+			changed = true;
 		}
 
 		static T Get<T>(string key, T defaultValue) { return values.TryGetValue(key, out object v) && v is T t ? t : defaultValue; }
@@ -58,14 +68,13 @@ namespace UnityEngine
 
 		public static void DeleteKey(string key)
 		{
-			values.Remove(key);
-			Save();
+			changed |= values.Remove(key);
 		}
 
 		public static void DeleteAll()
 		{
 			values.Clear();
-			Save();
+			changed = true;
 		}
 	}
 }

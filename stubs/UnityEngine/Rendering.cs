@@ -49,6 +49,7 @@ namespace UnityEngine
 	public class SpriteRenderer : Behaviour
 	{
 		public Sprite sprite;
+		public int sortingOrder;
 	}
 
 	/// <summary>Keeps how far the system has been simulated; no particle is drawn.</summary>

@@ -1,0 +1,205 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The game's editor tools and in-game test scripts, run as the editor or the player runs them.
+/// </summary>
+public class ToolTests : GameTest
+{
+	static T Asleep<T>(string name = null) where T : Component
+	{
+		var go = new GameObject(name ?? typeof(T).Name);
+		go.SetActive(false);
+		return go.AddComponent<T>();
+	}
+
+	static Transform Child(Transform parent, string name)
+	{
+		var child = new GameObject(name).transform;
+		child.SetParent(parent);
+		return child;
+	}
+
+	[Fact]
+	public void SpawnSpritesMakesOneWorldSpritePerSourceImageInEditModeAndCleans()
+	{
+		foreach (bool clean in new[] { false, true })
+		{
+			Player.EditMode = true;
+			EditorSpawnSprites spawner = Asleep<EditorSpawnSprites>();
+			spawner.CLEAN = clean;
+			spawner.parent = new GameObject("World").transform;
+			Child(spawner.parent, "Old");
+			var sprites = new Sprite[2];
+			Image[] images = new[] { "Map 3", "Map 12" }.Select((name, i) =>
+			{
+				Transform bg = Child(Child(Child(spawner.transform, "Page" + i), "Holder"), name);
+				bg.position = new Vector3(0, 10 * i, 0);
+				Image image = bg.gameObject.AddComponent<Image>();
+				image.sprite = sprites[i] = new Sprite();
+				return image;
+			}).ToArray();
+			spawner.gameObject.SetActive(true);
+
+			Assert.Equal(new[] { "WorldSprite03", "WorldSprite12" }, spawner.parent.Cast<Transform>().Select(t => t.name));
+			SpriteRenderer second = spawner.parent.Find("WorldSprite12").GetComponent<SpriteRenderer>();
+			Assert.Same(sprites[1], second.sprite);
+			Assert.Equal(new Vector3(0, 10, 0), second.transform.position);
+			Assert.Equal(-2, second.sortingOrder);
+			Assert.Equal(1.23f, second.transform.localScale.x, 3);
+			Assert.Equal(clean, images[0] == null);
+			Assert.Equal(clean, spawner == null);
+			if (!clean)
+			{
+				Assert.False(images[0].enabled);
+				Assert.False(spawner.enabled);
+			}
+		}
+
+		// In play mode it does nothing.
+		Player.EditMode = false;
+		EditorSpawnSprites playing = Asleep<EditorSpawnSprites>();
+		playing.parent = new GameObject("World2").transform;
+		Child(playing.parent, "Old");
+		playing.gameObject.SetActive(true);
+		Assert.Equal(1, playing.parent.childCount);
+	}
+
+	[Fact]
+	public void TestButtonSendsTheCampaignHitAndKeepsTheTestSwitch()
+	{
+		TestButton button = Make<TestButton>();
+		Player.Frame();
+		Assert.Equal(new[] { "CampaignView source=source name=campaign" }, SA.Analytics.Google.Manager.Client.SentHits);
+		Assert.False(AppConfig.TEST);
+
+		Player.SendGUI("REAL");
+		Assert.True(AppConfig.TEST);
+		Assert.Equal(BranchPairSetup.MAXLEVEL, LevelPlayerPrefs.GetMaxUnlockedLevel());
+		Assert.Equal(0, PlayerPrefs.GetInt("Score_7", -1));
+
+		// The switch is kept for the next start.
+		Player.Reset(Application.persistentDataPath);
+		Make<TestButton>();
+		Player.Frame();
+		Assert.True(AppConfig.TEST);
+		Player.SendGUI("TEST");
+		Assert.False(AppConfig.TEST);
+		Assert.Equal(0, PlayerPrefs.GetInt("test", -1));
+	}
+
+	[Fact]
+	public void AnimationsDummyAndJsonTestScriptsDoTheirWork()
+	{
+		TestAnimations animations = Make<TestAnimations>();
+		Animator first = Child(animations.transform, "A").gameObject.AddComponent<Animator>();
+		Transform hidden = Child(animations.transform, "B");
+		hidden.gameObject.SetActive(false);
+		Animator second = hidden.gameObject.AddComponent<Animator>();
+		animations.Anim = TestAnimations.AnimationNames.Walk;
+		Player.Frame();
+		Assert.Equal("Walk", first.playingState);
+		Assert.Equal("Walk", second.playingState);
+		animations.Anim = TestAnimations.AnimationNames.Death;
+		Player.Frame();
+		Assert.Equal("Death", second.playingState);
+
+		Make<TestJsonConvert>();
+		Player.Frame();
+		Assert.Contains("Log: TestJsonConvert: True : After [1, 2, 3]", logs);
+		Assert.DoesNotContain(logs, l => l.StartsWith("Error"));
+
+		WelrinorDialog dialog = Parts.Dialog();
+		dialog.panel.gameObject.SetActive(false);
+		Make<TestDummy>();
+		Player.Frame();
+		Assert.Contains("Log: temporaryCachePath= " + Application.temporaryCachePath, logs);
+		Assert.Contains("Log: dataPath= " + Application.dataPath, logs);
+		// The rating prompt comes after 1 s, then every 5 s.
+		foreach (float at in new[] { 1f, 6f, 11f })
+		{
+			Player.RunFor(at - 0.1f - Time.time);
+			Assert.False(dialog.panel.gameObject.activeSelf);
+			Player.RunFor(0.2f);
+			Assert.True(dialog.panel.gameObject.activeSelf);
+			dialog.panel.gameObject.SetActive(false);
+		}
+		Assert.Equal("Rate", dialog.buttons[0].GetComponentInChildren<TextMeshProUGUI>(true).text);
+		dialog.buttons[0].onClick.Invoke();
+		Assert.Equal(new[] { "market://details?id=" + Communicator.PACKAGE }, Application.openedUrls);
+	}
+}
+
+/// <summary>
+/// The cloud configuration tool against a server on 127.0.0.1 that answers the configuration's address with two levels.
+/// </summary>
+public class CloudConfigToolTests : GameTest, IDisposable
+{
+	readonly HttpListener server = new HttpListener();
+
+	public CloudConfigToolTests()
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		string site = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+		probe.Stop();
+		server.Prefixes.Add(site);
+		server.Start();
+		Task.Run(async () =>
+		{
+			while (server.IsListening)
+			{
+				HttpListenerContext context = await server.GetContextAsync();
+				byte[] body = System.Text.Encoding.UTF8.GetBytes(context.Request.Url.AbsolutePath == "/GameLevelsConfig.csv" ? "level\n1,a\n2,b\n" : "");
+				context.Response.StatusCode = body.Length > 0 ? 200 : 404;
+				context.Response.OutputStream.Write(body, 0, body.Length);
+				context.Response.Close();
+			}
+		});
+		Player.RouteUrl(Communicator.LEVEL_CONFIG_FOLDER_PATH, site);
+	}
+
+	public void Dispose()
+	{
+		server.Close();
+	}
+
+	[Fact]
+	public void DownloadsReloadsLocallyAndCopiesTheShippedConfigWithABackup()
+	{
+		TestLevelsCloudConfig tool = new GameObject("Tool").AddComponent<TestLevelsCloudConfig>();
+		WelrinorLog.SetLoggingLevel(WelrinorLog.LoggingLevel.ALL);
+		Player.SendGUI("TestCloudnow");
+		for (int i = 0; i < 1000 && !logs.Any(l => l.StartsWith("Log: LevelsConfigDownloader: downloaded")); i++)
+		{
+			Player.Frame();
+			Thread.Sleep(5);
+		}
+		GlobalData.LoadLevelData();
+		Assert.Contains("Log: Level data loaded: 2 levels", logs);
+
+		Player.SendGUI("TestLocalNow");
+		Assert.Contains("Log: Level data loaded: " + BranchPairSetup.MAXLEVEL + " levels", logs);
+		Assert.True(Welrinor.WelrinorSingleton<LevelsConfigDownloader>.Instance.CanLoadFromCloud);
+
+		tool.localFilePath = Path.Combine(Application.persistentDataPath, "S3") + "/";
+		string mirror = tool.localFilePath + "levels.example/ref/GameLevelsConfig.csv";
+		Directory.CreateDirectory(Path.GetDirectoryName(mirror));
+		File.WriteAllText(mirror, "old");
+		Player.SendGUI("CopyS3Local");
+		string shipped = Resources.Load<TextAsset>("MapData/GameLevelsConfig").text;
+		Assert.Equal(shipped, File.ReadAllText(mirror));
+		Assert.Equal("old", File.ReadAllText(Directory.GetFiles(Path.GetDirectoryName(mirror), "GameLevelsConfig.csv- *").Single()));
+		Player.SendGUI("CopyS3Local");
+		Assert.Contains("Warning: Local files are same. No need to copy: " + mirror, logs);
+	}
+}
