@@ -6,6 +6,6 @@ using UnityEngine;
 public class BabyBirdItem : MonoBehaviour 
 {
     public RescueBirdTheme me;
-    public FaceDirection faceFlyDirection = FaceDirection.Left;
+    public FaceDirection faceFlyDirection = FaceDirection.LEFT;
     public bool flyAwayBird = false;
 }

@@ -233,4 +233,19 @@ public static class Extensions
         }
         return null;
     }
+
+    /// <summary>
+    /// Right-to-left text is drawn back to front, so each run of digits outside the markup tags is turned round
+    /// beforehand, to read left to right when drawn.
+    /// </summary>
+    public static string ValidateRTL( this string text )
+    {
+        return System.Text.RegularExpressions.Regex.Replace( text, @"<[^>]*>|\d+", m =>
+        {
+            char[] chars = m.Value.ToCharArray();
+            if( !m.Value.StartsWith( "<" ) )
+                Array.Reverse( chars );
+            return new string( chars );
+        } );
+    }
 }

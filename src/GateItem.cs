@@ -1,5 +1,5 @@
 using System;
-using Google2u.Localization;
+using rowIds = Google2u.Localization.rowIds;
 using UnityEngine.Events;
 using UnityEngine;
 using System.Collections;

@@ -50,10 +50,20 @@ public static class GlobalData
 	}
 
 	/// <summary>
-	/// Every DRAGON_DOUBLE_BOSS_GAP-th level has the two bosses.
+	/// Every DRAGON_DOUBLE_BOSS_GAP-th level (of the current level when 0) has the two bosses.
 	/// </summary>
-	public static bool IsDragonDoubleBossLevel()
+	public static bool IsDragonDoubleBossLevel(int level = 0)
 	{
-		return currentLevel > 0 && currentLevel % UnlockManager.DRAGON_DOUBLE_BOSS_GAP == 0;
+		if (level == 0)
+			level = currentLevel;
+		return level > 0 && level % UnlockManager.DRAGON_DOUBLE_BOSS_GAP == 0;
+	}
+
+	/// <summary>
+	/// A dragon comes every DRAGON_GAP-th level and every DRAGON_MINI_BOSS_GAP-th level.
+	/// </summary>
+	public static bool IsDragonLevel()
+	{
+		return currentLevel > 0 && (currentLevel % UnlockManager.DRAGON_GAP == 0 || currentLevel % UnlockManager.DRAGON_MINI_BOSS_GAP == 0);
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -27,9 +28,17 @@ public static class LevelPlayerPrefs
 		return total;
 	}
 
+	/// <summary>
+	/// Raised when the highest unlocked level rises.
+	/// </summary>
+	public static event Action OnMaxLevelUpdate;
+
 	public static void SetUnlock(int level)
 	{
-		if (level > GetMaxUnlockedLevel())
-			PlayerPrefs.SetInt(MAX_UNLOCKED_LEVEL_KEY, level);
+		if (level <= GetMaxUnlockedLevel())
+			return;
+		PlayerPrefs.SetInt(MAX_UNLOCKED_LEVEL_KEY, level);
+		if (OnMaxLevelUpdate != null)
+			OnMaxLevelUpdate();
 	}
 }

@@ -14,4 +14,28 @@ public class LevelSelectController : MonoBehaviour
 	/// While set, the map opens the play dialog of the queued level by itself.
 	/// </summary>
 	public static bool needShowPlayDialog;
+
+	/// <summary>
+	/// The level is played through a bought level-up.
+	/// </summary>
+	public static bool UsingLevelUp;
+
+	/// <summary>
+	/// The level is being played again for the witch's second attack.
+	/// </summary>
+	public static bool IsSecondWitchAttack;
+
+	/// <summary>
+	/// The level whose play dialog the map opens next.
+	/// </summary>
+	public static int QueuedLevel;
+
+	/// <summary>
+	/// Queues the level's play dialog for the map to open.
+	/// </summary>
+	public static void ShowPlayDialog(int level)
+	{
+		QueuedLevel = level;
+		needShowPlayDialog = true;
+	}
 }

@@ -19,4 +19,9 @@ public class ResourceLoader : WelrinorSingleton<ResourceLoader>
 			sprites[path] = sprite;
 		return sprite;
 	}
+
+	public GameObject GetObj(string path)
+	{
+		return Resources.Load<GameObject>(path);
+	}
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using Welrinor;
 
@@ -24,5 +25,22 @@ public class WelrinorLoading : WelrinorSingletonSafe<WelrinorLoading>
 	{
 		LeanTween.cancel(gameObject);
 		gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// Shows the loading screen and loads the scene behind it; the screen goes once the scene is in and the loading
+	/// has run its time.
+	/// </summary>
+	public void ShowLevelLoadingEffect(WelrinorScene scene)
+	{
+		Show();
+		StartCoroutine(LoadScene(scene));
+	}
+
+	IEnumerator LoadScene(WelrinorScene scene)
+	{
+		AsyncOperation loading = WelrinorSceneManager.LoadSceneAsync((int)scene);
+		yield return new WaitUntil(() => loading.isDone && isLoadingComplete);
+		Hide();
 	}
 }

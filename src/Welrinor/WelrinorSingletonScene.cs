@@ -23,5 +23,14 @@ namespace Welrinor
 				return instance;
 			}
 		}
+
+		/// <summary>
+		/// The instance goes with its scene; the next scene's is looked up afresh.
+		/// </summary>
+		protected virtual void OnDestroy()
+		{
+			if (instance == this as T)
+				instance = null;
+		}
 	}
 }

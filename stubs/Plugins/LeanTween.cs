@@ -14,6 +14,8 @@ public class LTDescr
 	internal bool useEstimatedTime;
 	internal Action<float> onUpdate;
 	internal Action onComplete;
+	internal float delay, overshoot = 1.70158f;
+	internal Func<float, float> ease = t => t;
 
 	public LTDescr setOnComplete(Action onComplete)
 	{
@@ -25,6 +27,48 @@ public class LTDescr
 	{
 		this.useEstimatedTime = useEstimatedTime;
 		return this;
+	}
+
+	/// <summary>The tween waits this long before it starts.</summary>
+	public LTDescr setDelay(float delay)
+	{
+		this.delay = delay;
+		return this;
+	}
+
+	/// <summary>How far a back ease swings past its ends.</summary>
+	public LTDescr setOvershoot(float overshoot)
+	{
+		this.overshoot = overshoot;
+		return this;
+	}
+
+	public LTDescr setEase(LeanTweenType easeType)
+	{
+		ease = easeType == LeanTweenType.easeInBack ? t => t * t * ((overshoot + 1f) * t - overshoot) : t => t;
+		return this;
+	}
+
+	public LTDescr setEase(AnimationCurve easeCurve)
+	{
+		ease = easeCurve.Evaluate;
+		return this;
+	}
+}
+
+public enum LeanTweenType { linear, easeInBack, animationCurve }
+
+/// <summary>A cubic Bezier path through its four points: start, two handles, end.</summary>
+public class LTBezierPath
+{
+	readonly Vector3[] pts;
+
+	public LTBezierPath(Vector3[] pts) { this.pts = pts; }
+
+	internal Vector3 point(float t)
+	{
+		float u = 1f - t;
+		return pts[0] * (u * u * u) + pts[1] * (3f * u * u * t) + pts[2] * (3f * u * t * t) + pts[3] * (t * t * t);
 	}
 }
 
@@ -54,8 +98,9 @@ public static class LeanTween
 		{
 			if (!tweens.Contains(tween)) continue;
 			tween.elapsed += tween.useEstimatedTime ? Time.unscaledDeltaTime : Time.deltaTime;
-			float ratio = tween.time <= 0 ? 1f : Mathf.Clamp01(tween.elapsed / tween.time);
-			tween.onUpdate?.Invoke(tween.from + (tween.to - tween.from) * ratio);
+			if (tween.elapsed < tween.delay) continue;
+			float ratio = tween.time <= 0 ? 1f : Mathf.Clamp01((tween.elapsed - tween.delay) / tween.time);
+			tween.onUpdate?.Invoke(tween.from + (tween.to - tween.from) * tween.ease(ratio));
 			if (ratio < 1f || !tweens.Remove(tween)) continue;
 			tween.onComplete?.Invoke();
 		}
@@ -75,6 +120,33 @@ public static class LeanTween
 	{
 		Vector3 from = gameObject.transform.localScale;
 		return value(gameObject, t => gameObject.transform.localScale = from + (to - from) * t, 0f, 1f, time);
+	}
+
+	public static LTDescr delayedCall(float delayTime, Action callback) { return delayedCall(null, delayTime, callback); }
+
+	/// <summary>Moves the object's position; the tween's ease may carry it past either end.</summary>
+	public static LTDescr move(GameObject gameObject, Vector3 to, float time)
+	{
+		Vector3 from = gameObject.transform.position;
+		return value(gameObject, t => gameObject.transform.position = Vector3.LerpUnclamped(from, to, t), 0f, 1f, time);
+	}
+
+	public static LTDescr move(GameObject gameObject, LTBezierPath to, float time)
+	{
+		return value(gameObject, t => gameObject.transform.position = to.point(t), 0f, 1f, time);
+	}
+
+	public static LTDescr moveLocal(GameObject gameObject, Vector3 to, float time)
+	{
+		Vector3 from = gameObject.transform.localPosition;
+		return value(gameObject, t => gameObject.transform.localPosition = Vector3.LerpUnclamped(from, to, t), 0f, 1f, time);
+	}
+
+	/// <summary>Turns the object about its local y axis to the angle, in degrees.</summary>
+	public static LTDescr rotateY(GameObject gameObject, float to, float time)
+	{
+		Vector3 from = gameObject.transform.localEulerAngles;
+		return value(gameObject, y => gameObject.transform.localEulerAngles = new Vector3(from.x, y, from.z), from.y, to, time);
 	}
 
 	public static void cancel(GameObject gameObject)

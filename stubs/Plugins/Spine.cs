@@ -220,4 +220,7 @@ namespace Spine.Unity
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class SpineEvent : PropertyAttribute { }
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public class SpineAnimation : PropertyAttribute { }
 }

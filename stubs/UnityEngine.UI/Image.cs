@@ -37,6 +37,8 @@ namespace UnityEngine.UI
 		public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>(); } }
 
 		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { canvasRenderer.Fade(alpha, duration, ignoreTimeScale); }
+
+		public Material material;
 	}
 
 	public class Image : Graphic

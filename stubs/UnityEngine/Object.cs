@@ -168,6 +168,15 @@ namespace UnityEngine
 		}
 
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
+
+		public Quaternion rotation
+		{
+			get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
+			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
+		}
+
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 	}
 
 	/// <summary>A UI object's transform: its anchored position is its local position; its rect is its size around its pivot.</summary>
@@ -179,6 +188,16 @@ namespace UnityEngine
 		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
 		public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
 		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
+
+		/// <summary>The rect's corners in the world: bottom left, top left, top right, bottom right.</summary>
+		public void GetWorldCorners(Vector3[] fourCornersArray)
+		{
+			Rect r = rect;
+			fourCornersArray[0] = position + new Vector3(r.x, r.y, 0);
+			fourCornersArray[1] = position + new Vector3(r.x, r.y + r.height, 0);
+			fourCornersArray[2] = position + new Vector3(r.x + r.width, r.y + r.height, 0);
+			fourCornersArray[3] = position + new Vector3(r.x + r.width, r.y, 0);
+		}
 	}
 
 	public sealed class GameObject : Object

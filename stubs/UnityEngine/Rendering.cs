@@ -7,7 +7,29 @@ namespace UnityEngine
 {
 	public class Material : Object { }
 
-	public class Animator : Behaviour { }
+	/// <summary>Keeps the state it was told to play and the triggers set on it; no controller runs.</summary>
+	public class Animator : Behaviour
+	{
+		readonly System.Collections.Generic.HashSet<string> triggers = new System.Collections.Generic.HashSet<string>();
+		string state = "";
+
+		public void SetTrigger(string name) { triggers.Add(name); }
+
+		public bool GetBool(string name) { return triggers.Contains(name); }
+
+		public void Play(string stateName) { state = stateName; }
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(state); }
+	}
+
+	public struct AnimatorStateInfo
+	{
+		readonly string name;
+
+		internal AnimatorStateInfo(string name) { this.name = name; }
+
+		public bool IsName(string name) { return this.name == name; }
+	}
 
 	/// <summary>The legacy animation component: Play starts its clip, which is never drawn.</summary>
 	public class Animation : Behaviour
@@ -19,6 +41,8 @@ namespace UnityEngine
 			isPlaying = true;
 			return true;
 		}
+
+		public void Stop() { isPlaying = false; }
 	}
 
 	public class Canvas : Behaviour
@@ -31,6 +55,7 @@ namespace UnityEngine
 	public class SpriteRenderer : Behaviour
 	{
 		public Sprite sprite;
+		public int sortingOrder;
 	}
 
 	/// <summary>Keeps how far the system has been simulated; no particle is drawn.</summary>
@@ -43,6 +68,32 @@ namespace UnityEngine
 		{
 			if (restart) time = 0f;
 			time += t;
+		}
+
+		public bool isPlaying { get; private set; }
+
+		public void Play() { isPlaying = true; }
+
+		internal MinMaxCurve velocityX, velocityY, velocityZ;
+
+		public VelocityOverLifetimeModule velocityOverLifetime { get { return new VelocityOverLifetimeModule(this); } }
+
+		/// <summary>A view of the system's velocity curves: what is set through it is set on the system.</summary>
+		public struct VelocityOverLifetimeModule
+		{
+			readonly ParticleSystem system;
+
+			internal VelocityOverLifetimeModule(ParticleSystem system) { this.system = system; }
+
+			public MinMaxCurve x { get { return system.velocityX; } set { system.velocityX = value; } }
+			public MinMaxCurve y { get { return system.velocityY; } set { system.velocityY = value; } }
+			public MinMaxCurve z { get { return system.velocityZ; } set { system.velocityZ = value; } }
+		}
+
+		public struct MinMaxCurve
+		{
+			public AnimationCurve curve { get; set; }
+			public float curveMultiplier { get; set; }
 		}
 	}
 
@@ -115,5 +166,23 @@ namespace UnityEngine
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 
 		public Type m_Type0;
+	}
+
+	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+	public sealed class SpaceAttribute : PropertyAttribute { }
+
+	/// <summary>A UI group: whether its controls take input and whether touches reach them.</summary>
+	public class CanvasGroup : Behaviour
+	{
+		public bool interactable = true;
+		public bool blocksRaycasts = true;
+	}
+
+	/// <summary>A camera; main is the first active one tagged MainCamera. Nothing is drawn.</summary>
+	public class Camera : Behaviour
+	{
+		public float orthographicSize = 5f;
+
+		public static Camera main { get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera"); } }
 	}
 }

@@ -14,7 +14,16 @@ namespace UnityEngine
 		public override string ToString() { return text; }
 	}
 
-	public class AudioClip : Object { }
+	/// <summary>A sound's length; its samples are never kept.</summary>
+	public class AudioClip : Object
+	{
+		public float length { get; private set; }
+
+		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+		{
+			return new AudioClip { name = name, length = (float)lengthSamples / frequency };
+		}
+	}
 
 	/// <summary>A texture's size; its pixels are never kept. Bytes that are not a PNG give Unity's 8 by 8 error texture.</summary>
 	public class Texture2D : Object
@@ -79,6 +88,8 @@ namespace UnityEngine
 	public static class Resources
 	{
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
 
 		public static Object Load(string path, Type systemTypeInstance)
 		{

@@ -1,0 +1,34 @@
+using UnityEngine;
+using Welrinor;
+
+/// <summary>
+/// Puts the level's character and dragon in place through their spawners and has them report to the
+/// GameplayAnimReporter; it also holds the points the dragon and the attacking birds fly to.
+/// </summary>
+public class LevelCharacterManager : WelrinorSingletonScene<LevelCharacterManager>
+{
+	public CharacterItemSpawner characterSpawner;
+	/// <summary>
+	/// None on a level without a dragon.
+	/// </summary>
+	public DragonItemSpawner dragonSpawner;
+	/// <summary>
+	/// The attacking birds' path to the dragon: where they wait, where they strike, where they leave.
+	/// </summary>
+	public Transform[] dragonPath;
+	public Transform waitPointForBird;
+
+	public CharacterItem selectedCharacter;
+	public DragonItem selectedDragon;
+
+	void Awake()
+	{
+		selectedCharacter = characterSpawner.Spawn();
+		GameplayAnimReporter.Instance.Add(selectedCharacter);
+		if (dragonSpawner != null)
+		{
+			selectedDragon = dragonSpawner.Spawn();
+			GameplayAnimReporter.Instance.Add(selectedDragon);
+		}
+	}
+}

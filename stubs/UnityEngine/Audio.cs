@@ -1,0 +1,24 @@
+// Stand-in for Unity's AudioSource: it keeps the clip it plays, how loud and whether it loops; a clip that does not
+// loop stops playing once its length has passed on the engine's clock. Nothing is heard.
+namespace UnityEngine
+{
+	public class AudioSource : Behaviour
+	{
+		float startTime;
+		bool playing;
+
+		public AudioClip clip;
+		public float volume = 1f;
+		public bool loop;
+
+		public bool isPlaying { get { return playing && clip != null && (loop || Time.time - startTime < clip.length); } }
+
+		public void Play()
+		{
+			playing = true;
+			startTime = Time.time;
+		}
+
+		public void Stop() { playing = false; }
+	}
+}
