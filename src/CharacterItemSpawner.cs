@@ -18,7 +18,7 @@ public class CharacterItemSpawner : MonoBehaviour
 		}
 		GameObject obj = Instantiate(WelrinorSingleton<ResourceLoader>.Instance.GetObj(GetPath()));
 		obj.transform.SetParent(transform, false);
-		item = obj.GetComponentInChildren<CharacterItem>();
+		item = obj.GetComponentInChildren<CharacterItem>(true);
 		if (item == null)
 		{
 			item = obj.AddComponent<CharacterItem>();
