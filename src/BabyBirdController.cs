@@ -658,6 +658,19 @@ public class BabyBirdController : MonoBehaviour, IGameplayAnim
 
     private void PlayAnim(  string animName, bool loop = false, float timeScale = 1 )
     {
+        if( spineAnimationState == null )
+            SetAnimationState();
+
+        if( spineAnimationState != null && AnimCtrl.IsValidAnimation( spineAnimation , animName ) )
+        {
+            spineAnimationState.SetAnimation( 0 , animName , loop );
+            spineAnimationState.TimeScale = timeScale;
+            lastPlayedAnimation = animName;
+        }
+        else
+        {
+            Debug.LogError( $"Either Animation name {animName} is not valid or spineAnimationState is null" );
+        }
     }
 
     private void AddAnim( string animName , bool loop = false , float timeScale = 1 , float delay = 0 )

@@ -53,13 +53,14 @@ public class GameSceneLoader : WelrinorSingletonSafe<GameSceneLoader>
 	// Use this for initialization
 	void Start () 
 	{
-		// First run only: stores an empty map so the key exists. Saved data is read only by
-		// ReadBirdHit, which nothing here calls, so birdHit starts empty each session.
+		// First run only: stores an empty map so the key exists. Then the hits saved by earlier
+		// sessions are read, so a new hit adds to them.
 		if(!ObscuredPrefs.HasKey(PP_BIRD_HIT_KEY))
 		{
 			birdHit = new Dictionary<int, bool>();
 			SaveBirdHit();
 		}
+		ReadBirdHit();
 	}
 
 	void OnDestroy()
