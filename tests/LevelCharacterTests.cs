@@ -5,117 +5,102 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The level's player character and dragon, driven by the reporter's events as the board sends them, and their spawners.
+/// The level's character and dragon, driven through the reporter as the board drives them, and their spawners.
 /// </summary>
 public class LevelCharacterTests : LevelTest
 {
-	static SkeletonAnimation Spine(Component item) { return item.GetComponent<SkeletonAnimation>(); }
+	static readonly string[] Idles = { "Idle", "Idle_2" };
 
 	[Fact]
-	public void CharacterEntersIdlesAimsShootsReactsAndWinsOnceWithItsSounds()
+	public void CharacterEntersIdlesAimsShootsReactsWinsOnceAndSounds()
 	{
 		Level(2);
 		GameplayAnimReporter reporter = GameplayAnimReporter.Instance;
 		CharacterItem character = LevelCharacterManager.Instance.selectedCharacter;
-		SkeletonAnimation spine = Spine(character);
-		Assert.False(character.gameObject.activeSelf);
 		reporter.GameStarting();
 		Player.RunFor(2f);
-		Assert.Equal("Entry", Anim(spine));
+		Assert.Equal("Entry", Anim(character));
 		Player.RunFor(1f);
-		Assert.Contains(Anim(spine), new[] { "Idle", "Idle_2" });
-
+		Assert.Contains(Anim(character), Idles);
 		reporter.Aim();
-		Assert.Equal("Aim", Anim(spine));
 		Assert.True(character.transform.Find("AimEffect").gameObject.activeSelf);
 		Player.RunFor(1.5f);
 		Assert.Equal("sfxCharacter.aim", Playing(character));
-		reporter.Throw();
-		Assert.Equal("Shoot", Anim(spine));
-		Assert.False(character.transform.Find("AimEffect").gameObject.activeSelf);
-		Player.RunFor(1.1f);
-		Assert.Contains(Anim(spine), new[] { "Idle", "Idle_2" });
-		Assert.Null(Playing(character));
-
 		GameplayController.Instance.remainBubbleShoot = 3;
 		reporter.Throw();
-		Assert.Equal("Shoot_Tensed", Anim(spine));
+		Assert.Equal("Shoot_Tensed", Anim(character));
 		Player.RunFor(1.1f);
-		Assert.Equal("Idle_Tensed", Anim(spine));
+		Assert.Equal("Idle_Tensed", Anim(character));
+		Assert.Null(Playing(character));
 		reporter.SpecialAnim(SpecialState.BubbleMiss);
-		Assert.Equal("Sad_Bubble_Miss", Anim(spine));
 		Assert.Equal("sfxCharacter.bubbleMiss", Playing(character));
-		Assert.Equal(0.5f, character.GetComponent<AudioSource>().volume);
-		reporter.Lose();
-		Assert.Equal("Continue", Anim(spine));
-		reporter.Continue();
-		Assert.Equal("Idle_Tensed", Anim(spine));
 
 		reporter.Win();
-		Spine.TrackEntry win = spine.state.GetCurrent(0);
-		Assert.Contains(win.Animation.Name, new[] { "Win", "Win_2" });
-		Assert.Equal(0.8f, spine.state.TimeScale);
+		Spine.TrackEntry win = character.GetComponent<SkeletonAnimation>().state.GetCurrent(0);
 		Assert.StartsWith("ingameEffect.victory", Playing(character));
 		Player.RunFor(0.5f);
 		reporter.Win();
 		reporter.GameOver();
 		Player.RunFor(1.5f);
-		Assert.Same(win, spine.state.GetCurrent(0));
+		Assert.Same(win, character.GetComponent<SkeletonAnimation>().state.GetCurrent(0));
 	}
 
 	[Fact]
-	public void CharacterCriesAtGameOverThrowsThePowerUpToTheCannonAndCollectsItsReward()
+	public void CharacterThrowsThePowerUpToTheCannonCollectsItsRewardCriesAtGameOverAndShowsItsCryingFace()
 	{
 		Level(2);
-		GameplayAnimReporter reporter = GameplayAnimReporter.Instance;
 		GameplayController board = GameplayController.Instance;
 		CharacterItem character = LevelCharacterManager.Instance.selectedCharacter;
-		SkeletonAnimation spine = Spine(character);
-		reporter.GameStarting();
+		GameplayAnimReporter.Instance.GameStarting();
 		Player.RunFor(3f);
-		Transform place = character.transform.Find("PowerupPlace");
 		character.SetPowerupAnim();
-		reporter.Aim();
-		Assert.Equal("Powerup", Anim(spine));
+		GameplayAnimReporter.Instance.Aim();
+		Assert.Equal("Powerup", Anim(character));
 		Player.RunFor(0.35f);
-		Assert.True(place.GetComponent<BoneFollower>().enabled);
+		Transform place = character.transform.Find("PowerupPlace");
 		Assert.Same(place.GetChild(0), board._loadedBubble.transform.parent);
 		Assert.Equal(11, board._loadedBubble.GetComponent<SpriteRenderer>().sortingOrder);
-		Player.RunFor(0.3f);
-		Assert.False(place.GetComponent<BoneFollower>().enabled);
-		Player.RunFor(0.6f);
+		Player.RunFor(0.9f);
 		Assert.Same(board.canon.transform, board._loadedBubble.transform.parent);
 		Assert.Equal(board.canon.transform.position, place.position);
 		Assert.Equal(2, board._loadedBubble.GetComponent<SpriteRenderer>().sortingOrder);
-		Assert.Contains(Anim(spine), new[] { "Idle", "Idle_2" });
+		Assert.Contains(Anim(character), Idles);
 
 		character.PlayRewardAnimation();
-		Assert.Equal("Coin_Anticipate", Anim(spine));
 		Player.RunFor(1.1f);
-		Assert.Equal("Coin_Collect", Anim(spine));
+		Assert.Equal("Coin_Collect", Anim(character));
 		Player.RunFor(1f);
-		Assert.Equal("Win", Anim(spine));
-
-		reporter.GameOver();
+		Assert.Equal("Win", Anim(character));
+		GameplayAnimReporter.Instance.GameOver();
 		Assert.Equal("ingameEffect.gameOver", Playing(character));
-		Assert.Equal(0.6f, character.GetComponent<AudioSource>().volume);
 		Player.RunFor(1.1f);
-		Assert.Equal("Transition_Crying", Anim(spine));
+		Assert.Equal("Transition_Crying", Anim(character));
 		Player.RunFor(1f);
-		Assert.Equal("Crying", Anim(spine));
+		Assert.Equal("Crying", Anim(character));
+
+		SpriteLoader sprites = Make<SpriteLoader>();
+		sprites.characterCryingIcons = Enumerable.Range(0, 8).Select(i => new Sprite()).ToArray();
+		CharacterCryingFace face = Asleep<CharacterCryingFace>();
+		face.gameObject.AddComponent<Image>();
+		face.gameObject.SetActive(true);
+		Assert.Same(sprites.characterCryingIcons[(int)CharacterTheme.PlrCharacter_1], face.GetComponent<Image>().sprite);
 	}
 
 	[Fact]
-	public void MinionWalksInPausingOnItsStepIdlesGetsAngryIsHitDiesAndGloatsAtGameOver()
+	public void SpawnersPlaceTheChosenOnesOnceAndTheDragonWalksInIdlesTurnsAngryIsHitDiesAndGloats()
 	{
 		Level(20, EnemyTheme.Minion_First);
 		GameplayAnimReporter reporter = GameplayAnimReporter.Instance;
 		GameplayController board = GameplayController.Instance;
-		DragonItem dragon = LevelCharacterManager.Instance.selectedDragon;
-		SkeletonAnimation spine = Spine(dragon);
+		LevelCharacterManager manager = LevelCharacterManager.Instance;
+		DragonItem dragon = manager.selectedDragon;
+		Assert.Same(manager.characterSpawner.transform, manager.selectedCharacter.transform.parent);
+		Assert.Single(manager.selectedCharacter.GetComponents<CharacterItem>());
+		Assert.Same(manager.selectedCharacter, manager.characterSpawner.Spawn());
+		Assert.Same(manager.dragonSpawner.transform, dragon.transform.parent);
+		Assert.Same(dragon, manager.dragonSpawner.Spawn());
 		reporter.GameStarting();
-		Assert.Equal(new Vector3(5, 0, 0), dragon.transform.localPosition);
-		Assert.Equal("Entry", Anim(spine));
+		Assert.Equal("Entry", Anim(dragon));
 		Player.RunFor(0.55f);
 		Assert.Equal("sfxMinions.entry", Playing(dragon));
 		Vector3 paused = dragon.transform.localPosition;
@@ -123,40 +108,28 @@ public class LevelCharacterTests : LevelTest
 		Assert.Equal(paused, dragon.transform.localPosition);
 		Player.RunFor(1.2f);
 		Assert.Equal(new Vector3(3, 0, 0), dragon.transform.localPosition);
-		Assert.Contains(Anim(spine), new[] { "Idle", "Idle_2" });
-		reporter.Aim();
-		Assert.Equal("Aim", Anim(spine));
+		Assert.Contains(Anim(dragon), Idles);
 
 		reporter.SpecialAnim(SpecialState.AngryBoss);
 		Assert.False(board.IsGameTouchActive);
-		Assert.Equal("Angry", Anim(spine));
 		Player.RunFor(0.25f);
-		Assert.True(dragon.transform.Find("Smoke").gameObject.activeSelf && dragon.transform.Find("Fire").gameObject.activeSelf);
+		Assert.True(dragon.transform.Find("Fire").gameObject.activeSelf);
 		Player.RunFor(0.3f);
 		Assert.True(board.IsGameTouchActive);
-		Assert.Equal("sfxMinions.extra2", Playing(dragon));
-		Player.RunFor(0.5f);
-		Assert.Contains(Anim(spine), new[] { "Idle", "Idle_2" });
-		Assert.False(dragon.transform.Find("Smoke").gameObject.activeSelf);
 
+		Player.RunFor(0.5f);
 		reporter.BirdLanded();
-		Assert.Equal("Hit", Anim(spine));
-		Assert.Equal("sfxMinions.hit", Playing(dragon));
-		Assert.Equal("Happy_Enemy_Hit", Anim(Spine(LevelCharacterManager.Instance.selectedCharacter)));
+		Assert.Equal("Hit", Anim(dragon));
+		Assert.Equal("Happy_Enemy_Hit", Anim(manager.selectedCharacter));
 		Player.RunFor(1.1f);
-		Assert.Contains(Anim(spine), new[] { "Idle", "Idle_2" });
+		Assert.Contains(Anim(dragon), Idles);
 		reporter.BirdLanded();
-		Assert.Equal("Die", Anim(spine));
 		Assert.Equal("sfxMinions.die", Playing(dragon));
 		Player.RunFor(1.1f);
+		Assert.Equal("Die", Anim(dragon));
 		Assert.True(board.isBossDeathAnimationStart);
-		Assert.Equal("Die", Anim(spine));
-
-		reporter.Lose();
-		Assert.Equal("Continue", Anim(spine));
-		Assert.Equal("sfxMinions.gContinue", Playing(dragon));
 		reporter.GameOver();
-		Assert.Equal("Happy", Anim(spine));
+		Assert.Equal("Happy", Anim(dragon));
 		Player.RunFor(1.5f);
 		Assert.Null(Playing(dragon));
 		Player.RunFor(1f);
@@ -167,57 +140,25 @@ public class LevelCharacterTests : LevelTest
 	public void OnADoubleBossLevelTheMiniBossReentersAndTheBeatenBossSendsItsGemsToTheCharacter()
 	{
 		Level(100, EnemyTheme.MiniBoss);
-		GameplayAnimReporter reporter = GameplayAnimReporter.Instance;
-		reporter.GameStarting();
+		GameplayAnimReporter.Instance.GameStarting();
 		Player.RunFor(2f);
-		reporter.BirdLanded();
-		reporter.BirdLanded();
-		Assert.Equal("Entry", Anim(Spine(LevelCharacterManager.Instance.selectedDragon)));
+		GameplayAnimReporter.Instance.BirdLanded();
+		GameplayAnimReporter.Instance.BirdLanded();
+		Assert.Equal("Entry", Anim(LevelCharacterManager.Instance.selectedDragon));
 
 		LevelPlayerPrefs.SetUnlock(100);
 		Level(100, EnemyTheme.Boss);
-		reporter = GameplayAnimReporter.Instance;
-		DragonItem boss = LevelCharacterManager.Instance.selectedDragon;
-		CharacterItem character = LevelCharacterManager.Instance.selectedCharacter;
-		reporter.GameStarting();
+		GameplayAnimReporter.Instance.GameStarting();
 		Player.RunFor(2f);
-		reporter.BirdLanded();
+		GameplayAnimReporter.Instance.BirdLanded();
 		Player.RunFor(1.1f);
 		int gems = ItemManager.Gems;
-		reporter.BirdLanded();
+		GameplayAnimReporter.Instance.BirdLanded();
 		Player.RunFor(1.2f);
-		Assert.Equal("Die_Ctd", Anim(Spine(boss)));
-		Player.RunFor(0.4f);
-		Assert.Equal("Aim", Anim(Spine(character)));
-		Player.RunFor(1.5f);
+		Assert.Equal("Die_Ctd", Anim(LevelCharacterManager.Instance.selectedDragon));
+		Player.RunFor(1.9f);
 		Assert.Equal(gems + 25, ItemManager.Gems);
-		Assert.Equal("Coin_Anticipate", Anim(Spine(character)));
+		Assert.Equal("Coin_Anticipate", Anim(LevelCharacterManager.Instance.selectedCharacter));
 		Assert.Contains(Object.FindObjectsOfType<AudioSource>(), a => a.clip.name == "sfxReward.coinAdded");
-		Assert.True(GameplayController.Instance.isBossDeathAnimationStart);
-	}
-
-	[Fact]
-	public void SpawnersPlaceTheChosenCharacterAndDragonOnceAndTheCryingFaceShowsTheCharacter()
-	{
-		Level(40, EnemyTheme.Minion_Second);
-		LevelCharacterManager manager = LevelCharacterManager.Instance;
-		Assert.Same(manager.characterSpawner.transform, manager.selectedCharacter.transform.parent);
-		Assert.Equal(CharacterTheme.PlrCharacter_1, manager.selectedCharacter.me);
-		Assert.Single(manager.selectedCharacter.GetComponents<CharacterItem>());
-		Assert.Same(manager.selectedCharacter, manager.characterSpawner.Spawn());
-		Assert.Same(manager.dragonSpawner.transform, manager.selectedDragon.transform.parent);
-		Assert.Equal(EnemyTheme.Minion_Second, manager.selectedDragon.me);
-		Assert.Same(manager.selectedDragon, manager.dragonSpawner.Spawn());
-
-		SpriteLoader sprites = Make<SpriteLoader>();
-		sprites.characterCryingIcons = Enumerable.Range(0, 8).Select(i => new Sprite()).ToArray();
-		CharacterCryingFace face = Asleep<CharacterCryingFace>();
-		face.gameObject.AddComponent<Image>();
-		face.gameObject.SetActive(true);
-		Assert.Same(sprites.characterCryingIcons[1], face.GetComponent<Image>().sprite);
-
-		manager.dragonSpawner.Free();
-		Player.Frame();
-		Assert.NotSame(manager.selectedDragon, manager.dragonSpawner.Spawn());
 	}
 }

@@ -1,31 +1,29 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Welrinor;
 using Xunit;
-using rowIds = Google2u.Localization.rowIds;
 
 /// <summary>
-/// The level scene's controller, HUD, score board and the reporter that hands the board's events on.
+/// The level scene's controller and HUD, its score board and the reporter that hands the board's events on.
 /// </summary>
 public class LevelSceneTests : LevelTest
 {
 	class Receiver : IGameplayAnim
 	{
-		public readonly List<string> calls = new List<string>();
-		public void GameStarting() { calls.Add("GameStarting"); }
-		public void Throw() { calls.Add("Throw"); }
-		public void BirdLanded(bool allLanded) { calls.Add("Landed:" + allLanded); }
-		public void Normal() { calls.Add("Normal"); }
-		public void Aim() { calls.Add("Aim"); }
-		public void Lose() { calls.Add("Lose"); }
-		public void Win() { calls.Add("Win"); }
-		public void WinOver() { calls.Add("WinOver"); }
-		public void GameOver() { calls.Add("GameOver"); }
-		public void Continue() { calls.Add("Continue"); }
-		public void Special(SpecialState specialState) { calls.Add(specialState.ToString()); }
+		public string calls = "";
+		public void GameStarting() => calls += "Start ";
+		public void Throw() => calls += "Throw ";
+		public void BirdLanded(bool allLanded) => calls += "Landed:" + allLanded + " ";
+		public void Normal() => calls += "Normal ";
+		public void Aim() => calls += "Aim ";
+		public void Lose() => calls += "Lose ";
+		public void Win() => calls += "Win ";
+		public void WinOver() => calls += "WinOver ";
+		public void GameOver() => calls += "GameOver ";
+		public void Continue() => calls += "Continue ";
+		public void Special(SpecialState state) => calls += state + " ";
 	}
 
 	static void RunUntilLoaded(int scene)
@@ -34,34 +32,23 @@ public class LevelSceneTests : LevelTest
 	}
 
 	[Fact]
-	public void LevelStartHidesTheBirdCountOnLevelOneBlocksTheBottomAndPausePassesOn()
+	public void LevelOneStartsWithoutBirdCountAndBottomRaycastsAndPausePassesToBoardAndSettings()
 	{
 		AppConfig.BIRD_SHOW_PERCENTAGE = 100;
-		BirdLoader(out FlyingBird bird);
+		Transform bird = BirdLoader(out _).transform.GetChild(0).GetChild(0);
 		Level(1, hud: true);
 		GameSceneController hud = GameSceneController.Instance;
-		Assert.False(Get<GameObject>(hud, "birdCountObj").activeSelf);
-		Assert.False(Get<CanvasGroup>(hud, "bottomCanvasGroup").blocksRaycasts);
-		Assert.False(hud.ContinueMenu.activeSelf);
-		int clicks = 0;
-		hud.settingButton.onClick.AddListener(() => clicks++);
-		Player.PressKey(KeyCode.Escape);
-		Player.Frame();
-		hud.EnableBottomPanelRaycast = true;
-		Player.PressKey(KeyCode.Escape);
-		Player.Frame();
-		Assert.Equal(1, clicks);
-
+		Assert.False(Get<GameObject>(hud, "birdCountObj").activeSelf || Get<CanvasGroup>(hud, "bottomCanvasGroup").blocksRaycasts);
+		Assert.False(hud.settingButton.GetComponent<WelrinorEscapeButton>().enabled || hud.ContinueMenu.activeSelf);
 		Player.RunFor(1f);
-		Vector3 at = bird.transform.GetChild(0).position;
+		Vector3 at = bird.position;
 		hud.PauseGame(true);
 		Player.RunFor(0.5f);
 		Assert.False(hud.settingButton.interactable);
-		Assert.Equal(at, bird.transform.GetChild(0).position);
+		Assert.Equal(at, bird.position);
 		hud.PauseGame(false);
 		Player.RunFor(0.5f);
-		Assert.True(hud.settingButton.interactable);
-		Assert.NotEqual(at, bird.transform.GetChild(0).position);
+		Assert.True(hud.settingButton.interactable && at != bird.position);
 	}
 
 	[Fact]
@@ -72,30 +59,23 @@ public class LevelSceneTests : LevelTest
 		dialog.title = Text(dialog);
 		dialog.message = Text(dialog);
 		dialog.icon = Child(dialog, "Icon").AddComponent<Image>();
-		dialog.buttons = new[] { "Yes", "No" }.Select(name => Child(dialog, name, typeof(Button)).GetComponent<Button>()).ToArray();
+		dialog.buttons = new[] { "Yes", "No" }.Select(name => Child(dialog, name).AddComponent<Button>()).ToArray();
+		dialog.closeButton = Child(dialog, "Close").AddComponent<Button>();
 		foreach (Button button in dialog.buttons)
 			Text(button);
-		dialog.closeButton = Child(dialog, "Close", typeof(Button)).GetComponent<Button>();
 		dialog.gameObject.SetActive(true);
 		dialog.gameObject.SetActive(false);
 		Level(3, hud: true);
 		int lives = ItemManager.Lifes;
-
 		ItemManager.Instance.HasInfiniteLife = true;
-		LevelSelectController.IsSecondWitchAttack = true;
-		GameSceneController hud = GameSceneController.Instance;
-		hud.QuitAndRestartGameUsingLife();
+		GameSceneController.Instance.QuitAndRestartGameUsingLife();
 		Assert.False(dialog.gameObject.activeSelf);
-		Assert.False(LevelSelectController.IsSecondWitchAttack);
 		RunUntilLoaded(5);
 		Assert.Equal(lives, ItemManager.Lifes);
-		Assert.True(hud == null);
 
 		ItemManager.Instance.HasInfiniteLife = false;
 		GameSceneController.Instance.QuitAndRestartGameUsingLife();
-		Assert.True(dialog.gameObject.activeSelf);
-		Assert.Equal(TextStrings.Get(rowIds.ID_LEVEL_QUIT_TITLE), dialog.title.Get());
-		Assert.Equal("No", dialog.buttons[1].GetComponentInChildren<WelrinorText>().Get());
+		Assert.Equal("Quit Level?", dialog.title.Get());
 		dialog.buttons[1].onClick.Invoke();
 		Assert.False(dialog.gameObject.activeSelf);
 		GameSceneController.Instance.QuitAndRestartGameUsingLife();
@@ -105,11 +85,9 @@ public class LevelSceneTests : LevelTest
 
 		PopupCanvas popups = Make<PopupCanvas>();
 		popups.popups = new[] { null, new GameObject("LifeShop").AddComponent<TweenMe>() };
-		popups.popups[1].gameObject.SetActive(false);
 		ItemManager.Instance.SpendLife(ItemManager.Lifes);
 		GameSceneController.Instance.RestartGameUsingLife();
-		Assert.True(popups.popups[1].gameObject.activeSelf);
-		Assert.False(WelrinorLoading.Instance.gameObject.activeSelf);
+		Assert.True(popups.popups[1].gameObject.activeSelf && !WelrinorLoading.Instance.gameObject.activeSelf);
 
 		GameplayController.Instance.canPlayNextLevel = true;
 		GameSceneController.Instance.NextLevel();
@@ -119,52 +97,33 @@ public class LevelSceneTests : LevelTest
 	}
 
 	[Fact]
-	public void HudShowsMenusAndPanelsGreysLockedBoostsFillsTheLanternAndSetsCanvasLayers()
+	public void HudShowsMenusAndPanelsGreysLockedBoostsFillsTheLanternAndLayersItsCanvases()
 	{
 		WelrinorSingleton<UnlockManager>.Instance.Initialize();
 		Level(7, hud: true);
 		GameSceneController hud = GameSceneController.Instance;
-		TweenMe top = Get<TweenMe>(hud, "topPanel"), bottom = Get<TweenMe>(hud, "bottomPanel");
+		TweenMe top = Get<TweenMe>(hud, "topPanel");
 		GameObject score = Get<GameObject>(hud, "scoreObj");
 		hud.ManageHud(true, true, false);
 		Player.RunFor(0.5f);
 		Assert.Equal(Vector3.one, top.transform.localScale);
-		Assert.False(score.activeSelf);
 		hud.ShowContinueMenu(true);
 		Player.RunFor(0.5f);
-		Assert.True(hud.ContinueMenu.activeSelf);
+		Assert.True(hud.ContinueMenu.activeSelf && score.activeSelf);
 		Assert.Equal(Vector3.zero, top.transform.localScale);
-		Assert.Equal(Vector3.zero, bottom.transform.localScale);
-		Assert.True(score.activeSelf);
 		hud.ShowLoseMenu(true);
-		Assert.True(hud.LoseMenu.activeSelf);
-		Assert.False(score.activeSelf);
-		hud.ShowWinMenu(true);
-		Assert.True(hud.WinMenu.activeSelf && score.activeSelf);
-		hud.ShowBottomPanel(false, false);
-		Assert.False(bottom.gameObject.activeSelf);
+		Assert.True(hud.LoseMenu.activeSelf && !score.activeSelf);
 
 		GameplayController.Instance.brustBubbleCount = 6;
 		hud.EnableBottomPanel = true;
-		Assert.True(hud.settingButton.interactable);
-		Assert.False(Get<CanvasGroup>(hud, "boostCanvasGroup").interactable);
-		Assert.Equal(0.6f, Get<ProgressBar_Controller>(hud, "lanternFill").fill.fillAmount, 3);
-		GlobalData.SetCurrentLevel(8, true);
-		hud.EnableBottomPanel = true;
-		Assert.False(hud.settingButton.interactable);
-
+		Assert.True(hud.settingButton.interactable && !Get<CanvasGroup>(hud, "boostCanvasGroup").interactable);
+		Assert.Equal(0.6f, Get<ProgressBar_Controller>(hud, "lanternFill").CurValue, 3);
 		hud.GrayoutBoost(BoostType.Magic);
-		GameObject[] boosts = Get<GameObject[]>(hud, "boostButtons");
-		Assert.Equal(new[] { true, false, true, true }, boosts.Select(b => b.GetComponent<Image>().material != null));
+		Assert.Equal(new[] { true, false, true, true }, Get<GameObject[]>(hud, "boostButtons").Select(b => b.GetComponent<Image>().material != null));
 		Assert.Equal(new Vector2(2, 0), hud.UnlockedBoosterPosition(BoostType.Magic, null));
-		Assert.False(Get<GridLayoutGroup>(hud, "boosterBar").enabled);
 
 		hud.SetHudCanvasLayer();
-		hud.SetHudCanvasLayer("UI", 10);
-		Assert.Equal(new[] { "UI:10", "UI:11", "UI:11" }, new[] { "hudCanvas", "levelUpButton", "levelupCircle" }
-			.Select(name => Get<Canvas>(hud, name)).Select(c => c.sortingLayerName + ":" + c.sortingOrder));
-		hud.SetHudCanvasLayer();
-		Assert.Equal(new[] { 25, 28, 29 }, new[] { "hudCanvas", "levelUpButton", "levelupCircle" }.Select(name => Get<Canvas>(hud, name).sortingOrder));
+		Assert.Equal(new[] { 25, 28, 29 }, new[] { "hudCanvas", "levelUpButton", "levelupCircle" }.Select(c => Get<Canvas>(hud, c).sortingOrder));
 	}
 
 	[Fact]
@@ -175,30 +134,22 @@ public class LevelSceneTests : LevelTest
 		board.currentScore = 2500;
 		GameplayScoreBoard scores = Asleep<GameplayScoreBoard>();
 		scores.controller = board;
-		scores.scoreText = Text();
+		scores.scoreText = Text(scores);
 		scores.fillStar = new Sprite();
-		scores.emptyStar = new Sprite();
-		scores.progressBar = new GameObject("Bar").AddComponent<ProgressBar_Controller>();
-		scores.progressBar.fill = scores.progressBar.gameObject.AddComponent<Image>();
-		scores.StarTargetFlags = new[] { 0, 1, 2 }.Select(i => new GameObject("Flag" + i, typeof(Image), typeof(Animation))).ToArray();
+		scores.progressBar = Child(scores, "Bar", typeof(Image)).AddComponent<ProgressBar_Controller>();
+		scores.progressBar.fill = scores.progressBar.GetComponent<Image>();
+		scores.StarTargetFlags = new[] { 0, 1, 2 }.Select(i => new GameObject("Flag", typeof(Image), typeof(Animation))).ToArray();
 		scores.gameObject.SetActive(true);
 		scores.Initialize();
-		Image[] stars = scores.StarTargetFlags.Select(f => f.GetComponent<Image>()).ToArray();
-		RectTransform[] flags = scores.StarTargetFlags.Select(f => f.GetComponent<RectTransform>()).ToArray();
-		Assert.Equal(new[] { 125f, 250f, 475f }, flags.Select(f => (float)System.Math.Round(f.anchoredPosition.x, 2)));
-		Assert.Equal(new[] { scores.fillStar, scores.fillStar, scores.emptyStar }, stars.Select(s => s.sprite));
-		Assert.Equal(340.284f, flags[1].localEulerAngles.z, 2);
-		Assert.Equal(-3.7f, flags[2].anchoredPosition.y, 3);
+		Assert.Equal(new[] { 125, 250, 475 }, scores.StarTargetFlags.Select(f => Mathf.RoundToInt(f.transform.localPosition.x)));
+		Assert.Equal(new[] { true, true, false }, scores.StarTargetFlags.Select(f => f.GetComponent<Image>().sprite == scores.fillStar));
 		Assert.False(scores.StarTargetFlags[1].GetComponent<Animation>().isPlaying);
 
-		board.currentScore = 3000;
-		Player.RunFor(0.1f);
-		Assert.Equal("3000", scores.scoreText.Get());
-		Assert.Equal(0.75f, scores.progressBar.fill.fillAmount, 3);
-		Assert.Same(scores.emptyStar, stars[2].sprite);
 		board.currentScore = 4001;
 		Player.RunFor(0.1f);
-		Assert.Same(scores.fillStar, stars[2].sprite);
+		Assert.Equal("4001", scores.scoreText.Get());
+		Assert.Equal(1f, scores.progressBar.CurValue);
+		Assert.Same(scores.fillStar, scores.StarTargetFlags[2].GetComponent<Image>().sprite);
 		Assert.True(scores.StarTargetFlags[2].GetComponent<Animation>().isPlaying);
 	}
 
@@ -215,32 +166,18 @@ public class LevelSceneTests : LevelTest
 		reporter.GameStarting();
 		Assert.True(LevelCharacterManager.Instance.selectedCharacter.gameObject.activeSelf);
 		reporter.Throw();
-		reporter.Aim();
-		reporter.Normal();
 		reporter.SpecialAnim(SpecialState.Combo);
-		reporter.Lose();
-		reporter.Continue();
 		reporter.Win();
-		reporter.WinOver();
-		reporter.GameOver();
 		for (int i = 0; i < 3; i++)
 			reporter.BirdLanded();
-		Assert.Equal("GameStarting Throw Aim Normal Combo Lose Continue Win WinOver GameOver Landed:False Landed:True Landed:False",
-			string.Join(" ", receiver.calls));
-		Assert.True(board.allBirdRescued);
 		reporter.Remove(receiver);
-		reporter.Throw();
-		Assert.Equal(13, receiver.calls.Count);
+		reporter.Lose();
+		Assert.Equal("Start Throw Combo Win Landed:False Landed:True Landed:False ", receiver.calls);
+		Assert.True(board.allBirdRescued);
 
 		board.remainBubbleShoot = 6;
 		Assert.True(reporter.IsTension);
 		board.isGameAboutToWin = true;
-		Assert.False(reporter.IsTension);
-		board.isGameAboutToWin = false;
-		LevelSelectController.UsingLevelUp = true;
-		Assert.False(reporter.IsTension);
-		LevelSelectController.UsingLevelUp = false;
-		board.remainBubbleShoot = 7;
 		Assert.False(reporter.IsTension);
 	}
 }

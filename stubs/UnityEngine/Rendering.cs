@@ -138,6 +138,9 @@ namespace UnityEngine
 			return (2 * t3 - 3 * t2 + 1) * a.value + (t3 - 2 * t2 + t) * span * a.outTangent
 				+ (-2 * t3 + 3 * t2) * b.value + (t3 - t2) * span * b.inTangent;
 		}
+
+		/// <summary>A curve with no keys, as the serializer gives a new component.</summary>
+		public AnimationCurve() : this(new Keyframe[0]) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
