@@ -34,7 +34,7 @@ public class GameplayController : WelrinorSingletonScene<GameplayController>
 	public bool isGameAboutToWin;
 	public bool canPlayNextLevel;
 	public bool isBossDeathAnimationStart;
-	public bool IsGameTouchActive = true;
+	public bool IsGameTouchActive { get; set; } = true;
 
 	/// <summary>
 	/// The game stops or goes on; the flying bird stops and goes on with it.

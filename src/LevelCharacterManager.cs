@@ -9,7 +9,7 @@ public class LevelCharacterManager : WelrinorSingletonScene<LevelCharacterManage
 {
 	public CharacterItemSpawner characterSpawner;
 	/// <summary>
-	/// None on a level without a dragon.
+	/// Absent on a level without a dragon.
 	/// </summary>
 	public DragonItemSpawner dragonSpawner;
 	/// <summary>

@@ -145,8 +145,7 @@ public class LevelBirdTests : LevelTest
 		GlobalData.SetCurrentLevel(3);
 		AnimalWalk walk = Asleep<AnimalWalk>();
 		splineMove mover = Child(walk, "Mover").AddComponent<splineMove>();
-		mover.waypoints = new[] { Child(walk, "Start").transform, Child(walk, "End").transform };
-		mover.waypoints[1].position = new Vector3(10, 0, 0);
+		mover.waypoints = new[] { Point(walk, 0, 0), Point(walk, 10, 0) };
 		mover.speed = 1f;
 		foreach (Animals animal in new[] { Animals.Bg_Creature_1, Animals.Bg_Creature_2 })
 			Child(mover, animal.ToString(), typeof(Animator)).AddComponent<AnimalAnimator>().me = animal;

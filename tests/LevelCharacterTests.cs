@@ -128,6 +128,8 @@ public class LevelCharacterTests : LevelTest
 		Player.RunFor(1.1f);
 		Assert.Equal("Die", Anim(dragon));
 		Assert.True(board.isBossDeathAnimationStart);
+		reporter.Lose();
+		Assert.Equal("sfxMinions.gContinue", Playing(dragon));
 		reporter.GameOver();
 		Assert.Equal("Happy", Anim(dragon));
 		Player.RunFor(1.5f);

@@ -46,6 +46,13 @@ public abstract class LevelTest : GameTest, IDisposable
 		return go;
 	}
 
+	protected static Transform Point(Component parent, float x, float y)
+	{
+		Transform point = Child(parent, "Point").transform;
+		point.position = new Vector3(x, y, 0);
+		return point;
+	}
+
 	protected static SkeletonDataAsset Skeleton(IEnumerable<string> anims, params (string, float, (string, float)[])[] more)
 	{
 		var asset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
@@ -134,8 +141,7 @@ public abstract class LevelTest : GameTest, IDisposable
 			GameplayController board = new GameObject("Board").AddComponent<GameplayController>();
 			board.remainBubbleShoot = 20;
 			board.requiredSquirrel = 2;
-			board.canon = new GameObject("Canon");
-			board.canon.transform.position = new Vector3(0, -4, 0);
+			board.canon = Point(board, 0, -4).gameObject;
 			board._loadedBubble = Child(board.canon.transform, "Loaded", typeof(SpriteRenderer)).AddComponent<Bubble>();
 			new GameObject("Reporter").AddComponent<GameplayAnimReporter>();
 			LevelCharacterManager manager = Asleep<LevelCharacterManager>();
@@ -146,11 +152,8 @@ public abstract class LevelTest : GameTest, IDisposable
 				manager.dragonSpawner = new GameObject("DragonSpawner").AddComponent<DragonItemSpawner>();
 				manager.dragonSpawner.me = dragon;
 			}
-			manager.dragonPath = Enumerable.Range(0, 3).Select(i => Child(manager, "Path" + i).transform).ToArray();
-			for (int i = 0; i < 3; i++)
-				manager.dragonPath[i].position = new Vector3(3 - i, 3, 0);
-			manager.waitPointForBird = Child(manager, "Wait").transform;
-			manager.waitPointForBird.position = new Vector3(2, 2, 0);
+			manager.dragonPath = new[] { Point(manager, 3, 3), Point(manager, 2, 3), Point(manager, 1, 3) };
+			manager.waitPointForBird = Point(manager, 2, 2);
 			manager.gameObject.SetActive(true);
 			if (hud)
 				Hud();
@@ -166,21 +169,13 @@ public abstract class LevelTest : GameTest, IDisposable
 		hud.LoseMenu = new GameObject("Lose");
 		hud.ContinueMenu = new GameObject("Continue", typeof(ContinueUI));
 		hud.settingButton = new GameObject("Settings", typeof(WelrinorEscapeButton)).GetComponent<Button>();
-		foreach (string name in new[] { "scoreObj", "birdCountObj" })
-			Set(hud, name, new GameObject(name));
-		foreach (string name in new[] { "boostCanvasGroup", "bottomCanvasGroup" })
-			Set(hud, name, new GameObject(name).AddComponent<CanvasGroup>());
-		foreach (string name in new[] { "hudCanvas", "levelUpButton", "levelupCircle" })
-			Set(hud, name, new GameObject(name).AddComponent<Canvas>());
-		foreach (string name in new[] { "topPanel", "bottomPanel" })
-			Set(hud, name, new GameObject(name).AddComponent<TweenMe>());
-		GridLayoutGroup bar = new GameObject("BoosterBar").AddComponent<GridLayoutGroup>();
-		for (int i = 0; i < 5; i++)
-			Child(bar, "Slot" + i).transform.localPosition = new Vector3(i, 0, 0);
-		ProgressBar_Controller lantern = new GameObject("Lantern").AddComponent<ProgressBar_Controller>();
+		GridLayoutGroup bar = Make<GridLayoutGroup>();
+		ProgressBar_Controller lantern = Make<ProgressBar_Controller>();
 		lantern.fill = lantern.gameObject.AddComponent<Image>();
-		Set(hud, "boosterBar", bar, "lanternFill", lantern, "lockMaterial", new Material(),
-			"boostButtons", Enumerable.Range(0, 4).Select(i => new GameObject("Boost", typeof(Image))).ToArray());
+		Set(hud, "scoreObj", new GameObject(), "birdCountObj", new GameObject(), "boostCanvasGroup", Make<CanvasGroup>(),
+			"bottomCanvasGroup", Make<CanvasGroup>(), "hudCanvas", Make<Canvas>(), "levelUpButton", Make<Canvas>(), "levelupCircle", Make<Canvas>(),
+			"topPanel", Make<TweenMe>(), "bottomPanel", Make<TweenMe>(), "boosterBar", bar, "lanternFill", lantern, "lockMaterial", new Material(),
+			"boostButtons", Enumerable.Range(0, 5).Select(i => Point(bar, i, 0).gameObject.AddComponent<Image>().gameObject).ToArray()[1..]);
 		hud.gameObject.SetActive(true);
 	}
 
@@ -191,9 +186,7 @@ public abstract class LevelTest : GameTest, IDisposable
 		Object.DontDestroyOnLoad(loader);
 		bird = Child(loader, "Bird").AddComponent<FlyingBird>();
 		SWS.splineMove mover = Child(bird, "Mover").AddComponent<SWS.splineMove>();
-		mover.waypoints = new[] { -3, 0, 3 }.Select(x => Child(loader, "Point").transform).ToArray();
-		for (int i = 0; i < 3; i++)
-			mover.waypoints[i].position = new Vector3(i * 3 - 3, 0, 0);
+		mover.waypoints = new[] { Point(loader, -3, 0), Point(loader, 0, 0), Point(loader, 3, 0) };
 		mover.events = new List<UnityEngine.Events.UnityEvent> { null, new UnityEngine.Events.UnityEvent() };
 		mover.events[1].AddListener(bird.ScreenPoint);
 		GameObject animal = Child(mover, "Animal", typeof(AnimalItem));

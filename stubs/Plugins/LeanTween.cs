@@ -1,5 +1,6 @@
 // Stand-in for the LeanTween plug-in: tweens and delayed calls run on the engine's simulated clock, scaled unless
-// they use estimated (real) time; a tween interpolates from its start to its end value and then completes.
+// they use estimated (real) time; a tween waits out its delay, interpolates (eased) from its start to its end value
+// and then completes. Moves go in a straight line or along a Bezier path.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -56,22 +57,6 @@ public class LTDescr
 	}
 }
 
-public enum LeanTweenType { linear, easeInBack, animationCurve }
-
-/// <summary>A cubic Bezier path through its four points: start, two handles, end.</summary>
-public class LTBezierPath
-{
-	readonly Vector3[] pts;
-
-	public LTBezierPath(Vector3[] pts) { this.pts = pts; }
-
-	internal Vector3 point(float t)
-	{
-		float u = 1f - t;
-		return pts[0] * (u * u * u) + pts[1] * (3f * u * u * t) + pts[2] * (3f * u * t * t) + pts[3] * (t * t * t);
-	}
-}
-
 public static class LeanTween
 {
 	static readonly List<LTDescr> tweens = new List<LTDescr>();
@@ -122,6 +107,16 @@ public static class LeanTween
 		return value(gameObject, t => gameObject.transform.localScale = from + (to - from) * t, 0f, 1f, time);
 	}
 
+	public static void cancel(GameObject gameObject)
+	{
+		tweens.RemoveAll(t => t.owner == gameObject);
+	}
+
+	public static void cancel(int uniqueId)
+	{
+		tweens.RemoveAll(t => t.id == uniqueId);
+	}
+
 	public static LTDescr delayedCall(float delayTime, Action callback) { return delayedCall(null, delayTime, callback); }
 
 	/// <summary>Moves the object's position; the tween's ease may carry it past either end.</summary>
@@ -148,14 +143,20 @@ public static class LeanTween
 		Vector3 from = gameObject.transform.localEulerAngles;
 		return value(gameObject, y => gameObject.transform.localEulerAngles = new Vector3(from.x, y, from.z), from.y, to, time);
 	}
+}
 
-	public static void cancel(GameObject gameObject)
-	{
-		tweens.RemoveAll(t => t.owner == gameObject);
-	}
+public enum LeanTweenType { linear, easeInBack, animationCurve }
 
-	public static void cancel(int uniqueId)
+/// <summary>A cubic Bezier path through its four points: start, two handles, end.</summary>
+public class LTBezierPath
+{
+	readonly Vector3[] pts;
+
+	public LTBezierPath(Vector3[] pts) { this.pts = pts; }
+
+	internal Vector3 point(float t)
 	{
-		tweens.RemoveAll(t => t.id == uniqueId);
+		float u = 1f - t;
+		return pts[0] * (u * u * u) + pts[1] * (3f * u * u * t) + pts[2] * (3f * u * t * t) + pts[3] * (t * t * t);
 	}
 }

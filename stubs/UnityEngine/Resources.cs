@@ -89,8 +89,6 @@ namespace UnityEngine
 	{
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
-
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			if (Player.assets.TryGetValue(path, out Object asset) && systemTypeInstance.IsInstanceOfType(asset))
@@ -108,5 +106,7 @@ namespace UnityEngine
 			placeholder.name = name;
 			return placeholder;
 		}
+
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
 	}
 }
