@@ -68,10 +68,11 @@ public class LevelSceneTests : LevelTest
 		Level(3, hud: true);
 		int lives = ItemManager.Lifes;
 		ItemManager.Instance.HasInfiniteLife = true;
-		GameSceneController.Instance.QuitAndRestartGameUsingLife();
+		GameSceneController first = GameSceneController.Instance;
+		first.QuitAndRestartGameUsingLife();
 		Assert.False(dialog.gameObject.activeSelf);
 		RunUntilLoaded(5);
-		Assert.Equal(lives, ItemManager.Lifes);
+		Assert.True(first == null && ItemManager.Lifes == lives);
 
 		ItemManager.Instance.HasInfiniteLife = false;
 		GameSceneController.Instance.QuitAndRestartGameUsingLife();

@@ -13,11 +13,19 @@ using Object = UnityEngine.Object;
 /// <summary>
 /// The level scene (5) as the host makes it: board, reporter, character manager with its spawners and the dragon's
 /// path, the HUD if asked; the character and dragon prefabs; every sound, a second long and named "group.field".
-/// No script may throw (the player logs what a Unity message throws).
+/// No script may throw (the player logs what a Unity message throws); the game's static state is put back.
 /// </summary>
 public abstract class LevelTest : GameTest, IDisposable
 {
-	public void Dispose() { Assert.DoesNotContain(logs, log => log.StartsWith("Exception")); }
+	static readonly float birdShow = AppConfig.BIRD_SHOW_PERCENTAGE;
+
+	public void Dispose()
+	{
+		GlobalData.SetCurrentLevel(1);
+		AppConfig.BIRD_SHOW_PERCENTAGE = birdShow;
+		LevelSelectController.needShowPlayDialog = BabyBirdController.IsBirdAttacking = false;
+		Assert.DoesNotContain(logs, log => log.StartsWith("Exception"));
+	}
 
 	/// <summary>Sets fields as a scene's saved values do: a name, then its value, and so on.</summary>
 	protected static void Set(object target, params object[] fieldsAndValues)
