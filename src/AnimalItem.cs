@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// One of the animals on screen.
+/// One of the creatures that fly over the level; its art and Animator are on its children.
 /// </summary>
 public class AnimalItem : MonoBehaviour
 {

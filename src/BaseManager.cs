@@ -1,28 +1,81 @@
+using System;
 using UnityEngine;
 using Welrinor;
 
 /// <summary>
-/// The game's sound effects, set up in the scene, and sounds played once on objects of their own.
+/// The game's sounds, in groups, and a player for a sound that no object of its own plays.
 /// </summary>
 public class BaseManager : WelrinorSingletonSafe<BaseManager>
 {
-	public SFXUI sfxUI;
-
-	[System.Serializable]
+	[Serializable]
 	public class SFXUI
 	{
 		public AudioClip button;
 	}
 
-	/// <summary>
-	/// Plays the clip at the volume on a new object, which goes once the clip has played.
-	/// </summary>
-	public void CreatePlayAudioObject(AudioClip clip, float volume)
+	[Serializable]
+	public class SFXIngame
 	{
-		WelrinorAudioSource audio = new GameObject(clip.name).AddComponent<WelrinorAudioSource>();
-		audio.GetComponent<AudioSource>().clip = clip;
-		audio.volume = volume;
-		audio.Play();
+		public AudioClip[] victory;
+		public AudioClip gameOver;
+		public AudioClip minusBubbleSound;
+	}
+
+	[Serializable]
+	public class SFXCharacter
+	{
+		public AudioClip aim;
+		public AudioClip birdRescured;
+		public AudioClip bubbleHit;
+		public AudioClip bubbleMiss;
+	}
+
+	/// <summary>
+	/// An enemy's sounds; extra holds its breath, fire, power and second idle, in that order.
+	/// </summary>
+	[Serializable]
+	public class SFXEnemy
+	{
+		public AudioClip entry;
+		public AudioClip hit;
+		public AudioClip die;
+		public AudioClip happy;
+		public AudioClip win;
+		public AudioClip gContinue;
+		public AudioClip[] extra;
+	}
+
+	[Serializable]
+	public class SFXReward
+	{
+		public AudioClip coinAdded;
+	}
+
+	[Serializable]
+	public class SFXRescueBirds
+	{
+		public AudioClip release;
+		public AudioClip[] flying;
+		public AudioClip landed;
+		public AudioClip speech;
+	}
+
+	public SFXUI sfxUI;
+	public SFXIngame ingameEffect;
+	public SFXCharacter sfxCharacter;
+	public SFXEnemy sfxBoss;
+	public SFXEnemy sfxMiniBoss;
+	public SFXEnemy sfxMinions;
+	public SFXReward sfxReward;
+	public SFXRescueBirds sfxRescueBirds;
+
+	/// <summary>
+	/// Plays the sound on an object of its own, which goes once the sound has played.
+	/// </summary>
+	public void CreatePlayAudioObject(AudioClip clip, float volume = 1f)
+	{
+		var audio = new GameObject(clip.name).AddComponent<WelrinorAudioSource>();
+		audio.Play(clip, volume);
 		Destroy(audio.gameObject, clip.length);
 	}
 }

@@ -29,4 +29,11 @@ public class BoostManager : WelrinorSingleton<BoostManager>
 		if (BoostChanged != null)
 			BoostChanged(boost);
 	}
+
+	/// <summary>
+	/// Drops the boosts picked for the next level; none is picked yet.
+	/// </summary>
+	public void ClearSelectedBooster()
+	{
+	}
 }

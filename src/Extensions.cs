@@ -267,9 +267,6 @@ public static class Extensions
     }
 
     /// <summary>
-    /// A countdown as hours, minutes and seconds, such as "01:05:09".
-    /// </summary>
-    /// <summary>
     /// A readable line of the items for the log, such as "[1, 2, 3]".
     /// </summary>
     public static string ToWelrinorString<T>( this System.Collections.Generic.IEnumerable<T> items )
@@ -285,6 +282,9 @@ public static class Extensions
         return "{" + string.Join( ", ", System.Linq.Enumerable.Select( pairs, pair => pair.Key + ": " + pair.Value ) ) + "}";
     }
 
+    /// <summary>
+    /// A countdown as hours, minutes and seconds, such as "01:05:09".
+    /// </summary>
     public static string ToWelrinorString( this TimeSpan time )
     {
         return string.Format( "{0:00}:{1:00}:{2:00}", (int)time.TotalHours, time.Minutes, time.Seconds );

@@ -45,8 +45,22 @@ public class ItemManager : WelrinorSingleton<ItemManager>
 		return (UnbiasedTime.Instance.Now() - new DateTime(ticks)).TotalSeconds;
 	}
 
+	/// <summary>
+	/// While set, playing costs no life.
+	/// </summary>
+	public bool HasInfiniteLife { get; set; }
+
 	public void Initialize()
 	{
+	}
+
+	/// <summary>
+	/// Spends lives, none while they are infinite; the timer of the next life starts when lives drop below full.
+	/// </summary>
+	public void SpendLife(int amount)
+	{
+		if (!HasInfiniteLife)
+			AddLife(-Mathf.Min(amount, Lifes));
 	}
 
 	public void AddGems(int amount, ReasonLabel reason)

@@ -2,28 +2,20 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A progress bar: its fill image shows CurValue out of MaxRange.
+/// A bar filled to its current value, a fraction from 0 to 1 (more shows full).
 /// </summary>
 public class ProgressBar_Controller : MonoBehaviour
 {
 	public Image fillImage;
-	float maxRange = 1f;
-	float curValue;
 
-	public float MaxRange
-	{
-		get { return maxRange; }
-		set { maxRange = value; Refresh(); }
-	}
+	/// <summary>
+	/// What a full bar stands for.
+	/// </summary>
+	public float MaxRange { get; set; }
 
 	public float CurValue
 	{
-		get { return curValue; }
-		set { curValue = value; Refresh(); }
-	}
-
-	void Refresh()
-	{
-		fillImage.fillAmount = Mathf.Clamp01(curValue / maxRange);
+		get { return fillImage.fillAmount; }
+		set { fillImage.fillAmount = Mathf.Clamp01(value); }
 	}
 }

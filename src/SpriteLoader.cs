@@ -16,6 +16,15 @@ public class SpriteLoader : WelrinorSingletonSafe<SpriteLoader>
 	}
 
 	[Serializable]
+	public class Effects
+	{
+		/// <summary>
+		/// The wall that closes a locked world's gate on the map.
+		/// </summary>
+		public GameObject gateWall;
+	}
+
+	[Serializable]
 	public class InAppItems
 	{
 		public Sprite goldSmall;
@@ -81,6 +90,11 @@ public class SpriteLoader : WelrinorSingletonSafe<SpriteLoader>
 	public Sprite[] dragonIcons;
 	public Sprite[] characterIcons;
 	public Sprite[] animalIcons;
+	/// <summary>
+	/// The crying face of each character, in the order of CharacterTheme.
+	/// </summary>
+	public Sprite[] characterCryingIcons;
+	public Effects effects;
 
 	public Sprite GetBoostIconSprite(BoostType boost)
 	{
@@ -95,6 +109,11 @@ public class SpriteLoader : WelrinorSingletonSafe<SpriteLoader>
 	public Sprite GetAnimalIcon(Animals animal)
 	{
 		return animalIcons[(int)animal];
+	}
+
+	public Sprite GetCharacterCryingIcon(CharacterTheme character)
+	{
+		return characterCryingIcons[(int)character];
 	}
 
 	public Sprite GetBabyBirdIcon(RescueBirdTheme bird)

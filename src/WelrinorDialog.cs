@@ -119,6 +119,14 @@ public class WelrinorDialog : WelrinorSingletonSafe<WelrinorDialog>, IWelrinorDi
 		return this;
 	}
 
+	/// <summary>
+	/// Asks whether to leave: yes and no, with the close button or without.
+	/// </summary>
+	public WelrinorDialog ShowExitDialog(string message, string title, string yes, string no, bool showCloseButton, Sprite icon)
+	{
+		return Show(message, title, new[] { yes, no }, showCloseButton, icon);
+	}
+
 	public void SubscribeClosed(Action<string> onClosed)
 	{
 		Closed += onClosed;

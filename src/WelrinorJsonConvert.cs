@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 /// </summary>
 public static class WelrinorJsonConvert
 {
-	public static string SerializeObject(object value, string defaultValue)
+	public static string SerializeObject(object value, string defaultValue = null)
 	{
 		return Serialize(value, Formatting.None, new JsonSerializerSettings(), defaultValue);
 	}
@@ -22,12 +22,17 @@ public static class WelrinorJsonConvert
 
 	public static string Serialize(object value)
 	{
-		return JsonConvert.SerializeObject(value);
+		return SerializeObject(value);
+	}
+
+	public static T DeserializeObject<T>(string json)
+	{
+		return JsonConvert.DeserializeObject<T>(json);
 	}
 
 	public static T Deserialize<T>(string json)
 	{
-		return JsonConvert.DeserializeObject<T>(json);
+		return DeserializeObject<T>(json);
 	}
 
 	static string Serialize(object value, Formatting formatting, JsonSerializerSettings settings, string defaultValue)

@@ -1,39 +1,55 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Welrinor;
 
 /// <summary>
-/// Ticks the enabled WelrinorUpdaters: it calls their WelrinorUpdate every TICK seconds of real time, so that it also
-/// runs while the game is paused.
+/// Updates what registers with it at the interval each asks for, in real time, so that it runs while the game is
+/// paused too.
 /// </summary>
 public class WelrinorUpdateManager : WelrinorSingleton<WelrinorUpdateManager>
 {
-	const float TICK = 0.25f;
+	class Updater
+	{
+		public IUpdate target;
+		public float interval, next;
+	}
 
-	readonly List<Action> updates = new List<Action>();
-	float nextTick;
+	readonly Dictionary<int, Updater> updaters = new Dictionary<int, Updater>();
+	int lastIndex;
 
 	public void Initialize()
 	{
 	}
 
-	public void Register(Action update)
+	/// <summary>
+	/// Updates the target from the next frame on, every interval seconds; the index returned deregisters it.
+	/// </summary>
+	public static int? Register(IUpdate target, float interval)
 	{
-		updates.Add(update);
+		WelrinorUpdateManager manager = Instance;
+		manager.updaters[++manager.lastIndex] = new Updater { target = target, interval = interval, next = Time.unscaledTime };
+		return manager.lastIndex;
 	}
 
-	public void Unregister(Action update)
+	/// <summary>
+	/// Stops updating what the index was given for; returns no index.
+	/// </summary>
+	public static int? DeRegister(int? index)
 	{
-		updates.Remove(update);
+		if (index.HasValue && HasInstance)
+			Instance.updaters.Remove(index.Value);
+		return null;
 	}
 
 	void Update()
 	{
-		if (Time.unscaledTime < nextTick)
-			return;
-		nextTick = Time.unscaledTime + TICK;
-		foreach (Action update in updates.ToArray())
-			update();
+		foreach (KeyValuePair<int, Updater> pair in updaters.ToList())
+		{
+			if (!updaters.ContainsKey(pair.Key) || Time.unscaledTime < pair.Value.next)
+				continue;
+			pair.Value.next = Time.unscaledTime + pair.Value.interval;
+			pair.Value.target.WelrinorUpdate();
+		}
 	}
 }

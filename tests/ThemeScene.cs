@@ -63,7 +63,7 @@ static class ThemeScene
 	{
 		LevelPlayerPrefs.SetUnlock(maxLevel);
 		WelrinorSingleton<UnlockManager>.Instance.Initialize();
-		new GameObject("BaseManager").AddComponent<BaseManager>().sfxUI.button = new AudioClip { name = "click" };
+		new GameObject("BaseManager").AddComponent<BaseManager>().sfxUI.button = AudioClip.Create("click", 22050, 1, 44100, false);
 		foreach (string theme in new[] { "Players/PlrCharacter_1", "Players/PlrCharacter_2", "Players/PlrCharacter_3", "Enemies/Boss", "Birds/FlyAway_Bird_Pink" })
 			Player.RegisterAsset("Spine/" + theme, ScriptableObject.CreateInstance<SkeletonDataAsset>().AddAnimation("Idle", 1f));
 	}

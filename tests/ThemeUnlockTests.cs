@@ -31,6 +31,7 @@ public class ThemeUnlockTests : GameTest
 		Languages.SetField(popup, "welrinorAudioSource", Child<WelrinorAudioSource>(popup));
 		popup.gameObject.SetActive(true);
 		AudioSource sound = popup.GetComponentInChildren<AudioSource>();
+		sound.clip = AudioClip.Create("unlock", 441000, 1, 44100, false);
 		RectTransform rect = popup.GetComponent<RectTransform>();
 		Assert.False(popup.myTweener.gameObject.activeSelf);
 

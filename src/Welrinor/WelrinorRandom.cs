@@ -51,5 +51,21 @@ namespace Welrinor
 		{
 			return UnityEngine.Random.Range(0, 2) == 1;
 		}
+
+		/// <summary>
+		/// True with a chance of weight in 100.
+		/// </summary>
+		public static bool getRandomWeightageBool(float weight)
+		{
+			return UnityEngine.Random.Range(0f, 100f) < weight;
+		}
+
+		/// <summary>
+		/// 1 or -1, as likely.
+		/// </summary>
+		public static int getRandomSign()
+		{
+			return getRandomBool() ? 1 : -1;
+		}
 	}
 }

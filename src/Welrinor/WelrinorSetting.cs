@@ -6,6 +6,7 @@ namespace Welrinor
 	{
 		const string SPIN_NOTIFICATION_KEY = "UserSetting.SpinNotificationOn";
 		const string RECORDING_KEY = "UserSetting.RecordingOn";
+		const string ANIMAL_KEY = "UserSetting.AnimalOn";
 
 		/// <summary>
 		/// The player's choices, saved as they are made.
@@ -28,6 +29,15 @@ namespace Welrinor
 			{
 				get { return PlayerPrefs.GetInt(RECORDING_KEY, 1) == 1; }
 				set { PlayerPrefs.SetInt(RECORDING_KEY, value ? 1 : 0); }
+			}
+
+			/// <summary>
+			/// The animals and birds that pass through the scenes are shown; on until the player turns them off.
+			/// </summary>
+			public bool animalOn
+			{
+				get { return PlayerPrefs.GetInt(ANIMAL_KEY, 1) == 1; }
+				set { PlayerPrefs.SetInt(ANIMAL_KEY, value ? 1 : 0); }
 			}
 		}
 

@@ -3,20 +3,28 @@ using UnityEngine;
 namespace Welrinor
 {
 	/// <summary>
-	/// A component whose WelrinorUpdate runs on WelrinorUpdateManager's tick while it is enabled, for what needs no
-	/// update every frame, such as a countdown.
+	/// A component whose WelrinorUpdate runs every TICK seconds of real time through WelrinorUpdateManager while it is
+	/// enabled, for what needs no update every frame, such as a countdown.
 	/// </summary>
-	public class WelrinorUpdater : MonoBehaviour
+	public class WelrinorUpdater : MonoBehaviour, IUpdate
 	{
+		const float TICK = 0.25f;
+
+		int? updaterIndex;
+
 		protected virtual void OnEnable()
 		{
-			WelrinorSingleton<WelrinorUpdateManager>.Instance.Register(WelrinorUpdate);
+			updaterIndex = WelrinorUpdateManager.Register(this, TICK);
 		}
 
 		protected virtual void OnDisable()
 		{
-			if (WelrinorSingleton<WelrinorUpdateManager>.HasInstance)
-				WelrinorSingleton<WelrinorUpdateManager>.Instance.Unregister(WelrinorUpdate);
+			updaterIndex = WelrinorUpdateManager.DeRegister(updaterIndex);
+		}
+
+		void IUpdate.WelrinorUpdate()
+		{
+			WelrinorUpdate();
 		}
 
 		protected virtual void WelrinorUpdate()

@@ -23,6 +23,13 @@ namespace UnityEngine
 		public string playingState { get; private set; }
 
 		public void Play(string stateName) { playingState = stateName; }
+
+		readonly HashSet<string> triggers = new HashSet<string>();
+
+		public void SetTrigger(string name) { triggers.Add(name); }
+
+		/// <summary>A trigger reads as true once set, as Unity's GetBool reads it.</summary>
+		public bool GetBool(string name) { return triggers.Contains(name); }
 	}
 
 	/// <summary>The legacy animation component: Play starts its clip, which is never drawn.</summary>
@@ -62,6 +69,32 @@ namespace UnityEngine
 		{
 			if (restart) time = 0f;
 			time += t;
+		}
+
+		public bool isPlaying { get; private set; }
+
+		public void Play() { isPlaying = true; }
+
+		internal MinMaxCurve velocityX, velocityY, velocityZ;
+
+		public VelocityOverLifetimeModule velocityOverLifetime { get { return new VelocityOverLifetimeModule(this); } }
+
+		/// <summary>A view of the system's velocity curves: what is set through it is set on the system.</summary>
+		public struct VelocityOverLifetimeModule
+		{
+			readonly ParticleSystem system;
+
+			internal VelocityOverLifetimeModule(ParticleSystem system) { this.system = system; }
+
+			public MinMaxCurve x { get { return system.velocityX; } set { system.velocityX = value; } }
+			public MinMaxCurve y { get { return system.velocityY; } set { system.velocityY = value; } }
+			public MinMaxCurve z { get { return system.velocityZ; } set { system.velocityZ = value; } }
+		}
+
+		public struct MinMaxCurve
+		{
+			public AnimationCurve curve { get; set; }
+			public float curveMultiplier { get; set; }
 		}
 	}
 
@@ -106,6 +139,9 @@ namespace UnityEngine
 			return (2 * t3 - 3 * t2 + 1) * a.value + (t3 - 2 * t2 + t) * span * a.outTangent
 				+ (-2 * t3 + 3 * t2) * b.value + (t3 - t2) * span * b.inTangent;
 		}
+
+		/// <summary>A curve with no keys, as the serializer gives a new component.</summary>
+		public AnimationCurve() : this(new Keyframe[0]) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
@@ -134,5 +170,23 @@ namespace UnityEngine
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 
 		public Type m_Type0;
+	}
+
+	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+	public sealed class SpaceAttribute : PropertyAttribute { }
+
+	/// <summary>A UI group: whether its controls take input and whether touches reach them.</summary>
+	public class CanvasGroup : Behaviour
+	{
+		public bool interactable = true;
+		public bool blocksRaycasts = true;
+	}
+
+	/// <summary>A camera; main is the first active one tagged MainCamera. Nothing is drawn.</summary>
+	public class Camera : Behaviour
+	{
+		public float orthographicSize = 5f;
+
+		public static Camera main { get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera"); } }
 	}
 }

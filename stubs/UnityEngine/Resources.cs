@@ -14,10 +14,15 @@ namespace UnityEngine
 		public override string ToString() { return text; }
 	}
 
+	/// <summary>A sound's length; its samples are never kept.</summary>
 	public class AudioClip : Object
 	{
-		/// <summary>Seconds the clip lasts; the host sets it (0 for a placeholder).</summary>
-		public float length { get; set; }
+		public float length { get; private set; }
+
+		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+		{
+			return new AudioClip { name = name, length = (float)lengthSamples / frequency };
+		}
 	}
 
 	/// <summary>A texture's size; its pixels are never kept. Bytes that are not a PNG give Unity's 8 by 8 error texture.</summary>
