@@ -1,4 +1,5 @@
 using UnityEngine;
+using Welrinor;
 
 /// <summary>
 /// The map's level selection.
@@ -37,5 +38,34 @@ public class LevelSelectController : MonoBehaviour
 	{
 		QueuedLevel = level;
 		needShowPlayDialog = true;
+	}
+
+	/// <summary>
+	/// The level the map was last scrolled to.
+	/// </summary>
+	public static int LastVisit;
+
+	/// <summary>
+	/// While set, the map moves the player's icon to the level just unlocked.
+	/// </summary>
+	public static bool needUpdateMoveSquirrelIcon;
+
+	/// <summary>
+	/// The reward of the level just unlocked has been given.
+	/// </summary>
+	public static bool NewLevelRewardRecieved;
+
+	/// <summary>
+	/// While set, the map shows that every level is complete.
+	/// </summary>
+	public static bool needShowLevelsComplete;
+
+	/// <summary>
+	/// Plays the queued level: it becomes the current one and the level scene loads behind the loading screen.
+	/// </summary>
+	public void PlayGame()
+	{
+		GlobalData.SetCurrentLevel(QueuedLevel);
+		WelrinorSingletonSafe<WelrinorLoading>.Instance.ShowLevelLoadingEffect(WelrinorScene.GAME);
 	}
 }

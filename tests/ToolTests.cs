@@ -75,6 +75,61 @@ public class ToolTests : GameTest
 	}
 
 	[Fact]
+	public void LevelShuffleLogsADryRunAndSwapsLevelsAndRowsInBatchesLeavingDoubleBossLevels()
+	{
+		Player.SetDataPath(Path.Combine(Application.persistentDataPath, "Assets"));
+		string folder = Application.dataPath + "/Bubble Shooter Original/Resources/MapData/";
+		Directory.CreateDirectory(folder + "Levels");
+		string config = folder + "GameLevelsConfig.csv";
+		File.WriteAllLines(config, new[] { "level,config" }.Concat(Enumerable.Range(1, 1500).Select(l => l + ",cfg" + l)));
+		Func<int, string> file = level => folder + "Levels/config_level_data_" + level + ".txt";
+		for (int level = 101; level <= 1500; level++)
+			File.WriteAllText(file(level), "level " + level);
+
+		EditorLevelShuffle shuffle = Make<EditorLevelShuffle>();
+		Player.Frame();
+		Assert.Equal(28, logs.Count(l => l.StartsWith("Warning: Shuffling [")));
+		Assert.Contains("Warning: ---- Done -----", logs);
+		Assert.Equal("150,cfg150", File.ReadLines(config).ElementAt(150));
+		Assert.All(Enumerable.Range(101, 1400), l => Assert.Equal("level " + l, File.ReadAllText(file(l))));
+
+		Make<EditorLevelShuffle>().isDryRun = false;
+		Player.Frame();
+		string[] rows = File.ReadAllLines(config);
+		Assert.Equal(1501, rows.Length);
+		int moved = 0;
+		for (int level = 101; level <= 1500; level++)
+		{
+			int from = int.Parse(File.ReadAllText(file(level)).Substring(6));
+			Assert.Equal(level + ",cfg" + from, rows[level]);
+			Assert.Equal((level - 101) / 50, (from - 101) / 50);
+			Assert.True(level % UnlockManager.DRAGON_DOUBLE_BOSS_GAP != 0 || from == level);
+			moved += from != level ? 1 : 0;
+		}
+		Assert.InRange(moved, 1000, 1400);
+		Assert.Equal("7,cfg7", rows[7]);
+	}
+
+	[Fact]
+	public void EnvironmentEffectsTestShowsTheChosenEffectAndFollowsItInEditMode()
+	{
+		EnvironmentEffects manager = Asleep<EnvironmentEffects>();
+		manager.effects = new[] { EnvironmentEffects.EffectName.RAIN, EnvironmentEffects.EffectName.SNOW }
+			.Select(name => new EnvironmentEffects.Effect { name = name, obj = new GameObject(name.ToString()) }).ToArray();
+		TestEnvironmentEffects test = manager.gameObject.AddComponent<TestEnvironmentEffects>();
+		test.testBg = (int)EnvironmentEffects.EffectName.SNOW;
+		manager.gameObject.SetActive(true);
+		Assert.Equal(new[] { false, true }, manager.effects.Select(e => e.obj.activeSelf));
+
+		test.testBg = (int)EnvironmentEffects.EffectName.RAIN;
+		Player.Frame();
+		Assert.False(manager.effects[0].obj.activeSelf);
+		Player.EditMode = true;
+		Player.Frame();
+		Assert.Equal(new[] { true, false }, manager.effects.Select(e => e.obj.activeSelf));
+	}
+
+	[Fact]
 	public void TestButtonSendsTheCampaignHitAndKeepsTheTestSwitch()
 	{
 		TestButton button = Make<TestButton>();

@@ -23,7 +23,8 @@ namespace UnityEngine
 
 		public static event LogCallback logMessageReceived;
 		public static string persistentDataPath;
-		public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }
+		/// <summary>The game's data folder; the host may put it elsewhere (Player.SetDataPath), as the editor has the project's Assets.</summary>
+		public static string dataPath { get; internal set; } = Path.Combine(AppContext.BaseDirectory, "Data");
 		public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 		/// <summary>False while the host runs the scripts as the editor does outside play mode (Player.EditMode).</summary>
@@ -40,6 +41,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			logMessageReceived = null;
+			dataPath = Path.Combine(AppContext.BaseDirectory, "Data");
 			openedUrls.Clear();
 			targetFrameRate = -1;
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;

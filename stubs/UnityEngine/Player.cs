@@ -79,6 +79,9 @@ namespace UnityEngine
 		/// <summary>Sends a web request made for a URL starting with <paramref name="prefix"/> to <paramref name="replacement"/> instead.</summary>
 		public static void RouteUrl(string prefix, string replacement) { routes.Add(new KeyValuePair<string, string>(prefix, replacement)); }
 
+		/// <summary>Application.dataPath is <paramref name="path"/> until the next reset.</summary>
+		public static void SetDataPath(string path) { Application.dataPath = path; }
+
 		/// <summary>The key is down during the next frame.</summary>
 		public static void PressKey(KeyCode key) { Input.pressed.Add(key); }
 
