@@ -23,4 +23,15 @@ public abstract class GameTest
 	{
 		return new GameObject(typeof(T).Name).AddComponent<T>();
 	}
+
+	/// <summary>
+	/// The component on an inactive object (with the others first), so that the host can set its fields before it
+	/// wakes, as a scene's saved values are.
+	/// </summary>
+	public static T Asleep<T>(params Type[] others) where T : Component
+	{
+		var go = new GameObject(typeof(T).Name, others);
+		go.SetActive(false);
+		return go.AddComponent<T>();
+	}
 }

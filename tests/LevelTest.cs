@@ -40,13 +40,6 @@ public abstract class LevelTest : GameTest, IDisposable
 	}
 
 	/// <summary>Made inactive, so that its fields are set before it wakes.</summary>
-	protected static T Asleep<T>() where T : Component
-	{
-		var go = new GameObject(typeof(T).Name);
-		go.SetActive(false);
-		return go.AddComponent<T>();
-	}
-
 	protected static GameObject Child(Component parent, string name, params Type[] components)
 	{
 		var go = new GameObject(name, components);

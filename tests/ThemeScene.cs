@@ -18,16 +18,6 @@ static class ThemeScene
 	}
 
 	/// <summary>
-	/// A component on an inactive object, so that its fields can be set before it wakes.
-	/// </summary>
-	public static T Asleep<T>(params System.Type[] others) where T : Component
-	{
-		var go = new GameObject(typeof(T).Name, others);
-		go.SetActive(false);
-		return go.AddComponent<T>();
-	}
-
-	/// <summary>
 	/// A prefab with a skeleton on its root or one level down.
 	/// </summary>
 	public static GameObject Prefab(bool nested)

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using Welrinor;
 using Xunit;
 
 /// <summary>
@@ -15,13 +16,6 @@ using Xunit;
 /// </summary>
 public class ToolTests : GameTest
 {
-	static T Asleep<T>(string name = null) where T : Component
-	{
-		var go = new GameObject(name ?? typeof(T).Name);
-		go.SetActive(false);
-		return go.AddComponent<T>();
-	}
-
 	static Transform Child(Transform parent, string name)
 	{
 		var child = new GameObject(name).transform;

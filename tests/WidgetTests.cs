@@ -13,25 +13,13 @@ using Xunit;
 /// </summary>
 public class WidgetTests : GameTest
 {
-	/// <summary>
-	/// An object made inactive, so that the host can set its fields before it wakes, as a scene's saved values are.
-	/// </summary>
-	static T MakeAsleep<T>(params Type[] others) where T : Component
-	{
-		var go = new GameObject(typeof(T).Name);
-		go.SetActive(false);
-		foreach (Type type in others)
-			go.AddComponent(type);
-		return go.AddComponent<T>();
-	}
-
 	[Fact]
 	public void AnimatedImagesCycleEveryHalfSecondOfRealTimeAndParticlesRunWhilePaused()
 	{
 		Sprite a = new Sprite(), b = new Sprite();
 		Player.RegisterAsset("Anim/a", a);
 		Player.RegisterAsset("Anim/b", b);
-		AnimatedResourceImages images = MakeAsleep<AnimatedResourceImages>(typeof(Image));
+		AnimatedResourceImages images = Asleep<AnimatedResourceImages>(typeof(Image));
 		images.resourcePath = "Anim/";
 		images.fileNames = new[] { "a", "b" };
 		images.gameObject.SetActive(true);
@@ -62,7 +50,7 @@ public class WidgetTests : GameTest
 				Screen.width = screen[0];
 				Screen.height = screen[1];
 				WelrinorUILib.GetMyLerpResolution(true);
-				StreamController stream = MakeAsleep<StreamController>(typeof(ParticleSystem));
+				StreamController stream = Asleep<StreamController>(typeof(ParticleSystem));
 				Languages.SetField(stream, "maxStartLifeTime", 4f);
 				Languages.SetField(stream, "minStartLifeTime", 2f);
 				stream.gameObject.SetActive(true);
@@ -100,7 +88,7 @@ public class WidgetTests : GameTest
 	{
 		GameObject shown = new GameObject("Shown"), hidden = new GameObject("Hidden"), popup = new GameObject("Popup", typeof(TweenMe));
 		shown.SetActive(false);
-		ToggleObjects toggle = MakeAsleep<ToggleObjects>();
+		ToggleObjects toggle = Asleep<ToggleObjects>();
 		toggle.toEnable = new[] { shown, null };
 		toggle.toDisable = new[] { hidden, popup };
 		toggle.gameObject.SetActive(true);
@@ -133,7 +121,7 @@ public class WidgetTests : GameTest
 		GridLayoutGroup grid = Rect("Grid", 500).gameObject.AddComponent<GridLayoutGroup>();
 		foreach (LayoutGroup group in new LayoutGroup[] { row, grid })
 		{
-			DynamicLayoutSpacing spacing = MakeAsleep<DynamicLayoutSpacing>();
+			DynamicLayoutSpacing spacing = Asleep<DynamicLayoutSpacing>();
 			Languages.SetField(spacing, "layoutGroup", group);
 			Languages.SetField(spacing, "isGridLayout", group == grid);
 			spacing.gameObject.SetActive(true);
@@ -142,7 +130,7 @@ public class WidgetTests : GameTest
 		Assert.Equal(40f, row.spacing, 3);
 		Assert.Equal(-4.5f, grid.spacing.x, 3);
 
-		MapSideLayoutController side = MakeAsleep<MapSideLayoutController>();
+		MapSideLayoutController side = Asleep<MapSideLayoutController>();
 		var active = new RectOffset(10, 10, 5, 5);
 		Languages.SetField(side, "layoutGroup", row);
 		Languages.SetField(side, "activePadding", active);
@@ -184,7 +172,7 @@ public class WidgetTests : GameTest
 	[Fact]
 	public void TopBarKeepsItsSortingWhileAnyGiftIsShownAndActionsRunOnEachEnable()
 	{
-		TopBar bar = MakeAsleep<TopBar>(typeof(Canvas), typeof(GraphicRaycaster));
+		TopBar bar = Asleep<TopBar>(typeof(Canvas), typeof(GraphicRaycaster));
 		bar.gameObject.SetActive(true);
 		Canvas canvas = bar.GetComponent<Canvas>();
 		GraphicRaycaster raycaster = bar.GetComponent<GraphicRaycaster>();
@@ -204,7 +192,7 @@ public class WidgetTests : GameTest
 		Assert.True(canvas.overrideSorting);
 
 		int calls = 0;
-		CallUnityActions actions = MakeAsleep<CallUnityActions>();
+		CallUnityActions actions = Asleep<CallUnityActions>();
 		actions.eventList = new[] { new UnityEvent(), null, new UnityEvent() };
 		actions.eventList[0].AddListener(() => calls++);
 		actions.eventList[2].AddListener(() => calls += 10);
