@@ -85,4 +85,37 @@ public class GameplayController : WelrinorSingletonScene<GameplayController>
 		PlayerPrefs.SetInt(BIRD_KILLED_KEY, 1);
 		ItemManager.Instance.AddGems(first ? AppConfig.BIRD_KILL_GOLD_FIRST_TIME : Random.Range(AppConfig.BIRD_KILL_GOLD_MIN, AppConfig.BIRD_KILL_GOLD_MAX + 1), ReasonLabel.Unknown);
 	}
+
+	/// <summary>
+	/// The bubble beside the cannon, shot after the loaded one; a swap trades the two.
+	/// </summary>
+	public Bubble _nextBubble;
+
+	/// <summary>
+	/// The bubble waiting in the cannon becomes the boost bubble of that id.
+	/// </summary>
+	public void ConvertWaitingToBoostBubble(int boostBubbleId)
+	{
+		if (_loadedBubble == null)
+			return;
+		_loadedBubble.SetBubbleColor(boostBubbleId, false);
+	}
+
+	/// <summary>
+	/// The player asked for a swap: the loaded bubble and the next one change places, when both are there.
+	/// </summary>
+	public void CheckSwap()
+	{
+		if (_loadedBubble == null || _nextBubble == null)
+			return;
+		Bubble loaded = _loadedBubble;
+		Transform place = loaded.transform.parent;
+		Vector3 position = loaded.transform.localPosition;
+		loaded.transform.SetParent(_nextBubble.transform.parent, false);
+		loaded.transform.localPosition = _nextBubble.transform.localPosition;
+		_nextBubble.transform.SetParent(place, false);
+		_nextBubble.transform.localPosition = position;
+		_loadedBubble = _nextBubble;
+		_nextBubble = loaded;
+	}
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Welrinor;
-using Google2u.Localization;
+using rowIds = Google2u.Localization.rowIds;
 
 /// <summary>
 /// Walks in from startPosition, shows the speech bubble, then loops a spawn, burst and fade demo of

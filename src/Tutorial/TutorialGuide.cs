@@ -309,7 +309,7 @@ namespace Tutorial {
             // the overlay cut-out, receives the tap.
             overlayImg.raycastTarget = false;
             overlayImg.material = boostMaterial;
-            overlaybg.GetComponent<RectTransform>().anchoredPosition = WelrinorSingletonScene<GameSceneController>.Instance.UnlockedBoosterPosition(boostType);
+            overlaybg.GetComponent<RectTransform>().anchoredPosition = WelrinorSingletonScene<GameSceneController>.Instance.UnlockedBoosterPosition(boostType, overlaybg.transform);
             hightlightButton.gameObject.SetActive(true);
             // Pressing the highlighted booster applies it in the real game and closes the
             // tutorial.

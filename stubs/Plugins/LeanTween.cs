@@ -1,6 +1,7 @@
 // Stand-in for the LeanTween plug-in: tweens and delayed calls run on the engine's simulated clock, scaled unless
-// they use estimated (real) time; a tween waits out its delay, interpolates (eased) from its start to its end value
-// and then completes. Moves go in a straight line or along a Bezier path.
+// they use estimated (real) time; a tween waits out its delay, starts, interpolates (eased) from its start to its end
+// value and then completes. Moves go in a straight line or along a Bezier path; fades move a sprite's or a canvas
+// group's alpha.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,6 +18,8 @@ public class LTDescr
 	internal Action onComplete;
 	internal float delay, overshoot = 1.70158f;
 	internal Func<float, float> ease = t => t;
+	internal Action onStart;
+	internal bool started;
 
 	public LTDescr setOnComplete(Action onComplete)
 	{
@@ -49,13 +52,29 @@ public class LTDescr
 
 	public LTDescr setEase(LeanTweenType easeType)
 	{
-		ease = easeType == LeanTweenType.easeInBack ? t => t * t * ((overshoot + 1f) * t - overshoot) : t => t;
+		float s = overshoot;
+		ease = easeType == LeanTweenType.easeInBack ? t => t * t * ((s + 1f) * t - s)
+			: easeType == LeanTweenType.easeOutBack ? t => 1f + (t - 1f) * (t - 1f) * ((s + 1f) * (t - 1f) + s) : t => t;
 		return this;
 	}
 
 	public LTDescr setEase(AnimationCurve easeCurve)
 	{
 		ease = easeCurve.Evaluate;
+		return this;
+	}
+
+	/// <summary>Called when the tween starts, once its delay has passed.</summary>
+	public LTDescr setOnStart(Action onStart)
+	{
+		this.onStart = onStart;
+		return this;
+	}
+
+	/// <summary>Called on each step with the tween's value, besides what the tween itself does.</summary>
+	public LTDescr setOnUpdate(Action<float> onUpdate)
+	{
+		this.onUpdate += onUpdate;
 		return this;
 	}
 }
@@ -87,6 +106,11 @@ public static class LeanTween
 			if (!tweens.Contains(tween)) continue;
 			tween.elapsed += tween.useEstimatedTime ? Time.unscaledDeltaTime : Time.deltaTime;
 			if (tween.elapsed < tween.delay) continue;
+			if (!tween.started)
+			{
+				tween.started = true;
+				tween.onStart?.Invoke();
+			}
 			float ratio = tween.time <= 0 ? 1f : Mathf.Clamp01((tween.elapsed - tween.delay) / tween.time);
 			tween.onUpdate?.Invoke(tween.from + (tween.to - tween.from) * tween.ease(ratio));
 			if (ratio < 1f || !tweens.Remove(tween)) continue;
@@ -146,9 +170,25 @@ public static class LeanTween
 		Vector3 from = gameObject.transform.localEulerAngles;
 		return value(gameObject, y => gameObject.transform.localEulerAngles = new Vector3(from.x, y, from.z), from.y, to, time);
 	}
+
+	/// <summary>A tween of a bare value, read through setOnUpdate.</summary>
+	public static LTDescr value(float from, float to, float time) { return value(null, null, from, to, time); }
+
+	/// <summary>Fades the object's sprite to that alpha.</summary>
+	public static LTDescr alpha(GameObject gameObject, float to, float time)
+	{
+		SpriteRenderer sprite = gameObject.GetComponent<SpriteRenderer>();
+		return value(gameObject, a => sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, a), sprite.color.a, to, time);
+	}
+
+	/// <summary>Fades the canvas group to that alpha.</summary>
+	public static LTDescr alphaCanvas(CanvasGroup canvasGroup, float to, float time)
+	{
+		return value(canvasGroup.gameObject, a => canvasGroup.alpha = a, canvasGroup.alpha, to, time);
+	}
 }
 
-public enum LeanTweenType { linear, easeInBack, animationCurve }
+public enum LeanTweenType { linear, easeInBack, animationCurve, easeOutBack }
 
 /// <summary>A cubic Bezier path through its four points: start, two handles, end.</summary>
 public class LTBezierPath

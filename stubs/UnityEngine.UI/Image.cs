@@ -39,6 +39,7 @@ namespace UnityEngine.UI
 		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { canvasRenderer.Fade(alpha, duration, ignoreTimeScale); }
 
 		public Material material;
+		public bool raycastTarget = true;
 	}
 
 	public class Image : Graphic

@@ -81,4 +81,11 @@ namespace UnityEngine.UI
 	{
 		public Vector2 spacing;
 	}
+
+	/// <summary>The size a layout group gives its element; -1 leaves it unset.</summary>
+	public class LayoutElement : MonoBehaviour
+	{
+		public float preferredWidth = -1f;
+		public float preferredHeight = -1f;
+	}
 }

@@ -30,6 +30,12 @@ namespace UnityEngine
 
 		/// <summary>A trigger reads as true once set, as Unity's GetBool reads it.</summary>
 		public bool GetBool(string name) { return triggers.Contains(name); }
+
+		readonly Dictionary<string, int> integers = new Dictionary<string, int>();
+
+		public void SetInteger(string name, int value) { integers[name] = value; }
+
+		public int GetInteger(string name) { return integers.TryGetValue(name, out int value) ? value : 0; }
 	}
 
 	/// <summary>The legacy animation component: Play starts its clip, which is never drawn.</summary>
@@ -57,6 +63,7 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public int sortingOrder;
+		public Color color = new Color(1f, 1f, 1f, 1f);
 	}
 
 	/// <summary>Keeps how far the system has been simulated; no particle is drawn.</summary>
@@ -95,6 +102,43 @@ namespace UnityEngine
 		{
 			public AnimationCurve curve { get; set; }
 			public float curveMultiplier { get; set; }
+		}
+
+		internal MinMaxGradient startColor = new Color(1f, 1f, 1f, 1f), colorOverLifetimeColor;
+
+		public MainModule main { get { return new MainModule(this); } }
+
+		public ColorOverLifetimeModule colorOverLifetime { get { return new ColorOverLifetimeModule(this); } }
+
+		/// <summary>A view of the system's main settings: what is set through it is set on the system.</summary>
+		public struct MainModule
+		{
+			readonly ParticleSystem system;
+
+			internal MainModule(ParticleSystem system) { this.system = system; }
+
+			public MinMaxGradient startColor { get { return system.startColor; } set { system.startColor = value; } }
+		}
+
+		/// <summary>A view of the colour the particles take over their life: what is set through it is set on the system.</summary>
+		public struct ColorOverLifetimeModule
+		{
+			readonly ParticleSystem system;
+
+			internal ColorOverLifetimeModule(ParticleSystem system) { this.system = system; }
+
+			public MinMaxGradient color { get { return system.colorOverLifetimeColor; } set { system.colorOverLifetimeColor = value; } }
+		}
+
+		/// <summary>A colour setting: one colour or a gradient.</summary>
+		public struct MinMaxGradient
+		{
+			public Color color { get; set; }
+			public Gradient gradient { get; set; }
+
+			public static implicit operator MinMaxGradient(Color color) { return new MinMaxGradient { color = color }; }
+
+			public static implicit operator MinMaxGradient(Gradient gradient) { return new MinMaxGradient { gradient = gradient }; }
 		}
 	}
 
@@ -180,6 +224,7 @@ namespace UnityEngine
 	{
 		public bool interactable = true;
 		public bool blocksRaycasts = true;
+		public float alpha = 1f;
 	}
 
 	/// <summary>A camera; main is the first active one tagged MainCamera. Nothing is drawn.</summary>
@@ -188,5 +233,17 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 
 		public static Camera main { get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera"); } }
+
+		/// <summary>As an orthographic camera sees it: the screen's middle is the camera's place, its height 2 × orthographicSize.</summary>
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			Vector3 at = transform.position;
+			return new Vector3(at.x + (position.x / Screen.width * 2f - 1f) * orthographicSize * Screen.width / Screen.height,
+				at.y + (position.y / Screen.height * 2f - 1f) * orthographicSize, at.z + position.z);
+		}
 	}
+
+	/// <summary>A colour gradient; only held, as nothing is drawn.</summary>
+	[Serializable]
+	public class Gradient { }
 }
