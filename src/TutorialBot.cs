@@ -248,6 +248,8 @@ public class TutorialBot : MonoBehaviour {
                 for (int i = 0; i < activeParticles.Count; i++)
                 {
                     activeBubbles[i].gameObject.SetActive(false);
+                    // An empty place (-1) has nothing to burst.
+                    if (activeBubbles[i].ID == -1) continue;
                     // Bubble IDs start at 1, while the colour tables start at 0.
                     SetParticleColor(activeParticles[i], activeBubbles[i].ID - 1);
                     activeParticles[i].SetActive(true);

@@ -347,13 +347,14 @@ namespace Tutorial {
 
         /// <summary>
         /// The first time the last message is reached, the demo opens: the bubble grows from 512 to
-        /// 1440 high and the board animation starts, or the swap touch is enabled. closeTutorial
+        /// 1440 high and the board animation starts, or the swap touch is enabled; a type with no
+        /// board (DragonPowers) opens neither. closeTutorial
         /// then makes the next tap on the last message close everything.
         /// </summary>
         void UpdateTutorial () {
             if (animatedText.UpdateText(ref txtIndex)) {
                 if (!closeTutorial) {
-                    if (tutorialType != TutorialType.SwapBubble) {
+                    if (tutorialType != TutorialType.SwapBubble && tutorialType != TutorialType.DragonPowers) {
                         LeanTween.value(HEIGHT_TEXT_ONLY, HEIGHT_TEXT_TUTORIAL, 0.5f)
                             .setOnStart(() => {
                                 animatedTutBox.SetActive(true);
@@ -363,7 +364,7 @@ namespace Tutorial {
                             }).setOnComplete(() => {
                                 StartCoroutine(StartBubbleAnimation());
                             });
-                    }else {
+                    }else if (tutorialType == TutorialType.SwapBubble) {
                         SetupSwapTouch();
                     }
                     closeTutorial = true;
