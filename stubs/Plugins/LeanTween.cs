@@ -52,9 +52,8 @@ public class LTDescr
 
 	public LTDescr setEase(LeanTweenType easeType)
 	{
-		float s = overshoot;
-		ease = easeType == LeanTweenType.easeInBack ? t => t * t * ((s + 1f) * t - s)
-			: easeType == LeanTweenType.easeOutBack ? t => 1f + (t - 1f) * (t - 1f) * ((s + 1f) * (t - 1f) + s) : t => t;
+		ease = easeType == LeanTweenType.easeInBack ? t => t * t * ((overshoot + 1f) * t - overshoot)
+			: easeType == LeanTweenType.easeOutBack ? t => 1f + (t - 1f) * (t - 1f) * ((overshoot + 1f) * (t - 1f) + overshoot) : t => t;
 		return this;
 	}
 
