@@ -102,6 +102,14 @@ public class GameplayController : WelrinorSingletonScene<GameplayController>
 	}
 
 	/// <summary>
+	/// The bubble in the cannon becomes the boost bubble of that id (99, the death ball, among them).
+	/// </summary>
+	public void ConvertToBoostBubble(int boostBubbleId)
+	{
+		ConvertWaitingToBoostBubble(boostBubbleId);
+	}
+
+	/// <summary>
 	/// The player asked for a swap: the loaded bubble and the next one change places, when both are there.
 	/// </summary>
 	public void CheckSwap()

@@ -124,6 +124,85 @@ public class ToolTests : GameTest
 	}
 
 	[Fact]
+	public void TestLevelsWipesUnlocksAndGoesToItsLevelOnStart()
+	{
+		PlayerPrefs.SetInt("Gems", 9);
+		Player.RegisterScene(4, () => new GameObject("Map").AddComponent<LevelSelectController>());
+		Player.RegisterScene(5, () => { });
+		TestLevels test = Asleep<TestLevels>();
+		test.freshStart = true;
+		test.gotoLevel = 12;
+		test.gameObject.SetActive(true);
+		Assert.False(PlayerPrefs.HasKey("Gems"));
+		UnityEngine.Object.DontDestroyOnLoad(test);
+		Player.RunFor(0.3f);
+		Assert.Equal(12, LevelPlayerPrefs.GetMaxUnlockedLevel());
+		Assert.Equal(100, PlayerPrefs.GetInt("Score_1"));
+
+		UnityEngine.SceneManagement.SceneManager.LoadScene(4);
+		Assert.True(Player.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 5, 10f));
+		Assert.Equal(12, LevelSelectController.LastVisit);
+		Assert.Equal(12, GlobalData.GetCurrentLevel());
+	}
+
+	[Fact]
+	public void TestLevelsWindowButtonsEachDoWhatTheySay()
+	{
+		Player.RegisterScene(4, () => { });
+		TestLevels test = Make<TestLevels>();
+		UnityEngine.Object.DontDestroyOnLoad(test);
+		Player.Frame();
+		Player.SendGUI("Unlock All Level");
+		Assert.Equal(0, LevelPlayerPrefs.GetMaxUnlockedLevel());
+		Player.SendGUI("^");
+		Player.SendGUI("Unlock All Level");
+		Assert.Equal(BranchPairSetup.MAXLEVEL, LevelPlayerPrefs.GetMaxUnlockedLevel());
+		Player.SendGUI("Lock All Level");
+		Assert.Equal(0, LevelPlayerPrefs.GetMaxUnlockedLevel());
+		Assert.False(PlayerPrefs.HasKey("Score_5"));
+
+		// Unlock Till 10 unlocks 1 to 10 with their scores; Unlock + 5 then goes on from 10 to 15.
+		Player.SendGUI("Unlock Till", "10");
+		Assert.Equal(10, LevelPlayerPrefs.GetMaxUnlockedLevel());
+		Assert.All(new[] { 1, 5, 10 }, l => Assert.Equal(100, PlayerPrefs.GetInt("Score_" + l)));
+		Player.SendGUI("Unlock +", "5");
+		Assert.Equal(15, LevelPlayerPrefs.GetMaxUnlockedLevel());
+		Assert.Equal(100, PlayerPrefs.GetInt("Score_12"));
+		typeof(TestLevels).GetMethod("Lock", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(test, new object[] { 3 });
+		Assert.Equal(11, LevelPlayerPrefs.GetMaxUnlockedLevel());
+		Assert.All(new[] { 12, 15 }, l => Assert.False(PlayerPrefs.HasKey("Score_" + l)));
+
+		int gems = ItemManager.Gems;
+		Player.SendGUI("Add Coins", null, "30");
+		Assert.Equal(gems + 30, ItemManager.Gems);
+		Player.SendGUI("Please\nComplete\nLevel", null, null, "7");
+		Assert.Equal(7, GlobalData.GetCurrentLevel());
+		Assert.Equal(20000, PlayerPrefs.GetInt("Score_7"));
+		Assert.Equal(8, LevelSelectController.NewUnlockedLevel);
+		Assert.True(LevelSelectController.needUpdateMoveSquirrelIcon && !LevelSelectController.needShowLevelsComplete);
+
+		Player.SendGUI("DeathBall");
+		GameplayController board = new GameObject("Board").AddComponent<GameplayController>();
+		board._loadedBubble = new GameObject("Loaded", typeof(SpriteRenderer)).AddComponent<Bubble>();
+		Player.SendGUI("DeathBall");
+		Assert.Equal(99, board._loadedBubble.ID);
+
+		var quest = new WelrinorQuest();
+		quest.tasks.Add(new WelrinorQuestTask { counter = 1, endCounter = 4 });
+		Player.SendGUI("Complete\nQuest");
+		WelrinorSingleton<WelrinorQuestManager>.Instance.ActiveQuest = quest;
+		Player.SendGUI("Complete\nQuest");
+		Assert.True(quest.IsCompleted());
+		Player.SendGUI("Test Schedule");
+		Assert.Equal(new[] { "5", "5" }, UM_NotificationController.Instance.Scheduled.Select(n => n[2]));
+		Assert.True(WelrinorSingleton<LocalNotifications>.Instance.isTest);
+
+		Player.SendGUI("Close");
+		Player.SendGUI("Unlock All Level");
+		Assert.Equal(11, LevelPlayerPrefs.GetMaxUnlockedLevel());
+	}
+
+	[Fact]
 	public void TestButtonSendsTheCampaignHitAndKeepsTheTestSwitch()
 	{
 		TestButton button = Make<TestButton>();
