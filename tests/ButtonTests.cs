@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using System.Threading.Tasks;
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -197,50 +193,20 @@ public class ButtonTests : GameTest
 }
 
 /// <summary>
-/// The cross promotion button against a picture server on 127.0.0.1, which answers each path with a PNG header of
-/// a 64 by 64 picture, and counts the paths asked for.
+/// The cross promotion button against a picture server on 127.0.0.1 that answers each path with a 64 by 64 PNG.
 /// </summary>
 public class AppPromoTests : GameTest, IDisposable
 {
-	readonly HttpListener server = new HttpListener();
-	readonly List<string> asked = new List<string>();
-	readonly string site;
-
-	public AppPromoTests()
-	{
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		site = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-		probe.Stop();
-		server.Prefixes.Add(site);
-		server.Start();
-		Task.Run(Serve);
-	}
-
-	async Task Serve()
-	{
-		byte[] png = { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, 64, 0, 0, 0, 64, 8, 6, 0, 0, 0 };
-		while (server.IsListening)
-		{
-			HttpListenerContext context = await server.GetContextAsync();
-			lock (asked) asked.Add(context.Request.Url.AbsolutePath);
-			context.Response.OutputStream.Write(png, 0, png.Length);
-			context.Response.Close();
-		}
-	}
+	readonly TestServer server = new TestServer((path, body) => TestServer.Png(64, 64));
 
 	public void Dispose()
 	{
-		server.Close();
+		server.Dispose();
 	}
 
-	static void RunUntil(Func<bool> condition)
+	string[] Asked()
 	{
-		for (int frame = 0; frame < 2000 && !condition(); frame++)
-		{
-			Player.Frame();
-			Thread.Sleep(5);
-		}
+		lock (server.Requests) return server.Requests.Select(r => r.Trim()).ToArray();
 	}
 
 	AppPromoAdButton MakeButton(out GameObject backup)
@@ -257,7 +223,7 @@ public class AppPromoTests : GameTest, IDisposable
 		WelrinorSingleton<AppInstallChecker>.Instance.promoApps.Add(new PromoApp
 		{
 			name = "Pop", url = "market://details?id=pop",
-			iconUrls = new[] { site + "a.png", site + "b.png" }, interstitialUrls = new[] { site + "i.png" }
+			iconUrls = new[] { server.Url + "a.png", server.Url + "b.png" }, interstitialUrls = new[] { server.Url + "i.png" }
 		});
 	}
 
@@ -266,19 +232,19 @@ public class AppPromoTests : GameTest, IDisposable
 	{
 		AddApp();
 		AppInstallChecker checker = WelrinorSingleton<AppInstallChecker>.Instance;
-		checker.Viewed(site + "a.png");
+		checker.Viewed(server.Url + "a.png");
 		LevelPlayerPrefs.SetUnlock(16);
 		AppPromoAdButton button = MakeButton(out GameObject backup);
 		Player.Frame();
 		Assert.False(button.gameObject.activeSelf);
 
-		RunUntil(() => button.gameObject.activeSelf && asked.Count == 3);
+		server.Until(() => button.gameObject.activeSelf && Asked().Length == 3);
 		Assert.True(button.gameObject.activeSelf);
 		Assert.False(backup.activeSelf);
 		Assert.Equal(64, button.img.sprite.texture.width);
 		Assert.Contains(button.gameName.Get(), new[] { "Pop", "Free Game", "New Game" });
 		// The view of b is counted, so the next icon fetched is a.
-		Assert.Equal(new[] { "/b.png", "/a.png", "/i.png" }, asked);
+		Assert.Equal(new[] { "/b.png", "/a.png", "/i.png" }, Asked());
 
 		// A click records the hit and opens the popup; with the store link on and level 41, the store page.
 		Player.RunFor(1f);
@@ -305,7 +271,7 @@ public class AppPromoTests : GameTest, IDisposable
 		Player.RunFor(0.5f);
 		Assert.False(button.gameObject.activeSelf);
 		Assert.True(backup.activeSelf);
-		Assert.Empty(asked);
+		Assert.Empty(Asked());
 
 		// With no app, a click logs and asks for a rewarded video instead.
 		WelrinorSingleton<AppInstallChecker>.Instance.promoApps.Clear();

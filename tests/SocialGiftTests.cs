@@ -162,7 +162,7 @@ public class SocialGiftTests : GameTest
 	[Fact]
 	public void AnItemShowsTheRequestAndReloadsItsFriendWhenFriendsLoad()
 	{
-		using var server = new SocialServer((path, body) => path.EndsWith("/b/picture") ? SocialServer.Png(64, 64) : null);
+		using var server = new TestServer((path, body) => path.EndsWith("/b/picture") ? TestServer.Png(64, 64) : null);
 		Player.RouteUrl("https://graph.facebook.com/", server.Url);
 		FbGiftItem item = Parts.Build<FbGiftItem>(Fit);
 

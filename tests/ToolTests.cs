@@ -1,10 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using System.Threading.Tasks;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -272,33 +268,16 @@ public class ToolTests : GameTest
 /// </summary>
 public class CloudConfigToolTests : GameTest, IDisposable
 {
-	readonly HttpListener server = new HttpListener();
+	readonly TestServer server = new TestServer((path, body) => path == "/GameLevelsConfig.csv" ? System.Text.Encoding.UTF8.GetBytes("level\n1,a\n2,b\n") : null);
 
 	public CloudConfigToolTests()
 	{
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		string site = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-		probe.Stop();
-		server.Prefixes.Add(site);
-		server.Start();
-		Task.Run(async () =>
-		{
-			while (server.IsListening)
-			{
-				HttpListenerContext context = await server.GetContextAsync();
-				byte[] body = System.Text.Encoding.UTF8.GetBytes(context.Request.Url.AbsolutePath == "/GameLevelsConfig.csv" ? "level\n1,a\n2,b\n" : "");
-				context.Response.StatusCode = body.Length > 0 ? 200 : 404;
-				context.Response.OutputStream.Write(body, 0, body.Length);
-				context.Response.Close();
-			}
-		});
-		Player.RouteUrl(Communicator.LEVEL_CONFIG_FOLDER_PATH, site);
+		Player.RouteUrl(Communicator.LEVEL_CONFIG_FOLDER_PATH, server.Url);
 	}
 
 	public void Dispose()
 	{
-		server.Close();
+		server.Dispose();
 	}
 
 	[Fact]
@@ -307,11 +286,7 @@ public class CloudConfigToolTests : GameTest, IDisposable
 		TestLevelsCloudConfig tool = new GameObject("Tool").AddComponent<TestLevelsCloudConfig>();
 		WelrinorLog.SetLoggingLevel(WelrinorLog.LoggingLevel.ALL);
 		Player.SendGUI("TestCloudnow");
-		for (int i = 0; i < 1000 && !logs.Any(l => l.StartsWith("Log: LevelsConfigDownloader: downloaded")); i++)
-		{
-			Player.Frame();
-			Thread.Sleep(5);
-		}
+		server.Until(() => logs.Any(l => l.StartsWith("Log: LevelsConfigDownloader: downloaded")));
 		GlobalData.LoadLevelData();
 		Assert.Contains("Log: Level data loaded: 2 levels", logs);
 
