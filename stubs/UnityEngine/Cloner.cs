@@ -65,11 +65,8 @@ namespace UnityEngine
 
 		static void CopyFields(object from, object to, Dictionary<Object, Object> map, int depth)
 		{
-			for (Type type = from.GetType(); type != null && type != typeof(Component) && type != typeof(Object) && type != typeof(object); type = type.BaseType)
-				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute)) && (field.IsPublic || field.IsDefined(typeof(SerializeField)))
-						&& !typeof(Delegate).IsAssignableFrom(field.FieldType))
-						field.SetValue(to, Copy(field.GetValue(from), map, depth));
+			foreach (FieldInfo field in Serializer.SerializedFields(from.GetType(), typeof(Component)))
+				field.SetValue(to, Copy(field.GetValue(from), map, depth));
 		}
 
 		static object Copy(object value, Dictionary<Object, Object> map, int depth)
