@@ -18,8 +18,16 @@ public class FixAllYPosition : MonoBehaviour {
 
     void Update()
     {
-        if (toSetYpos) { toSetYpos = false; SetY(); }
-        if (toSetSprites) { toSetSprites = false; SetSprites(); }
+        if (toSetYpos)
+        {
+            toSetYpos = false;
+            SetY();
+        }
+        if (toSetSprites)
+        {
+            toSetSprites = false;
+            SetSprites();
+        }
     }
 
     void SetY()

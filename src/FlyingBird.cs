@@ -77,7 +77,7 @@ public class FlyingBird : MonoBehaviour
         // Throws if myAnimals is empty; null entries are skipped above but could still be picked
         // here.
         bird = WelrinorRandom.pickRandom(myAnimals);
-        animController = bird.GetComponentInChildren<Animator>();
+        animController = bird.GetComponentInChildren<Animator>(true);
         birdMover.speed = AppConfig.GetBirdSpeed(GlobalData.GetCurrentLevel());
         birdMover.StartMove();
         PlayAnim("Flying", true);

@@ -5,7 +5,7 @@ using Welrinor;
 /// <summary>
 /// The player's items, kept in PlayerPrefs.
 /// </summary>
-public class ItemManager : WelrinorSingleton<ItemManager>
+public class ItemManager : WelrinorSingleton<ItemManager>, IUpdate
 {
 	const string GEMS_KEY = "Gems";
 	const string LIFES_KEY = "Lifes";
@@ -50,8 +50,25 @@ public class ItemManager : WelrinorSingleton<ItemManager>
 	/// </summary>
 	public bool HasInfiniteLife { get; set; }
 
+	int announcedLifes;
+
+	/// <summary>
+	/// From now on, lives regained on the clock are announced through LifeChanged, checked every second.
+	/// </summary>
 	public void Initialize()
 	{
+		announcedLifes = Lifes;
+		WelrinorUpdateManager.Register(this, 1f);
+	}
+
+	void IUpdate.WelrinorUpdate()
+	{
+		int lifes = Lifes;
+		if (lifes == announcedLifes)
+			return;
+		announcedLifes = lifes;
+		if (LifeChanged != null)
+			LifeChanged();
 	}
 
 	/// <summary>

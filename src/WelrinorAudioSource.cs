@@ -6,9 +6,23 @@ using UnityEngine;
 [RequireComponent(typeof(AudioSource))]
 public class WelrinorAudioSource : MonoBehaviour
 {
-	public float volume = 1f;
+	[SerializeField] float playVolume = 1f;
 
 	AudioSource source;
+
+	/// <summary>
+	/// The volume its own clip plays at; setting it sets the AudioSource's too, so a fade is heard while a clip plays.
+	/// </summary>
+	public float volume
+	{
+		get { return playVolume; }
+		set
+		{
+			playVolume = value;
+			Check();
+			source.volume = value;
+		}
+	}
 
 	/// <summary>
 	/// Finds the AudioSource it plays through.

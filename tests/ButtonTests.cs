@@ -9,13 +9,13 @@ using Welrinor;
 using Xunit;
 
 /// <summary>
-/// The game's buttons, clicked as Unity's event system clicks them: through the Button's onClick.
+/// The game's buttons, clicked as Unity's event system clicks them: a pointer click on their object.
 /// </summary>
 public class ButtonTests : GameTest
 {
 	static void Click(Component button)
 	{
-		button.GetComponent<Button>().onClick.Invoke();
+		Player.PointerClick(button.gameObject);
 	}
 
 	[Fact]
@@ -162,6 +162,16 @@ public class ButtonTests : GameTest
 		Click(highlighted);
 		Assert.Equal(2, order.Count);
 		Assert.False(LevelSelectController.needShowPlayDialog);
+		// So does a click from code, and neither while the button is not interactable.
+		Player.RunFor(1f);
+		LevelSelectController.needShowPlayDialog = true;
+		highlighted.IsInteractable = false;
+		Click(highlighted);
+		highlighted.FireClick();
+		Assert.True(LevelSelectController.needShowPlayDialog);
+		highlighted.IsInteractable = true;
+		highlighted.FireClick();
+		Assert.False(LevelSelectController.needShowPlayDialog);
 	}
 
 	[Fact]
@@ -248,14 +258,14 @@ public class AppPromoTests : GameTest, IDisposable
 
 		// A click records the hit and opens the popup; with the store link on and level 41, the store page.
 		Player.RunFor(1f);
-		button.GetComponent<Button>().onClick.Invoke();
+		Player.PointerClick(button.gameObject);
 		Assert.Equal(new[] { "Button", "WelrinorCrossPromo", "GameCrossPromo", "-1", null }, WelrinorGoogleAnalytics.Client.EventHits[0]);
 		Assert.Equal("Pop", WelrinorSingletonSafe<CrossPromoUI>.Instance.App.name);
 		Assert.Empty(Application.openedUrls);
 		button.directAppStore = true;
 		LevelPlayerPrefs.SetUnlock(41);
 		Player.RunFor(1f);
-		button.GetComponent<Button>().onClick.Invoke();
+		Player.PointerClick(button.gameObject);
 		Assert.Equal(new[] { "market://details?id=pop" }, Application.openedUrls);
 	}
 
@@ -276,7 +286,7 @@ public class AppPromoTests : GameTest, IDisposable
 		// With no app, a click logs and asks for a rewarded video instead.
 		WelrinorSingleton<AppInstallChecker>.Instance.promoApps.Clear();
 		button.gameObject.SetActive(true);
-		button.GetComponent<Button>().onClick.Invoke();
+		Player.PointerClick(button.gameObject);
 		Assert.Contains("Error: Showing cross promotion icon for null advertisement", logs);
 		Assert.Contains("Log: AdvManager: rewarded video asked for, none to show", logs);
 	}

@@ -90,19 +90,23 @@ public class LevelBirdTests : LevelTest
 		AppConfig.BIRD_SHOW_PERCENTAGE = 100;
 		GameSceneLoader loader = BirdLoader(out FlyingBird bird);
 		Transform mover = bird.transform.GetChild(0);
+		Animator animator = mover.GetComponentInChildren<Animator>(true);
 		Level(6);
 		Player.RunFor(0.25f);
 		Assert.True(bird.gameObject.activeSelf && Get<GameObject[]>(loader, "gameLoaders")[0].activeSelf);
+		Assert.Equal("Flying", animator.playingState);
 		Player.RunFor(17f);
 		Assert.Equal(Vector3.zero, mover.position);
+		Assert.Equal("Idle", animator.playingState);
 		Player.RunFor(6.5f);
 		Assert.NotEqual(Vector3.zero, mover.position);
+		Assert.Equal("Flying", animator.playingState);
 
 		Assert.False(bird.IsHitByBubble(mover.position + new Vector3(0.4f, 0, 0)));
 		Assert.True(bird.IsHitByBubble(mover.position + new Vector3(0.2f, 0, 0)));
 		int gems = ItemManager.Gems;
 		bird.ShowBirdBrust();
-		Assert.True(bird.GetComponentInChildren<ParticleSystem>().isPlaying);
+		Assert.True(bird.GetComponentInChildren<ParticleSystem>().isPlaying && animator.playingState == "Hit");
 		Player.RunFor(0.8f);
 		Assert.True(!bird.gameObject.activeSelf && loader.IsBirdHit(6));
 		Assert.Equal(gems + AppConfig.BIRD_KILL_GOLD_FIRST_TIME, ItemManager.Gems);

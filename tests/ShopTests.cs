@@ -298,6 +298,7 @@ public class ShopTests : GameTest
 		PopupCanvas canvas = Parts.Popups();
 		PlayerPrefs.SetInt("Gems", 500);
 		BuyLifeUI ui = Parts.Build<BuyLifeUI>(u => u.gameObject.AddComponent<PlaneTweener>());
+		ItemManager.Instance.Initialize();
 
 		ui.Show();
 		Assert.Equal(TextStrings.Get(rowIds.ID_FULL_LIFE), Parts.Read(ui, "titleText"));
@@ -318,8 +319,14 @@ public class ShopTests : GameTest
 		Assert.Equal(3, ItemManager.Lifes);
 		Player.RunFor(0.5f);
 		Assert.Equal("00:15:59", Parts.Read(ui, "timerTxt"));
+		Player.RunFor(0.5f);
+		Assert.Equal("3/4", Parts.Read(ui, "lifeCount"));
+		UnbiasedTime.Instance.SetNow(UnbiasedTime.Instance.Now().AddSeconds(AppConfig.LIFE_TIMER_SEC));
+		Player.RunFor(1f);
+		Assert.Equal("4/4", Parts.Read(ui, "lifeCount"));
+		Assert.False(ui.heartPurchase.activeSelf);
 
-		ItemManager.Instance.AddLife(-3);
+		ItemManager.Instance.AddLife(-4);
 		Assert.Equal(TextStrings.Get(rowIds.ID_OUT_OF_LIVES), Parts.Read(ui, "description"));
 		PlayerPrefs.SetInt("Gems", 30);
 		ui.BuyLife();
@@ -342,10 +349,10 @@ public class ShopTests : GameTest
 		GameObject gemShop = canvas.popups[(int)PopupCanvas.PopupType.DIAMOND_SHOP].gameObject;
 		BuyLifeButton life = Make<BuyLifeButton>();
 		life.pivot = WelrinorPivot.Top;
-		life.GetComponent<Button>().onClick.Invoke();
+		Player.PointerClick(life.gameObject);
 		Assert.True(lifeShop.activeSelf);
 		Assert.Equal(new Vector2(0.5f, 1f), lifeShop.GetComponent<RectTransform>().pivot);
-		Make<BuyDiamondButton>().GetComponent<Button>().onClick.Invoke();
+		Player.PointerClick(Make<BuyDiamondButton>().gameObject);
 		Assert.True(gemShop.activeSelf);
 
 		gemShop.SetActive(false);
@@ -385,13 +392,13 @@ public class ShopTests : GameTest
 		Assert.Equal(TextStrings.Get(rowIds.ID_BUY), item.price.text);
 		Assert.Equal("250", item.count.text);
 
-		item.GetComponent<Button>().onClick.Invoke();
+		Player.PointerClick(item.gameObject);
 		Assert.Empty(store.Requested);
 		store.StoreAvailable = true;
 		dialog.buttons[0].onClick.Invoke();
 		Assert.Equal("$9.99", item.price.text);
 		Player.RunFor(7.1f);
-		item.GetComponent<Button>().onClick.Invoke();
+		Player.PointerClick(item.gameObject);
 		Assert.Equal(new[] { "GemMedium" }, store.Requested);
 		Assert.Equal(0, ItemManager.Gems);
 

@@ -29,7 +29,7 @@ public class ThemeScreenTests : GameTest
 		Assert.False(ui.themePlane.gameObject.activeSelf);
 		LevelSelectController.needShowPlayDialog = true;
 
-		Make<ThemeButton>().GetComponent<Button>().onClick.Invoke();
+		Player.PointerClick(Make<ThemeButton>().gameObject);
 
 		Assert.False(LevelSelectController.needShowPlayDialog);
 		Assert.Equal(new[] { "Button", "MapButtonClicked", "MapTheme" }, WelrinorGoogleAnalytics.Client.EventHits.Single().Take(3));

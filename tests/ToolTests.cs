@@ -179,9 +179,12 @@ public class ToolTests : GameTest
 
 		Player.SendGUI("DeathBall");
 		GameplayController board = new GameObject("Board").AddComponent<GameplayController>();
-		board._loadedBubble = new GameObject("Loaded", typeof(SpriteRenderer)).AddComponent<Bubble>();
+		Bubble loaded = board._loadedBubble = new GameObject("Loaded", typeof(SpriteRenderer)).AddComponent<Bubble>();
+		Sprite[] sprites = Enumerable.Range(0, 99).Select(i => new Sprite()).ToArray();
+		Languages.SetField(loaded, "sprites", sprites);
 		Player.SendGUI("DeathBall");
-		Assert.Equal(99, board._loadedBubble.ID);
+		Assert.Equal(99, loaded.ID);
+		Assert.Same(sprites[98], loaded.GetComponent<SpriteRenderer>().sprite);
 
 		var quest = new WelrinorQuest();
 		quest.tasks.Add(new WelrinorQuestTask { counter = 1, endCounter = 4 });

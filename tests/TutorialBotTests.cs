@@ -62,6 +62,11 @@ public class TutorialBotTests : TutorialTest
 		Player.RunFor(0.9f);
 		AssertBurst(1);
 		Assert.Equal("Green", bird.GetComponent<Animator>().playingState);
+
+		// Destroyed in the middle of its loop, the bot's pending calls end with it.
+		UnityEngine.Object.Destroy(bot.gameObject);
+		Player.RunFor(3f);
+		Assert.Empty(logs);
 	}
 
 	[Fact]

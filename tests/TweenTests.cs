@@ -132,13 +132,14 @@ public class TweenTests : GameTest
 		Assert.Equal(0f, canvasRenderer.GetAlpha());
 
 		TweenVolume volume = new GameObject("Music", typeof(WelrinorAudioSource), typeof(TweenVolume)).GetComponent<TweenVolume>();
-		WelrinorAudioSource source = volume.GetComponent<WelrinorAudioSource>();
+		AudioSource music = volume.GetComponent<AudioSource>();
+		volume.GetComponent<WelrinorAudioSource>().Play(AudioClip.Create("music", 44100, 1, 44100, false), loop: true);
 		Time.timeScale = 0f;
 		volume.StartTween(1f, 0f, 2f);
 		Player.RunFor(1f);
-		Near(0.5f, source.volume);
+		Near(0.5f, music.volume);
 		Player.RunFor(1.1f);
-		Assert.Equal(0f, source.volume);
+		Assert.Equal(0f, music.volume);
 
 		var panel = new GameObject("Panel", typeof(RectTransform));
 		panel.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(100, 50, 3);

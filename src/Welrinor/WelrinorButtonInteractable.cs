@@ -1,16 +1,17 @@
 using System;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Welrinor
 {
 	/// <summary>
-	/// Base of the game's buttons. It sits on an object with a Button, whose click runs OnClick; OnClick is the button's
-	/// persistent call, so clearing the listeners that code added leaves it in place. Clicks closer together than
-	/// <see cref="time"/> seconds of real time count once.
+	/// Base of the game's buttons. It sits on an object with a Button and takes the button's click itself, running
+	/// OnClick while the button is interactable, so clearing the button's listeners leaves it in place. Clicks closer
+	/// together than <see cref="time"/> seconds of real time count once.
 	/// </summary>
 	[RequireComponent(typeof(Button))]
-	public class WelrinorButtonInteractable : MonoBehaviour
+	public class WelrinorButtonInteractable : MonoBehaviour, IPointerClickHandler
 	{
 		const float DEFAULT_CLICK_GAP = 0.5f;
 
@@ -34,7 +35,6 @@ namespace Welrinor
 			if (time <= 0f)
 				time = DEFAULT_CLICK_GAP;
 			button = GetComponent<Button>();
-			UnityEditor.Events.UnityEventTools.AddPersistentListener(button.onClick, Clicked);
 		}
 
 		protected virtual void OnEnable()
@@ -43,6 +43,12 @@ namespace Welrinor
 
 		protected virtual void OnDisable()
 		{
+		}
+
+		public void OnPointerClick(PointerEventData eventData)
+		{
+			if (button.IsInteractable())
+				Clicked();
 		}
 
 		private void Clicked()
@@ -58,11 +64,14 @@ namespace Welrinor
 		}
 
 		/// <summary>
-		/// Clicks the button from code: OnClick and every listener run, as for a touch.
+		/// Clicks the button from code: every listener and OnClick run, as for a touch.
 		/// </summary>
 		public void FireClick()
 		{
+			if (!button.IsInteractable())
+				return;
 			button.onClick.Invoke();
+			Clicked();
 		}
 
 		public void AddOnClick(Action onClick)

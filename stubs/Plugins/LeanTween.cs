@@ -1,7 +1,7 @@
 // Stand-in for the LeanTween plug-in: tweens and delayed calls run on the engine's simulated clock, scaled unless
 // they use estimated (real) time; a tween waits out its delay, starts, interpolates (eased) from its start to its end
-// value and then completes. Moves go in a straight line or along a Bezier path; fades move a sprite's or a canvas
-// group's alpha.
+// value and then completes; one whose object is destroyed ends silently. Moves go in a straight line or along a Bezier
+// path; fades move a sprite's or a canvas group's alpha.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -103,6 +103,12 @@ public static class LeanTween
 		foreach (LTDescr tween in tweens.ToList())
 		{
 			if (!tweens.Contains(tween)) continue;
+			// A tween whose object is gone ends without calling back.
+			if (!ReferenceEquals(tween.owner, null) && tween.owner == null)
+			{
+				tweens.Remove(tween);
+				continue;
+			}
 			tween.elapsed += tween.useEstimatedTime ? Time.unscaledDeltaTime : Time.deltaTime;
 			if (tween.elapsed < tween.delay) continue;
 			if (!tween.started)

@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.Events: UnityEvent keeps the listeners that code adds and the persistent ones that a
-// scene or prefab wires (the inspector's list); RemoveAllListeners drops only the first kind, as Unity does.
+// Stand-in for UnityEngine.Events: UnityEvent keeps the listeners that code adds and calls them when raised.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,10 +12,7 @@ namespace UnityEngine.Events
 	[Serializable]
 	public abstract class UnityEventBase
 	{
-		internal readonly List<Delegate> persistent = new List<Delegate>();
 		readonly List<Delegate> listeners = new List<Delegate>();
-
-		public int GetPersistentEventCount() { return persistent.Count; }
 
 		public void RemoveAllListeners() { listeners.Clear(); }
 
@@ -24,8 +20,8 @@ namespace UnityEngine.Events
 
 		protected void Remove(Delegate call) { listeners.Remove(call); }
 
-		/// <summary>The persistent calls first, then the added ones, as they stood when the event was raised.</summary>
-		protected IEnumerable<T> Calls<T>() { return persistent.Concat(listeners).OfType<T>().ToList(); }
+		/// <summary>The listeners as they stood when the event was raised.</summary>
+		protected IEnumerable<T> Calls<T>() { return listeners.OfType<T>().ToList(); }
 	}
 
 	[Serializable]
@@ -47,18 +43,6 @@ namespace UnityEngine.Events
 		public void Invoke(T0 arg0)
 		{
 			foreach (UnityAction<T0> call in Calls<UnityAction<T0>>()) call(arg0);
-		}
-	}
-}
-
-namespace UnityEditor.Events
-{
-	/// <summary>The editor's tool that wires a persistent call, as the inspector does when a method is picked for an event.</summary>
-	public static class UnityEventTools
-	{
-		public static void AddPersistentListener(UnityEngine.Events.UnityEvent unityEvent, UnityEngine.Events.UnityAction call)
-		{
-			unityEvent.persistent.Add(call);
 		}
 	}
 }
