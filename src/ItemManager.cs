@@ -118,6 +118,7 @@ public class ItemManager : WelrinorSingleton<ItemManager>, IUpdate
 		DateTime since = lifes >= CapOfLife ? now : now.AddSeconds(-(SecondsSinceLifeTime() % AppConfig.LIFE_TIMER_SEC));
 		PlayerPrefs.SetString(LIFE_TIME_KEY, since.Ticks.ToString());
 		PlayerPrefs.SetInt(LIFES_KEY, Mathf.Min(CapOfLife, lifes + count));
+		announcedLifes = Lifes;
 		if (LifeChanged != null)
 			LifeChanged();
 	}
