@@ -113,26 +113,26 @@ public class Ash_PathToVGraph : WelrinorSingletonScene<Ash_PathToVGraph>
             dir.Normalize();
 
             kx[index].value = dir.x;
-            // Adding float.Epsilon makes a near-instant step to the new direction at the segment
-            // start.
-            kx[index].time = kx[index - 1].time + float.Epsilon;
+            // Adding a ten-thousandth makes a near-instant step to the new direction at the segment
+            // start; float.Epsilon would be lost once the time is above zero.
+            kx[index].time = kx[index - 1].time + 0.0001f;
 
             kx[index + 1].value = kx[index].value;
-            // Each segment lasts its share of the path length, so times run from 0 to 1 over the
-            // lifetime.
+            // Each segment lasts its share of the path length, so times run from 0 to about 1 over
+            // the lifetime.
             kx[index + 1].time = kx[index].time + distance / totalDisctance;
             // maxVal only grows, since it is never reset between calls.
             maxVal.x = Mathf.Max(maxVal.x, kx[index].value);
 
             ky[index].value = dir.y;
-            ky[index].time = ky[index - 1].time + float.Epsilon;
+            ky[index].time = ky[index - 1].time + 0.0001f;
 
             ky[index + 1].value = ky[index].value;
             ky[index + 1].time = ky[index].time + distance / totalDisctance;
             maxVal.y = Mathf.Max(maxVal.y, ky[index].value);
 
             kz[index].value = dir.z;
-            kz[index].time = kz[index - 1].time + float.Epsilon;
+            kz[index].time = kz[index - 1].time + 0.0001f;
 
             kz[index + 1].value = kz[index].value;
             kz[index + 1].time = kz[index].time + distance / totalDisctance;

@@ -60,6 +60,12 @@ public class EnemyButtonUI : MonoBehaviour
             spineAnimationState.Event -= SpineAnimationState_OnEvent;
             spineAnimationState.Event += SpineAnimationState_OnEvent;
         }
+        else if (spineAnimationState != null)
+        {
+            // A defeated enemy drops the handlers an earlier call added.
+            spineAnimationState.Complete -= SpineAnimationState_Complete;
+            spineAnimationState.Event -= SpineAnimationState_OnEvent;
+        }
     }
 
     void PlayAnim(string animName)

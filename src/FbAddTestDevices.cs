@@ -21,8 +21,10 @@ public class FbAddTestDevices : MonoBehaviour {
         AudienceNetwork.AdSettings.AddTestDevice("a63061c992963723f9d98c607ac4f4a1");
 
         // Adds this Android device using an id built the way the ad SDK expects, the upper-case
-        // MD5 of android_id.
-        AudienceNetwork.AdSettings.AddTestDevice(GetAndroidAdMobID());
+        // MD5 of android_id. Other players have no android_id.
+        if (Application.platform == RuntimePlatform.Android) {
+            AudienceNetwork.AdSettings.AddTestDevice(GetAndroidAdMobID());
+        }
     }
 
     /// <summary>

@@ -53,11 +53,11 @@ public class PressedEffectController : MonoBehaviour
     }
 
     /// <summary>
-    /// Click also hides the objects; they stay hidden until the next pointer up.
+    /// Click comes after pointer up, so it leaves the objects shown as the release did.
     /// </summary>
     void OnPointerClickDelegate(PointerEventData data)
     {
-        disableObjects.ForEach(x => x.SetActive(false));
+        disableObjects.ForEach(x => x.SetActive(true));
     }
     void OnPointerDownDelegate(PointerEventData data)
     {

@@ -8,10 +8,9 @@ public class SplashBottle : MonoBehaviour
 	
 	public void UpdateSplashFill(int i, int totalCount)
 	{
-		// Sprites are picked in steps of totalCount over (sprite count minus one), rounded; 100
-		// over 5 sprites gives a step of 25, so i of 60 picks sprite 2.
-		var division = Mathf.RoundToInt(totalCount / (float) (sprites.Length -1));
-		splash.sprite = sprites[i / division];
+		// Sprites are picked in steps of totalCount over (sprite count minus one); 100 over 5
+		// sprites gives a step of 25, so i of 60 picks sprite 2 and i of totalCount the last one.
+		splash.sprite = sprites[i * (sprites.Length -1) / totalCount];
 	}
 
 	public void SetEmpty()

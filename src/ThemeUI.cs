@@ -241,6 +241,11 @@ public class ThemeUI : WelrinorSingletonSafe<ThemeUI>
             {
                 lockDesc.Set(TextStrings.Get(rowIds.ID_LEVEL) + " " + UnlockManager.Instance.characterThemeUnlockMap[myTheme]);
             }
+            else
+            {
+                // Without an unlock level there is no progress to fill.
+                return;
+            }
 
             // Progress runs from the previous character's unlock level to this one's. For example,
             // with a previous level of 10, an unlock level of 30 and a max unlocked level of 20,

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 public class TimelyEventsManager
@@ -62,7 +63,7 @@ public class TimelyEventsManager
 
         if (bonusEventInfo[index].key != null)
         {
-            ObscuredPrefs.SetString(bonusEventInfo[index].key, bonusEventInfo[index].nextTime.ToString());
+            ObscuredPrefs.SetString(bonusEventInfo[index].key, bonusEventInfo[index].nextTime.ToString(CultureInfo.InvariantCulture));
         }
     }
 
@@ -80,8 +81,9 @@ public class TimelyEventsManager
             this.numCoins = numCoins;
             this.key = key;
             // Without a key (None), or when no value is saved, the next time defaults to now, so the
-            // event is available at once. The time is stored and parsed as a culture-dependent string.
-            this.nextTime = key == null ? UnbiasedTime.Instance.Now() : DateTime.Parse(ObscuredPrefs.GetString(key, UnbiasedTime.Instance.Now().ToString()));
+            // event is available at once. The time is stored and parsed in the invariant culture, so a
+            // change of the device's culture does not change it.
+            this.nextTime = key == null ? UnbiasedTime.Instance.Now() : DateTime.Parse(ObscuredPrefs.GetString(key, UnbiasedTime.Instance.Now().ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
             this.refreshDelayInSeconds = refreshDelayInSeconds;
         }
     }

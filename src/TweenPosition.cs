@@ -85,9 +85,9 @@ public class TweenPosition : MonoBehaviour
 		endIndex = reverse ? points.Count-2 : 1;
 		direction = reverse ? -1 : 1;
 
-		// Integer division: with 5 points and a duration of 2, each of the 4 segments takes 2 / 2
-		// = 1 second, so the whole run takes 4 seconds and not 2.
-		singlePointDuration = duration / (points.Count/2);
+		// The duration is shared by the segments: with 5 points and a duration of 2, each of the 4
+		// segments takes 0.5 seconds.
+		singlePointDuration = duration / (points.Count - 1);
 
         transform.localPosition = points[startIndex];
 

@@ -109,19 +109,18 @@ public class TweenScale : MonoBehaviour
 
 
     /// <summary>
-    /// The callback is saved now and passed to the tween once the delay ends; any tween started in
-    /// between replaces it.
+    /// The callback is kept by the delay and passed to the tween once the delay ends, so a tween
+    /// still running meanwhile does not call it.
     /// </summary>
     public void DelayTween(float delaySecond, Action callback = null)
     {
-        onComplete = callback;
-        StartCoroutine(Delay(delaySecond));
+        StartCoroutine(Delay(delaySecond, callback));
     }
 
-    IEnumerator Delay(float seconds)
+    IEnumerator Delay(float seconds, Action callback)
     {
         yield return new WaitForSeconds(seconds);
-        StartTween(onComplete);
+        StartTween(callback);
     }
     
 }

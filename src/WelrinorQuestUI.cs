@@ -25,8 +25,8 @@ public class WelrinorQuestUI : WelrinorUpdater
 	/// </summary>
 	WelrinorQuest quest { get { return WelrinorQuestManager.Instance.ActiveQuest ; } }
 	/// <summary>
-	/// Only logs when the quest has more tasks than there are rows; it does not stop the loop that
-	/// fills the rows.
+	/// Only logs when the quest has more tasks than there are rows; the loop that fills the rows
+	/// stops at the last row.
 	/// </summary>
 	private void EnsureTaskItems(int size) 
 	{
@@ -60,6 +60,8 @@ public class WelrinorQuestUI : WelrinorUpdater
 			EnsureTaskItems( quest.tasks.Count );
 			foreach(var task in quest.tasks)
 			{
+				if( i >= taskList.Length )
+					break;
 				taskList[i++].Initialize(task);
 			}
 

@@ -24,8 +24,8 @@ public class TweenComplete : UnityEvent
 public class _TweenPosition : MonoBehaviour
 {
     /// <summary>
-    /// The curves for segment n are taken from index n-1, so this needs at least waypoints.Count -
-    /// 1 entries.
+    /// The curves for the segment between waypoints n-1 and n are taken from index n-1, in either
+    /// direction, so this needs at least waypoints.Count - 1 entries.
     /// </summary>
     [SerializeField] TweenCurve[] tweenCurves;
 
@@ -69,9 +69,10 @@ public class _TweenPosition : MonoBehaviour
         if (isTweening)
         {
             float factortime = Mathf.Min(Time.time - startTime, singlePointDuration);
-            float factorX = tweenCurves[currentWaypoint - 1].x.Evaluate(factortime / singlePointDuration);
-            float factorY = tweenCurves[currentWaypoint - 1].y.Evaluate(factortime / singlePointDuration);
-            float factorZ = tweenCurves[currentWaypoint - 1].z.Evaluate(factortime / singlePointDuration);
+            int curve = tweenDirection == 1 ? currentWaypoint - 1 : currentWaypoint;
+            float factorX = tweenCurves[curve].x.Evaluate(factortime / singlePointDuration);
+            float factorY = tweenCurves[curve].y.Evaluate(factortime / singlePointDuration);
+            float factorZ = tweenCurves[curve].z.Evaluate(factortime / singlePointDuration);
 
             FinalPosition = GetEvaluatedValue(startPostion , endPosition, factorX, factorY, factorZ);
 
@@ -81,8 +82,6 @@ public class _TweenPosition : MonoBehaviour
                 startPostion = waypoints[currentWaypoint];
                 currentWaypoint += tweenDirection;
 
-                // A reversed run also reads tweenCurves[currentWaypoint - 1], so on the last step
-                // it reads index -1.
                 if (currentWaypoint < 0 || currentWaypoint >= waypoints.Count)
                 {
                     onTweenComplete.Invoke();
@@ -124,8 +123,9 @@ public class _TweenPosition : MonoBehaviour
 
     public void Tween(List<Vector3> pointsToTravel, bool reverse, float duration, Action<int> onReachPoint, Action onComplete)
     {
-        // Listeners are added on every call and never removed, so repeated tweens invoke earlier
-        // callbacks again.
+        // Listeners of an earlier call are removed, so repeated tweens call only their own.
+        onReachWaypoint.RemoveAllListeners();
+        onTweenComplete.RemoveAllListeners();
         if(onReachPoint!= null)
             onReachWaypoint.AddListener((int point) => { onReachPoint(point); });
         if (onComplete != null)

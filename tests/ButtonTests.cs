@@ -198,7 +198,7 @@ public class ButtonTests : GameTest
 		Player.PointerUp(effect.gameObject);
 		Assert.True(star.activeSelf);
 		Player.PointerClick(effect.gameObject);
-		Assert.False(star.activeSelf);
+		Assert.True(star.activeSelf);
 	}
 }
 

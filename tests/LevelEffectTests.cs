@@ -95,6 +95,8 @@ public class LevelEffectTests : LevelTest
 		Set(bottle, "sprites", fills, "splash", bottle.gameObject.AddComponent<Image>());
 		bottle.UpdateSplashFill(60, 100);
 		Assert.Same(fills[2], bottle.GetComponent<Image>().sprite);
+		bottle.UpdateSplashFill(10, 10);
+		Assert.Same(fills[4], bottle.GetComponent<Image>().sprite);
 
 		EnemyButtonUI enemy = Asleep<EnemyButtonUI>();
 		SkeletonAnimation spine = enemy.gameObject.AddComponent<SkeletonAnimation>();
@@ -112,6 +114,9 @@ public class LevelEffectTests : LevelTest
 		Player.RunFor(1.1f);
 		Assert.True(smoke.activeSelf);
 		Assert.Equal("B", Anim(spine));
+		enemy.Initialized(true);
+		Player.RunFor(1.1f);
+		Assert.Equal("Die", Anim(spine));
 
 		Ash_LightEffect lights = Asleep<Ash_LightEffect>();
 		GameObject[] bulbs = Enumerable.Range(0, 3).Select(i => Child(lights, "Bulb")).ToArray();
@@ -125,6 +130,7 @@ public class LevelEffectTests : LevelTest
 		path.StartFollowingPath(new[] { Vector3.zero, new Vector3(3, 0, 0), new Vector3(3, 4, 0) }, lights.transform, 0.5f);
 		Assert.Equal(3.5f, path.particleSys[0].startLifetime);
 		Assert.Equal(new[] { 0f, 1f, 1f, 0f, 0f }, path.particleSys[0].velocityOverLifetime.x.curve.keys.Select(k => k.value));
+		Assert.Equal(5, path.particleSys[0].velocityOverLifetime.x.curve.keys.Select(k => k.time).Distinct().Count());
 		Assert.True(path.transform.GetChild(0).gameObject.activeSelf);
 		Player.RunFor(0.6f);
 		Assert.False(path.transform.GetChild(0).gameObject.activeSelf);

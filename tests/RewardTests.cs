@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using TMPro;
@@ -174,7 +175,10 @@ public class RewardTests : GameTest
 		TimelyEventsManager.ResetTime(TimelyEventsManager.BonusEvents.Life);
 		Assert.False(TimelyEventsManager.CheckVisibility(TimelyEventsManager.BonusEvents.Life));
 		Assert.True(TimelyEventsManager.CheckVisibility(TimelyEventsManager.BonusEvents.None));
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		TimelyEventsManager.Initilize();
+		CultureInfo.CurrentCulture = culture;
 		UnbiasedTime.Instance.SetNow(Start.AddSeconds(990));
 		Assert.False(TimelyEventsManager.CheckVisibility(TimelyEventsManager.BonusEvents.Life));
 		UnbiasedTime.Instance.SetNow(Start.AddSeconds(1001));
@@ -277,6 +281,10 @@ public class RewardTests : GameTest
 		ui.ClaimReward();
 		Player.RunFor(0.5f);
 		Assert.StartsWith(TextStrings.Get(rowIds.ID_NEXT_IN) + " ", Parts.Read(ui, "footerText"));
+		quest.tasks.AddRange(quest.tasks.ToArray());
+		ui.gameObject.SetActive(false);
+		ui.gameObject.SetActive(true);
+		Assert.All(ui.taskList, row => Assert.True(row.gameObject.activeSelf));
 
 		WelrinorQuestManager.Instance.ActiveQuest = null;
 		Player.RunFor(0.5f);

@@ -25,13 +25,14 @@ public class SocialTests : GameTest
 		Make<FbAddTestDevices>();
 		Player.Frame();
 		Assert.Equal(new[] { "d888ca0fc414f544ba6e9a752f65f1a8", "a63061c992963723f9d98c607ac4f4a1" }, AudienceNetwork.AdSettings.TestDevices);
-		Assert.Contains(logs, l => l.StartsWith("Exception: AndroidJavaException"));
+		Assert.DoesNotContain(logs, l => l.StartsWith("Exception"));
 
 		var activity = new AndroidJavaObject("Activity");
 		var resolver = new AndroidJavaObject("ContentResolver");
 		AndroidJavaObject.Register("com.unity3d.player.UnityPlayer", "currentActivity", a => activity);
 		AndroidJavaObject.Register("Activity", "getContentResolver", a => resolver);
 		AndroidJavaObject.Register("android.provider.Settings$Secure", "getString", a => a[0] == (object)resolver && (string)a[1] == "android_id" ? "9774d56d682e549c" : null);
+		Application.platform = RuntimePlatform.Android;
 		Make<FbAddTestDevices>();
 		Player.Frame();
 		Assert.Equal(Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("9774d56d682e549c"))), AudienceNetwork.AdSettings.TestDevices[4]);

@@ -115,6 +115,10 @@ public class ThemeScreenTests : GameTest
 		Assert.Same(silhouette, ui.lockedImg.sprite);
 		Assert.Same(coloured, ui.unlockImg.sprite);
 		Assert.Equal(55f / 155f, fill.GetFloat("_Fill"), 4);
+		UnlockManager.Instance.characterThemeUnlockMap.Remove(CharacterTheme.PlrCharacter_3);
+		ui.Next();
+		ui.Prev();
+		Assert.Equal("Level", ui.lockDesc.Get());
 		Assert.False(Preview(ui).gameObject.activeInHierarchy);
 
 		CharactersUI previews = CharactersUI.Instance;

@@ -107,6 +107,9 @@ public class TutorialGuideTests : TutorialTest
 		Assert.Equal(1, fade.alpha);
 		Player.RunFor(1f);
 		Assert.Equal(0, fade.alpha);
+		guide.Show(TutorialType.Aim);
+		Assert.Same(particlesParent.transform, particles[5].transform.parent);
+		Assert.NotSame(drops.transform, bubbles[5].transform.parent);
 
 		Demo(TutorialType.RescueBird);
 		Event(0);

@@ -26,13 +26,13 @@ public class TweenTests : GameTest
 		var points = new List<Vector3> { Vector3.zero, new Vector3(10, 0, 0), new Vector3(10, 10, 0) };
 		tween.Tween(points, 2f, () => done++);
 
-		// Three points make one pair, so each of the two segments takes the whole 2 seconds.
-		Player.RunFor(1f);
+		// The two segments share the 2 seconds.
+		Player.RunFor(0.5f);
 		Near(5f, tween.transform.localPosition.x);
-		Player.RunFor(2f);
+		Player.RunFor(1f);
 		Near(5f, tween.transform.localPosition.y);
 		Assert.Equal(0, done);
-		Player.RunFor(1.1f);
+		Player.RunFor(0.6f);
 		Assert.Equal(new Vector3(10, 10, 0), tween.transform.localPosition);
 		Assert.Equal(1, done);
 
@@ -40,7 +40,7 @@ public class TweenTests : GameTest
 		Player.PressKey(KeyCode.B);
 		Player.Frame();
 		Assert.Equal(new Vector3(10, 10, 0), tween.transform.localPosition);
-		Player.RunFor(4.1f);
+		Player.RunFor(2.1f);
 		Assert.Equal(Vector3.zero, tween.transform.localPosition);
 		Assert.Equal(1, done);
 	}
@@ -57,8 +57,9 @@ public class TweenTests : GameTest
 		Languages.SetField(tween, "durations", new List<float> { 0.25f, 0.75f });
 		Languages.SetField(tween, "deactiveOnEnd", true);
 		var reached = new List<int>();
-		int done = 0;
-		tween.Tween(new List<Vector3> { Vector3.zero, new Vector3(4, 0, 0), new Vector3(4, 8, 0) }, false, 4f, p => reached.Add(p), () => done++);
+		int done = 0, back = 0;
+		var points = new List<Vector3> { Vector3.zero, new Vector3(4, 0, 0), new Vector3(4, 8, 0) };
+		tween.Tween(points, false, 4f, p => reached.Add(p), () => done++);
 
 		Player.RunFor(0.5f);
 		Near(2f, tween.transform.position.x);
@@ -70,6 +71,12 @@ public class TweenTests : GameTest
 		Assert.Equal(new Vector3(4, 8, 0), tween.transform.position);
 		Assert.Equal(1, done);
 		Assert.False(tween.gameObject.activeSelf);
+
+		tween.gameObject.SetActive(true);
+		tween.Tween(points, true, 4f, () => back++);
+		Player.RunFor(4.2f);
+		Assert.Equal(Vector3.zero, tween.transform.position);
+		Assert.Equal((1, 1, 1), (reached.Count, done, back));
 	}
 
 	[Fact]
@@ -92,8 +99,10 @@ public class TweenTests : GameTest
 		Player.RunFor(1.1f);
 		Assert.Equal(Vector3.zero, tween.transform.localScale);
 
+		tween.ReverseTween(0.5f);
 		tween.DelayTween(1f, () => done++);
 		Player.RunFor(0.9f);
+		Assert.Equal(1, done);
 		Assert.False(tween.IsTweening);
 		Player.RunFor(2.3f);
 		Assert.Equal(new Vector3(2, 2, 2), tween.transform.localScale);
@@ -130,6 +139,10 @@ public class TweenTests : GameTest
 		Near(0.5f, canvasRenderer.GetAlpha());
 		Player.RunFor(1.6f);
 		Assert.Equal(0f, canvasRenderer.GetAlpha());
+		fade.gameObject.SetActive(false);
+		fade.gameObject.SetActive(true);
+		Player.RunFor(1.5f);
+		Near(0.5f, canvasRenderer.GetAlpha());
 
 		TweenVolume volume = new GameObject("Music", typeof(WelrinorAudioSource), typeof(TweenVolume)).GetComponent<TweenVolume>();
 		AudioSource music = volume.GetComponent<AudioSource>();

@@ -175,6 +175,12 @@ namespace Tutorial
                     particles[i].transform.SetParent(dropParticleParent, true);
                     bubbles[i].transform.SetParent(dropBubbleParent, true);
                 }
+                else
+                {
+                    // A slot that dropped on an earlier board goes back under the board.
+                    particles[i].transform.SetParent(particlesParent.transform, true);
+                    bubbles[i].transform.SetParent(bubbleBoardObj.transform, true);
+                }
             }
         }
 

@@ -46,6 +46,7 @@ namespace UnityEngine
 			targetFrameRate = -1;
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			systemLanguage = SystemLanguage.English;
+			platform = RuntimePlatform.LinuxPlayer;
 		}
 
 		public static void OpenURL(string url) { openedUrls.Add(url); }
