@@ -25,15 +25,15 @@ public class AppPromoAdButton : CancelAutoPlayButton
 
     private int GetMinCrossPromoteLevel()
     {
-        // Build index 5 needs a higher unlocked level (21) than other scenes (16) before
+        // The game scene needs a higher unlocked level (21) than other scenes (16) before
         // promoting.
-        if( SceneManager.GetActiveScene().buildIndex == 5 )
+        if( SceneManager.GetActiveScene().buildIndex == Constants.Levels.GAME )
         {
-            return 21;
+            return UnlockManager.CrossPromoteLevelGame;
         }
         else
         {
-            return 16;
+            return UnlockManager.CrossPromoteLevelMap;
         }
     }
 
@@ -111,14 +111,14 @@ public class AppPromoAdButton : CancelAutoPlayButton
 
 	protected override void OnClick () {
 		base.OnClick ();
-        // Build index 4 is reported as the map, any other scene as gameplay.
-        WelrinorSingleton<WelrinorGoogleAnalytics>.Instance.SendEventHit("Button", "WelrinorCrossPromo", SceneManager.GetActiveScene().buildIndex == 4 ? "MapCrossPromo" : "GameCrossPromo" );
+        // The map scene is reported as the map, any other scene as gameplay.
+        WelrinorSingleton<WelrinorGoogleAnalytics>.Instance.SendEventHit("Button", "WelrinorCrossPromo", SceneManager.GetActiveScene().buildIndex == Constants.Levels.MAP ? "MapCrossPromo" : "GameCrossPromo" );
 
 		if( myApp != null )
         {
             // Goes straight to the store only when enabled and max level is at least 41; otherwise
             // the promo popup opens.
-            if( directAppStore && WelrinorSingleton<WelrinorGoogleAnalytics>.Instance.GetMaxLevel() >= 41 ) 
+            if( directAppStore && WelrinorSingleton<WelrinorGoogleAnalytics>.Instance.GetMaxLevel() >= UnlockManager.DIRECT_APP_STORE_LEVEL ) 
             {
                 WelrinorSingletonSafe<CrossPromoUI>.Instance.OpenApp( myApp ); 
             }
@@ -139,13 +139,13 @@ public class AppPromoAdButton : CancelAutoPlayButton
 	{				
 		// About 75% real game name, 15% free-game text, 10% new-game text; exactly 0.75 falls into
 		// the last branch.
-		float i = Random.value;
+		float roll = Random.value;
 		
-		if( i < 0.75f )
+		if( roll < 0.75f )
 		{
 			return gameName;
 		}
-		else if ( i > 0.75f && i < 0.9f )
+		else if ( roll > 0.75f && roll < 0.9f )
 		{
 			return TextStrings.Get( Google2u.Localization.rowIds.ID_FREE_GAME );
 		}

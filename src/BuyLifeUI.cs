@@ -134,6 +134,6 @@ public class BuyLifeUI : WelrinorUpdater
 	{
 		// The base price of 40 gems is scaled by the config factor and truncated toward zero, for
 		// example 1.5 gives 60.
-		return (int)(configAdjustFactor * 40);
+		return (int)(configAdjustFactor * AppConfig.FULL_LIFE_COST);
 	}
 }

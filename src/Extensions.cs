@@ -208,10 +208,10 @@ public static class Extensions
     /// </summary>
     public static int GetBoostBubbleType( this BoostType boost )
     {
-        return boost == BoostType.Magic    ? 19
-             : boost == BoostType.Bomb     ? 20
-             : boost == BoostType.Fireball ? 23
-             : boost == BoostType.Snake    ? 24 : -1;
+        return boost == BoostType.Magic    ? BubbleIds.MAGIC
+             : boost == BoostType.Bomb     ? BubbleIds.BOMB
+             : boost == BoostType.Fireball ? BubbleIds.FIREBALL
+             : boost == BoostType.Snake    ? BubbleIds.SNAKE : -1;
     }    
 
     /// <summary>

@@ -109,11 +109,11 @@ public class FbGiftItem : MonoBehaviour {
         if (req.ActionType == FB_RequestActionType.Send) {
             // Object ids not listed keep the existing message and icon, and only the background
             // changes.
-            if (req.Object.Id == "1070250803121392") {
+            if (req.Object.Id == AppConfig.FB_GIFT_GEM_ID) {
                 message.Set(TextStrings.Get(rowIds.ID_NEED_GEMS));
                 actionImage.overrideSprite = sendGold;
             }
-            else if(req.Object.Id == "1391597457540021") {
+            else if(req.Object.Id == AppConfig.FB_GIFT_LIFE_ID) {
                 message.Set(TextStrings.Get(rowIds.ID_NEED_LIFE));
                 actionImage.overrideSprite = sendLife;
             }
@@ -121,11 +121,11 @@ public class FbGiftItem : MonoBehaviour {
         }
         //requests from friends
         else if (req.ActionType == FB_RequestActionType.Request) {
-            if (req.Object.Id == "1070250803121392") {
+            if (req.Object.Id == AppConfig.FB_GIFT_GEM_ID) {
                 message.Set(TextStrings.Get(rowIds.ID_SENT_GEMS));
                 actionImage.overrideSprite = acceptGold;
             }
-            else if(req.Object.Id == "1391597457540021") {
+            else if(req.Object.Id == AppConfig.FB_GIFT_LIFE_ID) {
                 message.Set(TextStrings.Get(rowIds.ID_SENT_LIFE));
                 actionImage.overrideSprite = acceptLife;
             }

@@ -188,14 +188,14 @@ public class FbGiftsUI : MonoBehaviour
     {
         if (req.Object.Id == AppConfig.FB_GIFT_GEM_ID)
         {
-            return new GiftManager.GiftReward(GiftManager.GiftType.GEMS, 5, ReasonLabel.FbGifts);
+            return new GiftManager.GiftReward(GiftManager.GiftType.GEMS, AppConfig.FB_GIFT_GEM_GIFT_VALUE, ReasonLabel.FbGifts);
         }
         else if (req.Object.Id == AppConfig.FB_GIFT_LIFE_ID)
         {
-            return new GiftManager.GiftReward(GiftManager.GiftType.LIFE, 1, ReasonLabel.FbGifts);
+            return new GiftManager.GiftReward(GiftManager.GiftType.LIFE, AppConfig.FB_GIFT_LIFE_GIFT_VALUE, ReasonLabel.FbGifts);
         }
         // Any unrecognised gift object is paid out as gems.
-        return new GiftManager.GiftReward(GiftManager.GiftType.GEMS, 5, ReasonLabel.FbGifts);
+        return new GiftManager.GiftReward(GiftManager.GiftType.GEMS, AppConfig.FB_GIFT_GEM_GIFT_VALUE, ReasonLabel.FbGifts);
     }
 
     void AcceptRequest(FB_AppRequest req, Action<bool> onComplete = null)

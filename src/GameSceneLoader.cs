@@ -100,16 +100,16 @@ public class GameSceneLoader : WelrinorSingletonSafe<GameSceneLoader>
 		}
 	}
 
-	void SetActive(GameObject[] obj, bool val)
+	void SetActive(GameObject[] objects, bool val)
 	{
 		// this == null is Unity's destroyed-object check; it guards calls made after destruction.
-		if(this == null || obj == null || obj.Length == 0)
+		if(this == null || objects == null || objects.Length == 0)
 			return;
 		
-		foreach(GameObject temp in obj)
+		foreach(GameObject obj in objects)
 		{
-			if(temp != null)
-				temp.SetActive(val);
+			if(obj != null)
+				obj.SetActive(val);
 		}
 	}
 
@@ -129,14 +129,14 @@ public class GameSceneLoader : WelrinorSingletonSafe<GameSceneLoader>
 		if(this != null)
 		{
 			int buildIndex = SceneManager.GetActiveScene().buildIndex;
-			// Build index 5 shows the scene decorations at the origin, index 4 hides them; any
-			// other index leaves their state unchanged.
-			if(buildIndex == 5)
+			// The GAME scene shows the scene decorations at the origin, the MAP scene hides them;
+			// any other scene leaves their state unchanged.
+			if(buildIndex == Constants.Levels.GAME)
 			{
 				transform.position = Vector2.zero;
 				SetActive(true);
 			}
-			else if(buildIndex == 4)
+			else if(buildIndex == Constants.Levels.MAP)
 			{
 				SetActive(false);
 			}

@@ -47,9 +47,9 @@ public class GameplayAnimReporter : WelrinorSingletonScene<GameplayAnimReporter>
 	{
 		get
 		{
-			// Tension means six or fewer shots left, while the level is not about to be won and
+			// Tension means TENSION_BALLS or fewer shots left, while the level is not about to be won and
 			// level-up is not in use.
-			return GameplayController.Instance.remainBubbleShoot <= 6 && !GameplayController.Instance.isGameAboutToWin && !LevelSelectController.UsingLevelUp;
+			return GameplayController.Instance.remainBubbleShoot <= AppConfig.TENSION_BALLS && !GameplayController.Instance.isGameAboutToWin && !LevelSelectController.UsingLevelUp;
 		}
 	}
 

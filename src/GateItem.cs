@@ -46,12 +46,12 @@ public class GateItem : MonoBehaviour
 		if (textMesh != null)
 		{
 			// Each gate needs 20 more levels: index 0 needs 20, index 2 needs 60.
-			int required = (myIndex + 1) * 20;
-			string tempStr = TextStrings.GetFmt(rowIds.ID_WORLD_UNLOCK, (myIndex + 1) * 20);
+			int required = (myIndex + 1) * UnlockManager.WORLD_SIZE;
+			string unlockText = TextStrings.GetFmt(rowIds.ID_WORLD_UNLOCK, required);
 			if (TextStrings.IsRTL)
-				tempStr = tempStr.ValidateRTL();
+				unlockText = unlockText.ValidateRTL();
 			
-			textMesh.text = required == BranchPairSetup.MAXLEVEL ? TextStrings.Get(rowIds.ID_COMING_SOON) : tempStr;
+			textMesh.text = required == BranchPairSetup.MAXLEVEL ? TextStrings.Get(rowIds.ID_COMING_SOON) : unlockText;
 			textMesh.isRightToLeftText = TextStrings.IsRTL;
 
 			// Depends on the prefab hierarchy: the third child two levels down is shown only on

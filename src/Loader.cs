@@ -26,7 +26,7 @@ public class Loader : MonoBehaviour
 
 	/// <summary>
 	/// Core services start here, before any scene loads; later services start in LoadData once
-	/// scene 1 is loaded.
+	/// the UILOADER scene is loaded.
 	/// </summary>
 	void Awake()
 	{
@@ -120,19 +120,20 @@ public class Loader : MonoBehaviour
 	{
         WelrinorSingletonSafe<WelrinorLoading>.Instance.Show();
 
-		AsyncOperation loader = WelrinorSceneManager.LoadSceneAsync(1);
+		AsyncOperation loader = WelrinorSceneManager.LoadSceneAsync(Constants.Levels.UILOADER);
 
 		yield return new WaitUntil (() => loader.isDone);
 
-		// LoadData runs only after scene 1 has finished loading, and before scene 2 and login.
+		// LoadData runs only after the UILOADER scene has finished loading, and before the
+		// GAMELOADER scene and login.
 		LoadData();
 
-		loader = WelrinorSceneManager.LoadSceneAsync(2);
+		loader = WelrinorSceneManager.LoadSceneAsync(Constants.Levels.GAMELOADER);
 
 		yield return new WaitUntil (() => loader.isDone);
 
-		// Login starts after scene 2, so GameServiceManager calls made before this report as not
-		// connected.
+		// Login starts after the GAMELOADER scene, so GameServiceManager calls made before this
+		// report as not connected.
 		WelrinorSingleton<LoginManager>.Instance.Initialize();
 
 		yield return new WaitForSeconds(1);
@@ -144,7 +145,7 @@ public class Loader : MonoBehaviour
             yield return new WaitForSeconds(1);
         }
 
-		loader = WelrinorSceneManager.LoadSceneAsync(3);
+		loader = WelrinorSceneManager.LoadSceneAsync(Constants.Levels.MENU);
 
 		yield return new WaitUntil (() => loader.isDone);
 

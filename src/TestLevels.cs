@@ -52,9 +52,9 @@ public class TestLevels : MonoBehaviour {
     }
 
     private void OnSceneLoaded(Scene scene, LoadSceneMode mode) {
-        // Build index 4 is the scene that holds LevelSelectController; gotoCompleted limits the
+        // The MAP scene is the one that holds LevelSelectController; gotoCompleted limits the
         // jump to the first load.
-        if(!gotoCompleted && scene.buildIndex == 4 && gotoLevel > 0 && gotoLevel <= BranchPairSetup.MAXLEVEL) {
+        if(!gotoCompleted && scene.buildIndex == Constants.Levels.MAP && gotoLevel > 0 && gotoLevel <= BranchPairSetup.MAXLEVEL) {
             gotoCompleted = true;
             LevelSelectController.LastVisit = gotoLevel;
             UnlockAllLevels(gotoLevel);
@@ -77,22 +77,22 @@ public class TestLevels : MonoBehaviour {
         Debug.Log("Editor: " + WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked + " : Done : " + (Time.realtimeSinceStartup - now));
     }
 
-    private void Unlock(int num) {
-        // Unlocks from the current highest level up to num more, capped at MAXLEVEL; with max 10
-        // and num 5 it covers 15 down to 10.
+    private void Unlock(int count) {
+        // Unlocks from the current highest level up to count more, capped at MAXLEVEL; with max
+        // 10 and count 5 it covers 15 down to 10.
         int max = WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked;
-        int target = Mathf.Min(BranchPairSetup.MAXLEVEL, max + num );
+        int target = Mathf.Min(BranchPairSetup.MAXLEVEL, max + count );
         for(int i = target; i >= max; i--) {
             LevelPlayerPrefs.SetUnlock(i);
             LevelPlayerPrefs.SetScore(i, 100);
         }
     }
 
-    private void Lock(int num) {
-        // Clears from max - num up to max, never below 1, so level 0 stays unlocked; with max 10
-        // and num 3 it clears 7 to 10.
+    private void Lock(int count) {
+        // Clears from max - count up to max, never below 1, so level 0 stays unlocked; with max
+        // 10 and count 3 it clears 7 to 10.
         int max = WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked;
-        int target = Mathf.Max(1, max - num);
+        int target = Mathf.Max(1, max - count);
         for (int i = target; i <= max; i++) {
             LevelPlayerPrefs.DeleteUnlock(i);
             LevelPlayerPrefs.DeleteScore(i);
@@ -143,13 +143,13 @@ public class TestLevels : MonoBehaviour {
             // to earlier progress.
             LockAllLevels();
             Unlock(countLevel - 1);
-            UnityEngine.SceneManagement.SceneManager.LoadScene(4);
+            UnityEngine.SceneManagement.SceneManager.LoadScene(Constants.Levels.MAP);
         }
         if(GUILayout.Button("Unlock +", GUILayout.Width(w), GUILayout.Height(h))) {
 			int countLevel = 0;
 			int.TryParse(levels, out countLevel);
 			Unlock(countLevel);
-            UnityEngine.SceneManagement.SceneManager.LoadScene(4);
+            UnityEngine.SceneManagement.SceneManager.LoadScene(Constants.Levels.MAP);
         }
         GUILayout.EndVertical();
 
@@ -167,19 +167,19 @@ public class TestLevels : MonoBehaviour {
         // Fakes a finish of level cLevel: writes the score, unlocks the next level and sets the
         // flags the map scene reads when reloaded.
         if (GUILayout.Button("Please\nComplete\nLevel", GUILayout.Width(w), GUILayout.Height(h))) {
-            int countLevel = 0;
-            int.TryParse(cLevel, out countLevel);
-            GlobalData.SetCurrentLevel(countLevel);
-            LevelSelectController.LastVisit = countLevel;
-            LevelPlayerPrefs.SetScore(countLevel, 20000);
-            LevelPlayerPrefs.SetUnlock(countLevel + 1);
-            LevelSelectController.NewUnlockedLevel = Mathf.Min(countLevel + 1, BranchPairSetup.MAXLEVEL);
+            int level = 0;
+            int.TryParse(cLevel, out level);
+            GlobalData.SetCurrentLevel(level);
+            LevelSelectController.LastVisit = level;
+            LevelPlayerPrefs.SetScore(level, 20000);
+            LevelPlayerPrefs.SetUnlock(level + 1);
+            LevelSelectController.NewUnlockedLevel = Mathf.Min(level + 1, BranchPairSetup.MAXLEVEL);
             LevelSelectController.needUpdateMoveSquirrelIcon = true;
             LevelSelectController.NewLevelRewardRecieved = false;
             // Past the last level the all-levels-complete screen is requested instead of a next
             // level.
-            LevelSelectController.needShowLevelsComplete = countLevel + 1 > BranchPairSetup.MAXLEVEL;
-            UnityEngine.SceneManagement.SceneManager.LoadScene(4);
+            LevelSelectController.needShowLevelsComplete = level + 1 > BranchPairSetup.MAXLEVEL;
+            UnityEngine.SceneManagement.SceneManager.LoadScene(Constants.Levels.MAP);
         }
         GUILayout.EndVertical();
 

@@ -229,11 +229,11 @@ namespace Tutorial
         public void SetupShootBubble(int shootBubbleId)
         {
             shootBubble.SetBubbleColor(shootBubbleId, false);
-            // Ids 19 and 24 take fixed color indices 4 and 9, and every other shot uses its bubble
-            // id minus one, just like a board bubble.
+            // The MAGIC and SNAKE ids take fixed color indices 4 and 9, and every other shot uses its
+            // bubble id minus one, just like a board bubble.
             UpdatePaticleColor(
                 bubbleToShootParticle.transform, 
-                shootBubbleId == 19 ? 4 : shootBubbleId == 24 ? 9 : shootBubble.ID - 1);
+                shootBubbleId == BubbleIds.MAGIC ? 4 : shootBubbleId == BubbleIds.SNAKE ? 9 : shootBubble.ID - 1);
         }
 
         /// <summary>
@@ -250,14 +250,14 @@ namespace Tutorial
         /// <param name="callback">Callback.</param>
         public void ShowVineTutorial(Action callback)
         {
-            int length = 0;
+            int index = 0;
             ShootBubbleBurst();
             // Each burst bubble gets its position in the list as its snake index, so list order,
             // which is board order, decides the sequence.
             foreach (Bubble bubble in burstBubbles)
             {
-                bubble.SetSnake(length, 5);
-                length++;
+                bubble.SetSnake(index, 5);
+                index++;
             }
             // The delays chain: burst at 1.6 s, drop 0.16 s later, and the callback 0.5 s after
             // that, which matches the 0.5 s drop tween. All of these calls are tied to callingObj,
@@ -376,17 +376,17 @@ namespace Tutorial
         void ShowShootBubbleEffect()
         {
             // Both effects are turned off before moving them so they restart on the next
-            // activation. Ids other than 1 to 7, 19, 24 and 20 show no effect.
+            // activation. Ids other than 1 to 7, MAGIC, SNAKE and BOMB show no effect.
             bubbleToShootParticle.SetActive(false);
             bombParticle.SetActive(false);
             bubbleToShootParticle.transform.position = shootBubble.transform.position;
             bombParticle.transform.position = shootBubble.transform.position;
             int value = shootBubble.ID;
-            if ((value >= 1 && value <= 7) || value == 19 || value == 24)
+            if ((value >= 1 && value <= 7) || value == BubbleIds.MAGIC || value == BubbleIds.SNAKE)
             {
                 bubbleToShootParticle.SetActive(true);
             }
-            else if (value == 20)
+            else if (value == BubbleIds.BOMB)
             {
                 bombParticle.SetActive(true);
             }

@@ -122,61 +122,61 @@ namespace Tutorial {
             int[] dropBubbleIndexes = new int[0];
             int[] burstBubbleIndexes = new int[0];
 
-            int shootColorIndex = 0;
+            int shootBubbleId = 0;
 
             bool setupBubbleBoard = true;
             switch (tutorialType) {
                 case TutorialType.Aim:
                     bubbleBoardColors = new int[] { 1, 1, 1, 1, 1, 2, 2, 2, 2, 2, 2, 1, 1, 1, 1, 1 };
                     dropBubbleIndexes = new int[] { 11, 12, 13, 14, 15 };
-                    shootColorIndex = 1;
+                    shootBubbleId = 1;
                     break;
                 case TutorialType.RescueBird:
                     bubbleBoardColors = new int[] { 3, 3, 4, 4, 4, 3, 301, 3, 4, 4, 4, 3, 3, 4, 4, 4 };
                     dropBubbleIndexes = new int[] { 0, 1, 5, 6, 7, 11, 12 };
-                    shootColorIndex = 3;
+                    shootBubbleId = 3;
                     break;
                 case TutorialType.ReboundShot:
                     bubbleBoardColors = new int[] { 1, 1, 1, 1, -1, 2, 2, 2, 2, 2, -1, -1, -1, -1, -1, -1 };
                     dropBubbleIndexes = new int[] { 0, 1, 2, 3 };
                     burstBubbleIndexes = new int[] { 5, 6, 7, 8, 9 };
-                    shootColorIndex = 1;
+                    shootBubbleId = 1;
                     break;
                 case TutorialType.Bomb:
                     bubbleBoardColors = new int[] { 1, 3, 1, 4, 5, 2, 1, 3, 2, 6, 4, 3, 4, 1, 4, 5 };
                     dropBubbleIndexes = new int[] { 2, 3, 7, 8, 9, 12, 13, 14 };
-                    // Shoot colour values above the normal range select the boost bubble for this
-                    // demo, and they also tint the arrows and canon particles.
-                    shootColorIndex = 20;
+                    // Shoot bubble ids above the colour range select the boost bubble for this demo,
+                    // and they also tint the arrows and canon particles.
+                    shootBubbleId = BubbleIds.BOMB;
                     break;
                 case TutorialType.Magic:
                     bubbleBoardColors = new int[] { 1, 3, 1, 4, 5, 5, 5, 5, 2, 6, 4, 5, 5, 1, 4, 5 };
                     dropBubbleIndexes = new int[] { 5, 6, 7, 11, 12 };
-                    shootColorIndex = 19;
+                    shootBubbleId = BubbleIds.MAGIC;
                     break;
                 case TutorialType.Fireball:
                     bubbleBoardColors = new int[] { 15, 3, 1, 3, 1, 2, 2, 13, 2, 3, 4, 5, 4, 1, 4, 5 };
                     dropBubbleIndexes = new int[] { 0, 6, 7, 13 };
                     burstBubbleIndexes = new int[] { 5, 11, 12 };
-                    shootColorIndex = 23;
+                    shootBubbleId = BubbleIds.FIREBALL;
                     break;
                 case TutorialType.DragonLevel:
                     bubbleBoardColors = new int[] { 5, 6, 4, 3, 4, 3, 2, 3, 5, 301, 3, 3, 2, 1, 3, -1 };
                     dropBubbleIndexes = new int[] { 9, 10, 14 };
-                    shootColorIndex = 3;
+                    shootBubbleId = 3;
                     break;
                 case TutorialType.Snake:
                     bubbleBoardColors = new int[] { 15, 3, 1, 3, 1, 2, 2, 13, 2, 3, 4, 5, 4, 1, 4, 5 };
                     dropBubbleIndexes = new int[] { 0, 6, 7, 13 };
                     burstBubbleIndexes = new int[] { 5, 11, 12 };
-                    shootColorIndex = 24;
+                    shootBubbleId = BubbleIds.SNAKE;
                     break;
                 default:
                     Debug.LogWarning("Bubble Board is not needed");
                     bubbleBoardColors = new int[0];
                     dropBubbleIndexes = new int[0];
                         burstBubbleIndexes = new int[0];
-                    shootColorIndex = 1;
+                    shootBubbleId = 1;
 
                     setupBubbleBoard = false;
                     break;
@@ -188,9 +188,9 @@ namespace Tutorial {
                 boardController.SetupBubbleBoard(bubbleBoardColors, dropBubbleIndexes, burstBubbleIndexes);
 
                 // Shoot Bubble
-                boardController.SetupShootBubble(shootColorIndex);
-                tutorialArrowController.UpdateDotsColor(shootColorIndex);
-                canon.UpdateParticleColor(shootColorIndex);
+                boardController.SetupShootBubble(shootBubbleId);
+                tutorialArrowController.UpdateDotsColor(shootBubbleId);
+                canon.UpdateParticleColor(shootBubbleId);
             }
         }
 
@@ -491,7 +491,7 @@ namespace Tutorial {
 
             Vector2 flyingPoint = Vector2.zero;
 
-            finalPoint = (Vector2) Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height / 2f));
+            finalPoint = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height / 2f));
             finalPoint = finalPoint + Vector2.right * 2f;
 
             if (tutorialType == TutorialType.DragonLevel) {
