@@ -149,26 +149,26 @@ public class Ash_PathToVGraph : WelrinorSingletonScene<Ash_PathToVGraph>
             particleSys[i].startLifetime = timeTaken;
             // The particle modules are struct views; each curve must be read, changed and assigned
             // back.
-            var psv_p =  particleSys[i].velocityOverLifetime;
+            var velocityModule =  particleSys[i].velocityOverLifetime;
             {
-                var minmax = psv_p.x;
+                var minmax = velocityModule.x;
                 minmax.curve = x;
                 minmax.curveMultiplier = travelSpeed;
-                psv_p.x = minmax;
+                velocityModule.x = minmax;
             }
 
             {
-                var minmax = psv_p.y;
+                var minmax = velocityModule.y;
                 minmax.curve = y;
                 minmax.curveMultiplier = travelSpeed;
-                psv_p.y = minmax;
+                velocityModule.y = minmax;
             }
 
             {
-                var minmax = psv_p.z;
+                var minmax = velocityModule.z;
                 minmax.curve = z;
                 minmax.curveMultiplier = travelSpeed;
-                psv_p.z = minmax;
+                velocityModule.z = minmax;
             }
 
         }

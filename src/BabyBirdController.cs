@@ -490,10 +490,10 @@ public class BabyBirdController : MonoBehaviour, IGameplayAnim
 
         // Corner 0 is bottom-left, 1 top-left and 2 top-right, so this is a uniform point inside
         // the chosen landing rectangle.
-        float xx = Random.Range( fourCornersArray[ 0 ].x , fourCornersArray[ 2 ].x );
-        float yy = Random.Range( fourCornersArray[ 0 ].y , fourCornersArray[ 1 ].y );
+        float landingX = Random.Range( fourCornersArray[ 0 ].x , fourCornersArray[ 2 ].x );
+        float landingY = Random.Range( fourCornersArray[ 0 ].y , fourCornersArray[ 1 ].y );
 
-        return new Vector2( xx , yy );
+        return new Vector2( landingX , landingY );
     }
 
     private Vector2 GetSecondTarget()

@@ -55,9 +55,9 @@ public class CharacterThemeDisplayItem : MonoBehaviour
         // theme name, which throws if no asset exists at that path.
         if(item == null)
         {
-            GameObject tmp = Instantiate(Resources.Load(GetPath())) as GameObject;
-            tmp.transform.SetParent(transform,false);
-            item = tmp.GetComponentInChildren<SkeletonAnimation>(true);
+            GameObject characterObj = Instantiate(Resources.Load(GetPath())) as GameObject;
+            characterObj.transform.SetParent(transform,false);
+            item = characterObj.GetComponentInChildren<SkeletonAnimation>(true);
         }
     }
 

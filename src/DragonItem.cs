@@ -166,12 +166,12 @@ public class DragonItem : MonoBehaviour, IGameplayAnim
 		{
 			// Clamping to duration makes the equality check below exact on the frame the walk
 			// ends, so it fires only once.
-			float value = Mathf.Min(Time.time - startTime, duration);
-			transform.localPosition = Vector3.Lerp(startPosition, endPosition, value / duration);
+			float elapsed = Mathf.Min(Time.time - startTime, duration);
+			transform.localPosition = Vector3.Lerp(startPosition, endPosition, elapsed / duration);
 
 			// Only after arrival does isEntered turn true; before that PlayAnim refuses everything
 			// but the entry animation.
-			if ( value == duration ) 
+			if ( elapsed == duration ) 
 			{
 				moveMe = false;
 				isEntered = true;		
@@ -463,26 +463,26 @@ public class DragonItem : MonoBehaviour, IGameplayAnim
 		}
 		else if(trackEntry.animation.name == enemyAnimation.Die && me == EnemyTheme.Boss && UnlockManager.Instance.IsEligible_ForBossReward())
 		{
-			GameObject gObj = (GameObject) GameObject.Instantiate(rewardPrefab, transform.position + rewardSpawnOffset, Quaternion.identity);
-			CharacterItem ci = LevelCharacterManager.Instance.selectedCharacter;
-			gObj.SetActive(true);		
+			GameObject reward = (GameObject) GameObject.Instantiate(rewardPrefab, transform.position + rewardSpawnOffset, Quaternion.identity);
+			CharacterItem character = LevelCharacterManager.Instance.selectedCharacter;
+			reward.SetActive(true);		
 
-			LeanTween.move(gObj, gObj.transform.position + new Vector3(0, 1.55f, 0), rewardReachTime).setOnComplete(()=> 
+			LeanTween.move(reward, reward.transform.position + new Vector3(0, 1.55f, 0), rewardReachTime).setOnComplete(()=> 
 			{
-				ci.PlayAimAnimation();
-				LeanTween.delayedCall(gObj, 0.9f, ()=> 
+				character.PlayAimAnimation();
+				LeanTween.delayedCall(reward, 0.9f, ()=> 
 				{
-					LeanTween.move(gObj, ci.transform.position + new Vector3(-0.05f, 2.5f, 0), rewardReachTime).setOnComplete(()=> 
+					LeanTween.move(reward, character.transform.position + new Vector3(-0.05f, 2.5f, 0), rewardReachTime).setOnComplete(()=> 
 					{
 						WelrinorSingletonSafe<BaseManager>.Instance.CreatePlayAudioObject(WelrinorSingletonSafe<BaseManager>.Instance.sfxReward.coinAdded);
 						// The destroy wait is shorter for PlrCharacter_3 than for other
 						// characters.
-						LeanTween.delayedCall(ci.me == CharacterTheme.PlrCharacter_3 ? 0.18f : 0.45f, ()=>
+						LeanTween.delayedCall(character.me == CharacterTheme.PlrCharacter_3 ? 0.18f : 0.45f, ()=>
 						{
-							GameObject.Destroy(gObj, rewardReachTime);
+							GameObject.Destroy(reward, rewardReachTime);
 						});
 						ItemManager.Instance.AddGems(UnlockManager.Instance.Get_MainBossReward(), ReasonLabel.BossDefeated);
-						ci.PlayRewardAnimation();
+						character.PlayRewardAnimation();
 					});
 				});
 			});
@@ -505,10 +505,10 @@ public class DragonItem : MonoBehaviour, IGameplayAnim
 			}
 
 			moveMe = false;
-			float waitTime = Time.time;
+			float pauseStart = Time.time;
 			LeanTween.delayedCall(gameObject, stopDuration, ()=>
 			{
-				startTime += Time.time - waitTime;
+				startTime += Time.time - pauseStart;
 				moveMe = true;
 			});
 		}

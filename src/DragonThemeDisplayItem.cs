@@ -34,10 +34,10 @@ public class DragonThemeDisplayItem : MonoBehaviour
         }
         if(item == null)
         {
-            GameObject tmp = Instantiate(Resources.Load(this.GetPath())) as GameObject;
-            tmp.transform.SetParent(transform,false);
+            GameObject enemyObj = Instantiate(Resources.Load(this.GetPath())) as GameObject;
+            enemyObj.transform.SetParent(transform,false);
             // Unlike the character item, the skeleton must sit on the prefab root here.
-            item = tmp.GetComponent<SkeletonAnimation>();
+            item = enemyObj.GetComponent<SkeletonAnimation>();
         }
     }
 

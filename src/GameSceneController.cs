@@ -301,26 +301,24 @@ public class GameSceneController : WelrinorSingletonScene<GameSceneController>
 
     public Vector2 UnlockedBoosterPosition(BoostType boostType, Transform darkBGParent)
 	{
-		int buttonRect = GetBoostButtonRectTransform(boostType);
+		int buttonIndex = GetBoostButtonIndex(boostType);
 
 		boosterBar.enabled = false;
 		// Child indices are shifted by one, so child 0 of the booster bar is never a boost button.
 		// The grid layout is switched off first and stays off, so it no longer rearranges the
 		// children.
-		Transform a = boosterBar.transform.GetChild(buttonRect+1).transform;
-		Vector2 b = new Vector2 (a.position.x,a.position.y);
-		return b;
+		Transform button = boosterBar.transform.GetChild(buttonIndex+1);
+		return new Vector2 (button.position.x,button.position.y);
 	}
 
-	public int GetBoostButtonRectTransform(BoostType boostType)
+	public int GetBoostButtonIndex(BoostType boostType)
 	{
 		// Bomb is 0, Magic 1, Fireball 2, and every other type 3. GrayoutBoost uses the same
 		// mapping, so the two must change together.
-		int buttonRect = (boostType == BoostType.Bomb)		? 0 : 
-						 (boostType == BoostType.Magic)	    ? 1 :
-						 (boostType == BoostType.Fireball) ? 2 : 
-															 3 ;
-		return buttonRect;
+		return (boostType == BoostType.Bomb)		? 0 : 
+			   (boostType == BoostType.Magic)	    ? 1 :
+			   (boostType == BoostType.Fireball) ? 2 : 
+												   3 ;
 	}
 
     public void updateLantern() 

@@ -117,7 +117,7 @@ public class InAppItem : WelrinorButtonInteractable
             if (hangerDiscount != null)
                 hangerDiscount.SetSale(WelrinorSingleton<BillingManager>.Instance.GetDiscountPercentage(productId));
 
-            var origNum = WelrinorSingleton<BillingManager>.Instance.GetRewardNumber(productId);
+            var saleNum = WelrinorSingleton<BillingManager>.Instance.GetRewardNumber(productId);
             var preSaleNum = WelrinorSingleton<BillingManager>.Instance.GetOrigRewardNumber(productId);
 
             preSaleCount.text = preSaleNum.Gold.ToString();
@@ -125,14 +125,14 @@ public class InAppItem : WelrinorButtonInteractable
 
             // Count-up time is the gold gain divided by 100, clamped to between 1.5 and 4 seconds;
             // for example, a gain of 250 takes 2.5 seconds.
-            var timeToAddCoin = Mathf.Min(4, Mathf.Max(1.5f, (origNum.Gold - preSaleNum.Gold) / 100f));
+            var timeToAddCoin = Mathf.Min(4, Mathf.Max(1.5f, (saleNum.Gold - preSaleNum.Gold) / 100f));
 
             LeanTween.value(gameObject, (val) => 
             {
                 count.text = ((int)val).ToString();
             }, 
                 preSaleNum.Gold, 
-                origNum.Gold, 
+                saleNum.Gold, 
                 timeToAddCoin
             ).setUseEstimatedTime(true);
         }

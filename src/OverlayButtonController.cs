@@ -21,7 +21,7 @@ public class OverlayButtonController : MonoBehaviour
     /// The overlay button's click runs the caller's action first, then the dark background's click
     /// handlers.
     /// </summary>
-    private void ResetValues(OverlayItem overlayItem, Action onClick)
+    private void SetUpOverlay(OverlayItem overlayItem, Action onClick)
     {
         overlayButton.AddOnClick(() =>
         {
@@ -35,7 +35,7 @@ public class OverlayButtonController : MonoBehaviour
     }
     public void Reset()
     {
-        // Drops every listener on the button, including the ones added in ResetValues.
+        // Drops every listener on the button, including the ones added in SetUpOverlay.
         overlayButton.GetComponent<Button>().onClick.RemoveAllListeners();
         pointingHand.gameObject.SetActive(false);
         //BG overlay
@@ -53,7 +53,7 @@ public class OverlayButtonController : MonoBehaviour
             case OverlayItem.FREE_TREASURE:
             case OverlayItem.SPIN_WHEEL:
             default:
-                ResetValues(overlayItem, onClick);
+                SetUpOverlay(overlayItem, onClick);
                 break;
         }
     }

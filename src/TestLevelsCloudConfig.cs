@@ -37,9 +37,9 @@ public class TestLevelsCloudConfig : MonoBehaviour {
         } else {
             // The timestamp suffix gives each backup its own name, so File.Copy does not fail on
             // an existing file.
-            string extension = System.DateTime.Now.ToString("yyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
-            Debug.LogWarning("Backing original file to : " + path + "- " + extension);
-            File.Copy(path, path + "- " + extension);
+            string timestamp = System.DateTime.Now.ToString("yyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
+            Debug.LogWarning("Backing original file to : " + path + "- " + timestamp);
+            File.Copy(path, path + "- " + timestamp);
             Debug.LogWarning("Copying to : " + path);
             File.WriteAllText(path, sLocal);
         }

@@ -43,10 +43,10 @@ public class TextEffects : MonoBehaviour
                 Localization.rowIds.ID_LOVABLE
             ));
             lastCombo = DateTime.Now;
-            int number = Random.Range(0, comboMaterials.Length);
+            int materialIndex = Random.Range(0, comboMaterials.Length);
             // Right-to-left or Unicode text uses the parallel material array, so
             // unicodeComboMaterials needs at least as many entries as comboMaterials.
-            comboText.fontSharedMaterial = TextStrings.IsRTL || WelrinorSingleton<TextStrings>.Instance.IsUnicode ? unicodeComboMaterials[number]: comboMaterials[number];
+            comboText.fontSharedMaterial = TextStrings.IsRTL || WelrinorSingleton<TextStrings>.Instance.IsUnicode ? unicodeComboMaterials[materialIndex]: comboMaterials[materialIndex];
 
             //Update padding to make sure the glow is seen around the text.
             comboText.UpdateMeshPadding();

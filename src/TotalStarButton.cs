@@ -10,11 +10,11 @@ public class TotalStarButton : WelrinorButtonInteractable
         base.OnClick();
         LevelSelectController.QueuedLevel = 0;
         // Each level is worth up to 3 stars; for example, 40 levels gives a maximum of 120.
-        string part2 = counter.totalStars + "/" + 3 * counter.totalLevels;
+        string starsText = counter.totalStars + "/" + 3 * counter.totalLevels;
         // For right-to-left languages the number part is reversed, then the whole formatted string
         // is reversed again, so the digits come out in readable order.
-        if (TextStrings.IsRTL) part2 = part2.Reverse();
-        string text = string.Format("\n<size=60><color=#FACF00FF>{0}</color></size>\n", part2);
+        if (TextStrings.IsRTL) starsText = starsText.Reverse();
+        string text = string.Format("\n<size=60><color=#FACF00FF>{0}</color></size>\n", starsText);
         if (TextStrings.IsRTL) text = text.Reverse();
 
         WelrinorSingletonSafe<PopupCanvas>.Instance.Show(PopupCanvas.PopupType.DALMELIX_LEADERBOARD, "TotalStarButton", WelrinorPivot.None, 99);

@@ -201,19 +201,19 @@ public class TutorialBot : MonoBehaviour {
     {
         // Animate the spawning of the bubbles
         float delay = 0;
-        int color = 0;
+        int slot = 0;
         Bubble specialBubble = null;
         activeBubbles.ForEach(x =>
         {
             // The third argument is false on every call made here.
-            x.SetBubbleColor(tutorialBubbles[1, colorIndex, color], false);
+            x.SetBubbleColor(tutorialBubbles[1, colorIndex, slot], false);
             x.transform.localScale = Vector3.zero;
             x.gameObject.SetActive(true);
             // Each bubble grows 0.1s after the one before; with three bubbles the last starts at
             // 0.2s.
             LeanTween.scale(x.gameObject, Vector3.one * BUBBLE_RADIUS, BUBBLE_SPAWN_DURATION).setEase(LeanTweenType.easeOutBack).setDelay(delay);
             delay += GAP_BETWEEN_BUBBLE;
-            color++;
+            slot++;
 
             if (x.special == 1)
             {

@@ -12,7 +12,7 @@ public class UnlockUI : WelrinorSingletonSafe<UnlockUI>
 	/// Seconds until an auto-hidden popup closes. The timer runs on unscaled time, so it still
 	/// counts down while the game is paused.
 	/// </summary>
-	private const float MAX_LIFE = 10;
+	private const float AUTO_HIDE_DELAY = 10;
 
 	public PlaneTweener myTweener;
 	public WelrinorText titleText;
@@ -158,7 +158,7 @@ public class UnlockUI : WelrinorSingletonSafe<UnlockUI>
 		{
 			// This delayed call is tied to this gameObject, so the LeanTween.cancel in OnDisable
 			// and Close stops it.
-			LeanTween.delayedCall(gameObject, MAX_LIFE, () => {
+			LeanTween.delayedCall(gameObject, AUTO_HIDE_DELAY, () => {
 				Close();
 			})
 				.setUseEstimatedTime(true);

@@ -53,7 +53,7 @@ namespace Welrinor.Dalmelix.API{
 		{
 			apiPath = DALMELIX_API_PATH + apiPath;
 
-			Log ("Dalmelix API ex≥ecuting: " + apiPath);
+			Log ("Dalmelix API executing: " + apiPath);
 
 			// Unscaled time keeps the timeout running while the game's time scale is 0.
 			var start = Time.unscaledTime;
