@@ -22,12 +22,12 @@ public class AnimalWalk : MonoBehaviour
 	/// </summary>
 	public void LeftCorner()
 	{
-		animalMover.gameObject.SetActive( isStraight ? true : false );		
+		animalMover.gameObject.SetActive( isStraight );		
 	}
 
 	public void RightCorner()
 	{
-		animalMover.gameObject.SetActive( !isStraight ? true : false  );
+		animalMover.gameObject.SetActive( !isStraight );
 	}
 
 	public void GameOver() 
@@ -124,7 +124,7 @@ public class AnimalWalk : MonoBehaviour
 
 		if( animal == null )
 		{
-			animal = (AnimalAnimator) Welrinor.WelrinorRandom.pickRandom( unlockedAnims );
+			animal = Welrinor.WelrinorRandom.pickRandom( unlockedAnims );
 		}
 	}
 

@@ -532,9 +532,9 @@ public class BabyBirdController : MonoBehaviour, IGameplayAnim
 
         LTBezierPath ltPath = new LTBezierPath( new Vector3[] {
             this.transform.position ,
-            (Vector3)destination ,
-            (Vector3)( destination + manipulate ) ,
-            (Vector3)destination
+            destination ,
+            destination + manipulate ,
+            destination
         } );
 
         LTDescr destinationTween = LeanTween.move( this.gameObject , ltPath , flyTime ).setDelay( delay )

@@ -39,8 +39,7 @@ public class DynamicLayoutSpacing : MonoBehaviour
             // Spacing is a fraction of the width: below 700 it uses the min fraction, otherwise
             // the max. For example, 1000 * 0.04 = 40; a negative fraction pulls items together.
             width = (width < THRESHOLD_WIDTH ? minSpacingPercentage : maxSpacingPercentage) * width;
-            Vector2 v = new Vector2(width, 0);
-            ((GridLayoutGroup)layoutGroup).spacing = v;
+            ((GridLayoutGroup)layoutGroup).spacing = new Vector2(width, 0);
         }
         else
         {

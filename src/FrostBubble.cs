@@ -38,7 +38,7 @@ public class FrostBubble : MonoBehaviour
         // A random offset of 0.5-2 units left or up, or none, bends the bezier path.
         Vector2 manipulate = WelrinorRandom.pickRandom(Vector2.left, Vector2.up, Vector2.zero) * UnityEngine.Random.Range(0.5f, 2f);
         Vector2 finalPos = new Vector2(xPos, yPos);
-        float duration = FlyOut(finalPos, UnityEngine.Random.Range(FLY_OUT_DURATION_RANGE[0], FLY_OUT_DURATION_RANGE[1]), 0.25f, manipulate, () =>
+        FlyOut(finalPos, UnityEngine.Random.Range(FLY_OUT_DURATION_RANGE[0], FLY_OUT_DURATION_RANGE[1]), 0.25f, manipulate, () =>
         {
             Destroy(gameObject, 0);
         });
@@ -48,7 +48,7 @@ public class FrostBubble : MonoBehaviour
     {
         // The curve ends at the destination, so the bubble always lands there.
         var path = new LTBezierPath(new Vector3[] { transform.position, destination, destination + manipulate, destination });
-        LTDescr t = LeanTween.move(gameObject, path, flyTime).setDelay(delay).setEase(flyCurve).setOnComplete(onComplete);
+        LeanTween.move(gameObject, path, flyTime).setDelay(delay).setEase(flyCurve).setOnComplete(onComplete);
         // Total time until completion, e.g. delay 0.25 + flight 3.5 = 3.75 seconds.
         return delay + flyTime;
     }

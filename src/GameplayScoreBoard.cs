@@ -98,7 +98,7 @@ public class GameplayScoreBoard : MonoBehaviour, IUpdate
 			prevScore = CurrentScore;
 			// CurValue is a fraction of the third target (0..1+), whereas MaxRange was set to the
 			// raw target.
-			progressBar.CurValue = (float)CurrentScore / (float)StarTargetScores[2];
+			progressBar.CurValue = (float)CurrentScore / StarTargetScores[2];
 			scoreText.Set(CurrentScore.ToString());
 		}
 	}

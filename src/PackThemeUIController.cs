@@ -48,8 +48,7 @@ public class PackThemeUIController : MonoBehaviour
             }
             if (setPosition)
             {
-                RectTransform rTransform = GetComponent<RectTransform>();
-                rTransform.anchoredPosition = GetAnchoredPosition(selectPackType);
+                GetComponent<RectTransform>().anchoredPosition = GetAnchoredPosition(selectPackType);
             }
         }
     }

@@ -44,7 +44,7 @@ public class TimelyEventsManager
     {
         bonusEventInfo = new BonusEventState[] { new BonusEventState(BonusEvents.None, 0, null, 0), new BonusEventState(BonusEvents.Life, 1, PlayerPrefsKeys.LIFE_KEY, RefreshTime.LIFE_TIME) };
     }
-    public static DateTime GetNextFireTime(BonusEvents bonusEventValue) { BonusEventState tempState = BonusEventInfo[(int)bonusEventValue]; return tempState.nextTime; }
+    public static DateTime GetNextFireTime(BonusEvents bonusEventValue) { return BonusEventInfo[(int)bonusEventValue].nextTime; }
     /// <summary>
     /// Returns false only while a non-None event is still cooling down; None is always visible.
     /// </summary>

@@ -23,7 +23,7 @@ public class WelrinorQuestTaskUI : MonoBehaviour
 		SetTaskData(task);
 
 		fill.MaxRange = task.endCounter;
-		fill.CurValue = (float)( task.counter/ (float)task.endCounter );
+		fill.CurValue = task.counter/ (float)task.endCounter;
 		// A completed task shows the localized completed label instead of a count and sets the bar
 		// to endCounter.
 		if(task.IsCompleted())

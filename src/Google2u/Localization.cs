@@ -569,7 +569,7 @@ namespace Google2u
             {
                 // Same name parsing as GetRow(string): it is case-sensitive, numeric strings are
                 // accepted, and bad or out-of-range input is logged and yields null.
-                row = (LocalizationRow)Rows[(int)Enum.Parse(typeof(rowIds), in_RowString)];
+                row = Rows[(int)Enum.Parse(typeof(rowIds), in_RowString)];
             }
             catch(System.ArgumentException)
             {
@@ -589,7 +589,7 @@ namespace Google2u
 			{
                 // Indexes Rows by the enum value, like GetRow(rowIds), so the same range rule
                 // applies.
-                row = (LocalizationRow)Rows[(int)in_RowID];
+                row = Rows[(int)in_RowID];
 			}
 			catch(System.Collections.Generic.KeyNotFoundException e)
 			{

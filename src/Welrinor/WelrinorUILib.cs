@@ -42,8 +42,7 @@ namespace Welrinor
 		{
 			if (refresh || lerpResolution < 0)
 			{
-				float ratio = AspectRatio;
-				lerpResolution = Mathf.Clamp01((ratio - 4f / 3f) / (19.5f / 9f - 4f / 3f));
+				lerpResolution = Mathf.Clamp01((AspectRatio - 4f / 3f) / (19.5f / 9f - 4f / 3f));
 			}
 			return lerpResolution;
 		}
