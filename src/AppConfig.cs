@@ -267,9 +267,7 @@ public class AppConfig
         case "PremiumPack":
             return BillingManager.Currency.FromBoost( 5, 25, 25, 25 );
         case "IndependencePack":
-            // Uses TENSION_TIME as a count here, so changing the tension timer also changes this
-            // pack.
-            return BillingManager.Currency.FromBoost( 3, TENSION_TIME, TENSION_TIME, 25 );
+            return BillingManager.Currency.FromBoost( 3, 11, 11, 25 );
         case "ChristmasPack":
             return BillingManager.Currency.FromBoost( 3, 10, 10, 25 );
         // Level-up products grant no currency through this table.

@@ -502,7 +502,7 @@ public class UnlockManager : WelrinorSingleton<UnlockManager> {
 	public bool IsEligible_ForBossReward()
 	{
 		// A reward of 0 means no reward.
-		return Get_MainBossReward() != NO_ADS_OBJECT_LEVEL;
+		return Get_MainBossReward() != 0;
 	}
 
 	
@@ -512,13 +512,13 @@ public class UnlockManager : WelrinorSingleton<UnlockManager> {
 	{
 		// A reward is only given on a double-boss level, and only when that level is also the
 		// highest one unlocked. Replays get nothing.
-		if (!GlobalData.IsDragonDoubleBossLevel()) return NO_ADS_OBJECT_LEVEL;
-		if (GlobalData.GetCurrentLevel() != LevelPlayerPrefs.GetMaxUnlockedLevel()) return NO_ADS_OBJECT_LEVEL;
+		if (!GlobalData.IsDragonDoubleBossLevel()) return 0;
+		if (GlobalData.GetCurrentLevel() != LevelPlayerPrefs.GetMaxUnlockedLevel()) return 0;
 		int maxLevel = LevelPlayerPrefs.GetMaxUnlockedLevel(); //only for the max UNLOCKED level
 		// Integer division, so max level 350 gives 3 bosses.
 		int bossCount = maxLevel/DRAGON_DOUBLE_BOSS_GAP;
 		
-		if (bossCount == 1) return MIN_COLOR_SHUFFLE_LEVEL; //ALWAYS GOOD FOR CHALLENGE
+		if (bossCount == 1) return 25; //ALWAYS GOOD FOR CHALLENGE
 		// Random.Range with ints leaves out its upper bound, so this gives 10 to 14.
 		if (bossCount <= 6) return UnityEngine.Random.Range(10, 15); //EARLY GAME
 		if (bossCount <= 12) return UnityEngine.Random.Range(15, 20); //MIDDLE GAME

@@ -63,7 +63,7 @@ public class AppConfigTests : GameTest
 	{
 		Assert.Equal(250, AppConfig.GetOrigRewardNumber("GemMedium").Gold);
 		Assert.Equal(new[] { 5, 25, 25, 25 }, AppConfig.GetOrigRewardNumber("PremiumPack").Boosts);
-		Assert.Equal(new[] { 3, AppConfig.TENSION_TIME, AppConfig.TENSION_TIME, 25 }, AppConfig.GetOrigRewardNumber("IndependencePack").Boosts);
+		Assert.Equal(new[] { 3, 11, 11, 25 }, AppConfig.GetOrigRewardNumber("IndependencePack").Boosts);
 
 		BillingManager.Currency levelUp = AppConfig.GetOrigRewardNumber("LevelUp2");
 		Assert.Equal(0, levelUp.Gold);
