@@ -47,8 +47,8 @@ public class GameplayAnimReporter : WelrinorSingletonScene<GameplayAnimReporter>
 	{
 		get
 		{
-			// Tension means TENSION_BALLS or fewer shots left, while the level is not about to be won and
-			// level-up is not in use.
+			// Tension means TENSION_BALLS or fewer shots left, while the level is not about to be
+			// won and level-up is not in use.
 			return GameplayController.Instance.remainBubbleShoot <= AppConfig.TENSION_BALLS && !GameplayController.Instance.isGameAboutToWin && !LevelSelectController.UsingLevelUp;
 		}
 	}
